@@ -1,0 +1,16 @@
+namespace Outlook
+{
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    [ComVisible(false), TypeLibType((short) 0x10)]
+    public delegate void InspectorsEvents_NewInspectorEventHandler([In, MarshalAs(UnmanagedType.Interface)] Outlook.Inspector Inspector);
+
+    [TypeLibType((short) 0x1000), Guid("00063079-0000-0000-C000-000000000046"), ComImport]
+    [InterfaceType((short) 2)]
+    public interface InspectorsEvents
+    {
+        [DispId(0xf001), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
+        void NewInspector([In, MarshalAs(UnmanagedType.Interface)] Outlook.Inspector Inspector);
+    }
+}

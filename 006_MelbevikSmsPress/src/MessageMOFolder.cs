@@ -1,0 +1,77 @@
+using System.Collections ;
+using System.Windows.Forms;
+using System.Data;
+using Nat.Smpp ;
+
+namespace Melbevik.SmsPress
+{
+	/// <summary>
+	/// Summary description for MessageMOFolder.
+	/// </summary>
+	public class MessageMOFolder : Folder
+	{
+		public MessageMOFolder(int id, Folder.FolderType type, int parentID, string name)
+			: base(id, type, parentID, name)
+		{
+		}
+
+		#region Open and Save
+		public override void LoadDocuments(ListView listView)
+		{
+			listView.Clear();
+			AddListViewColumnHeaders(listView);
+
+			IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();	
+			string	sql = "";
+			if(App.nw)
+				sql = CommonMultiUserUtil.GetNetworkViewSQL(ID, (int)SmsDirection.MO);
+			else
+			{					
+				sql += "select * from t_message_mt where f_folder_id="+ID.ToString()+" ";
+				sql += "and f_sms_direction_id="+ (int)SmsDirection.MO+" ";
+				sql += "order by created asc";
+			}
+
+			
+			ArrayList docs = new ArrayList();
+			ArrayList items = new ArrayList();
+			IDbCommand command = DatabaseManager.Instance.CreateCommand(sql, connection);
+			command.CommandType = CommandType.Text ;
+			using (IDataReader dataReader = command.ExecuteReader())
+			{
+				while(dataReader.Read())
+				{
+					MessageMODocument doc = new MessageMODocument(this,dataReader);
+					docs.Add(doc);
+					doc.CreateListViewItem();
+					items.Add(doc.ListViewItem);
+				}
+			}
+
+			DatabaseManager.Instance.CloseDbConnection(connection);
+			listView.Clear();
+			AddListViewColumnHeaders(listView);
+			ListViewItem[] liArray = (ListViewItem[])items.ToArray(new ListViewItem().GetType());
+			listView.Items.AddRange(liArray);
+			OnFolderDocumentCountChanged(listView);
+		}
+
+		protected override Document CreateDocument(IDataReader dataReader)
+		{
+			return new MessageMODocument(this, dataReader);
+		}
+		#endregion
+
+		#region UI
+		protected override void AddListViewColumnHeaders(ListView listView)
+		{
+			listView.Columns.Add("From",150, HorizontalAlignment.Left);
+			if(App.nw)
+				listView.Columns.Add("Recipient",150, HorizontalAlignment.Left);
+			listView.Columns.Add("To",0, HorizontalAlignment.Left);
+			listView.Columns.Add("Received",150, HorizontalAlignment.Left);
+			listView.Columns.Add("Status",100, HorizontalAlignment.Left);
+		}
+		#endregion
+	}
+}
