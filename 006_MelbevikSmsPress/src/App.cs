@@ -8,6 +8,7 @@ using System.IO;
 using System.Data;
 using System.Text;
 using System.Collections.Specialized;
+using Melbevik.Common;
 
 namespace  Melbevik.SmsPress
 {

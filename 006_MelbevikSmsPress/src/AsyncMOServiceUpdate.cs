@@ -3,6 +3,7 @@ using Melbevik.SmsPress.wks20;
 using System.Data;
 using System.Windows.Forms;
 using System.Collections;
+using Melbevik.Common;
 
 namespace Melbevik.SmsPress
 {

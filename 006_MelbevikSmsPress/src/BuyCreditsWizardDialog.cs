@@ -14,6 +14,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Melbevik.SmsPress.Rpc;
+using Melbevik.Common;
 namespace Melbevik.SmsPress
 {
 	/// <summary>

@@ -3,8 +3,6 @@ using Microsoft.Win32;
 using System.Data.OleDb;
 using System.Windows.Forms;
 using ADODB;
-using SandBar;
-using SMSPressSecurityAPIs;
 namespace Melbevik.SmsPress
 {
 	#region Exception Classes

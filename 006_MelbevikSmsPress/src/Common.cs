@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Collections;
 using System.Data;
 using System.Data.Common;
-using AutoUpgrade;
 using System.Security.AccessControl;
 
 namespace Melbevik.SmsPress
@@ -22,7 +21,7 @@ namespace Melbevik.SmsPress
 		{
 			if(!LibManageNWInternetOperation.GetMutexValue("Import",600))
 			{
-				Melbevik.SmsPress.frmContactDetails ctDetails= new Melbevik.SmsPress.frmContactDetails();
+				Melbevik.SmsPress.ContactPropertiesDialog ctDetails= new Melbevik.SmsPress.ContactPropertiesDialog();
                 ctDetails.Show();
 			}
 			else
@@ -44,12 +43,12 @@ namespace Melbevik.SmsPress
 
 		public static void ShowSearchForm()
 		{
-			Melbevik.SmsPress.frmFind FindForm=new Melbevik.SmsPress.frmFind();
+			Melbevik.SmsPress.frmFindControl FindForm=new Melbevik.SmsPress.frmFindControl();
 			FindForm.ShowDialog();
 		}
 		public static void ShowSearchForm(string arg)
 		{
-			Melbevik.SmsPress.frmFind FindForm=new Melbevik.SmsPress.frmFind(arg);
+			Melbevik.SmsPress.frmFindControl FindForm=new Melbevik.SmsPress.frmFindControl(arg);
 			FindForm.Show();
 		}
 		#endregion
@@ -103,7 +102,7 @@ namespace Melbevik.SmsPress
 		}
 		public static void ShowNewMessageForm()
 		{
-			Melbevik.SmsPress.EditMessageForm msgForm = new Melbevik.SmsPress.EditMessageForm();
+			Melbevik.SmsPress.SendMessageForm msgForm = new Melbevik.SmsPress.SendMessageForm();
 			msgForm.ShowDialog();
            
 			MessageMTSender.Instance.ShowSenderForm();

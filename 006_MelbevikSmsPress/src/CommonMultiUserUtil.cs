@@ -8,6 +8,7 @@ using System.Data.Common;
 
 using TD.SandBar;
 using Microsoft.Win32;
+using Melbevik.Common;
 
 namespace Melbevik.SmsPress
 {
@@ -40,7 +41,7 @@ namespace Melbevik.SmsPress
 				}
 			}
             
-            if (folderid != (int)FileType.Folder.Inbox && smsdirection > 0)
+            if (folderid != (int)Folder.FolderType.Inbox && smsdirection > 0)
             {
                 smsdirectionClause = " and f_sms_direction_id = " + smsdirection.ToString() + " ";
             }

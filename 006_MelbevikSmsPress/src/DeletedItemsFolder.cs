@@ -2,7 +2,6 @@ using System;
 using System.Collections ;
 using System.Windows.Forms;
 using System.Data;
-using Nat.Smpp ;
 
 namespace Melbevik.SmsPress
 {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Collections;
 using System.Text.RegularExpressions;
 using System.Globalization;
+using Melbevik.Common;
 
 namespace Melbevik.SmsPress
 {

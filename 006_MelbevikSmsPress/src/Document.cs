@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
+using Melbevik.Core.Model;
 namespace Melbevik.SmsPress
 {
 	/// <summary>

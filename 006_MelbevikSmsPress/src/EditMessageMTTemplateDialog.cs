@@ -15,6 +15,7 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
+using Melbevik.Core.Model;
 
 namespace Melbevik.SmsPress
 {

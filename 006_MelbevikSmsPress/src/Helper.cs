@@ -6,7 +6,6 @@ using System.Web;
 using System.Windows.Forms  ; 
 using Melbevik.SmsPress.Forms;
 using Melbevik.SmsPress.Rpc;
-using Melbevik.SmsPress.Xml;
 using System.Globalization;
 
 

@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Globalization;
 using Melbevik.SmsPress.Rpc;
-using Melbevik.SmsPress.Xml;
 
 namespace Melbevik.SmsPress
 {

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using System.Data;
+using Melbevik.Core.Model;
 
 namespace Melbevik.SmsPress
 {

@@ -1,7 +1,6 @@
 using System.Collections ;
 using System.Windows.Forms;
 using System.Data;
-using Nat.Smpp ;
 
 namespace Melbevik.SmsPress
 {
@@ -24,11 +23,11 @@ namespace Melbevik.SmsPress
 			IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();	
 			string	sql = "";
 			if(App.nw)
-				sql = CommonMultiUserUtil.GetNetworkViewSQL(ID, (int)SmsDirection.MO);
+				sql = CommonMultiUserUtil.GetNetworkViewSQL(ID, (int)Document.SMSDirectionType.MO);
 			else
 			{					
 				sql += "select * from t_message_mt where f_folder_id="+ID.ToString()+" ";
-				sql += "and f_sms_direction_id="+ (int)SmsDirection.MO+" ";
+				sql += "and f_sms_direction_id="+ (int)Document.SMSDirectionType.MO+" ";
 				sql += "order by created asc";
 			}
 

@@ -1,5 +1,3 @@
-using MelbevikAutoUpgradeLib;
-using zenbetix.Win.GUIControls;
 using System;
 using System.Web.Services.Protocols;
 using System.Drawing;

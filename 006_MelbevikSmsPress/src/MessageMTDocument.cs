@@ -7,8 +7,7 @@ using System.Windows.Forms;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
-using Lib.Error;
-using Excel=Microsoft.Office.Interop.Excel;
+using Melbevik.Core.Model;
 
 namespace Melbevik.SmsPress
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections ;
 using System.Windows.Forms;
 using System.Data;
-using Nat.Smpp ;
 
 namespace Melbevik.SmsPress
 {
@@ -25,7 +24,7 @@ namespace Melbevik.SmsPress
 			IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();		
 			string	sql = "";
 			if(App.nw)
-				sql = CommonMultiUserUtil.GetNetworkViewSQL(ID, (int)SmsDirection.MT);
+				sql = CommonMultiUserUtil.GetNetworkViewSQL(ID, (int)Document.SMSDirectionType.MT);
 			else
 			{
 				sql += "select * from t_message_mt where f_folder_id="+ID.ToString()+" ";

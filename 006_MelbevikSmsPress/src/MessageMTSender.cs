@@ -12,6 +12,8 @@ using System.Xml;
 using System.Configuration;
 using Melbevik.SmsPress.Rpc;
 using Melbevik.SmsPress.MessageDispatcher;
+using Melbevik.Common;
+using Melbevik.Core.Model;
 
 namespace Melbevik.SmsPress
 {
@@ -24,7 +26,7 @@ namespace Melbevik.SmsPress
 
 
 		private Thread senderThread;
-		public MessageMTSenderForm senderForm;
+		public ShowProgress senderForm;
 		private AutoResetEvent sendEvent;
 		private int stopFlag = 0;
 		public bool messageFailed = false;
@@ -113,7 +115,7 @@ namespace Melbevik.SmsPress
 				IsStopped = false;
 				messageFailed = false;
 				fatalError = false;
-				senderForm = new MessageMTSenderForm ();
+				senderForm = new ShowProgress ();
 				senderForm.MessageMTSender = this;
 				if(IsAuto)
 				{

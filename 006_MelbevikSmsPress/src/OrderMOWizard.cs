@@ -15,7 +15,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Web;
 using System.Globalization;
-using AutoUpgradeLib;
+using Melbevik.Common;
 
 namespace Melbevik.SmsPress
 {

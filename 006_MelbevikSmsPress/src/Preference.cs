@@ -17,7 +17,8 @@ using System.Web;
 using System.Web.Services;
 using System.Text.RegularExpressions;
 using System.Data;
-using DBAccess;
+using Melbevik.Common;
+using Melbevik.Core.Model;
 namespace Melbevik.SmsPress
 {
     /// <summary>
@@ -1824,7 +1825,7 @@ namespace Melbevik.SmsPress
         /// </summary>
         private bool LostPreferenceMutex()
         {
-            if (DBAccess.LibManageNWInternetOperation.GetMutexDBTMutexWithModalMessage(DatabaseManager.Instance, "Preference", App.Instance.mutex_Preference_Key, false, "", 0) == false)
+            if (LibManageNWInternetOperation.GetMutexDBTMutexWithModalMessage(DatabaseManager.Instance, "Preference", App.Instance.mutex_Preference_Key, false, "", 0) == false)
             {
                 App.Instance.UserError(this, "You will not be able to save preferences as they are being edited by another user. Please try again later.");
                 return true;

@@ -8,6 +8,7 @@ using System.Xml;
 using System.Text.RegularExpressions;
 using System.Text;
 using System.Web;
+using Melbevik.Core.Model;
 namespace Melbevik.SmsPress
 {
 	public class RuleManager

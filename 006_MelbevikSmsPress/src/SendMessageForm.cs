@@ -18,6 +18,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Text;
 using System.Data;
+using Melbevik.Core.Model;
 namespace Melbevik.SmsPress
 {
 	/// <summary>

@@ -18,6 +18,7 @@ namespace Melbevik.SmsPress
     using Melbevik.SmsPress.Rpc;
     using ListViewXP_Style;
     using TD.SandBar;
+    using Melbevik.Core.Model;
 
     public class SmsPressForm : frmAddressBook
 	{		
@@ -2010,7 +2011,7 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		private void OnNewMessageMTDocument() 
 		{
-			EditMessageForm dialog = new EditMessageForm();
+			SendMessageForm dialog = new SendMessageForm();
 			
 			dialog.ShowDialog(this);
 
@@ -2041,7 +2042,7 @@ namespace Melbevik.SmsPress
 						return;
 					}
 
-                    EditMessageForm dialog = new EditMessageForm();
+                    SendMessageForm dialog = new SendMessageForm();
                     dialog.MessageDoc = document;
                     dialog.LoadToTextBox_Details(document.ID);
                     dialog.ShowDialog(this);
@@ -2050,7 +2051,7 @@ namespace Melbevik.SmsPress
                     break;
 
                 case Folder.FolderType.Drafts:
-                    EditMessageForm dialog1 = new EditMessageForm();
+                    SendMessageForm dialog1 = new SendMessageForm();
                     dialog1.MessageDoc = document;
                     dialog1.LoadToTextBox_Details(document.ID);
                     dialog1.ShowDialog(this);
@@ -2081,7 +2082,7 @@ namespace Melbevik.SmsPress
                         }
                         else
                         {
-                            EditMessageForm dialog_del = new EditMessageForm();
+                            SendMessageForm dialog_del = new SendMessageForm();
                             dialog_del.MessageDoc = document;
                             dialog_del.ShowDialog(this);
                             MessageMTSender.Instance.ShowSenderForm();
@@ -2125,7 +2126,7 @@ namespace Melbevik.SmsPress
                 messageMTDocument.Originator = new Originator(document.Originator.Text);
                 messageMTDocument.Content = new Content(document.Content.Text);
 
-                EditMessageForm dialog = new EditMessageForm();
+                SendMessageForm dialog = new SendMessageForm();
                 dialog.MessageDoc = messageMTDocument;
                 dialog.ShowDialog(this);
                 MessageMTSender.Instance.ShowSenderForm();
@@ -2139,7 +2140,7 @@ namespace Melbevik.SmsPress
                 ArrayList recipientList = new ArrayList();
                 MessageMTDocument document = new MessageMTDocument();
 
-                EditMessageForm dialog = new EditMessageForm();
+                SendMessageForm dialog = new SendMessageForm();
 
                 for (int i = 0; i < this.documentsListView.SelectedItems.Count; i++)
                 {

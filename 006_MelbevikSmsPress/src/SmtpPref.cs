@@ -8,9 +8,9 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Microsoft.Win32;
 using Melbevik.SmsPress.SMTPPreference;
-using AutoUpgrade.Lib;
 using System.Xml;
 using System.Data.OleDb;
+using Melbevik.Common;
 
 namespace Melbevik.SmsPress
 {

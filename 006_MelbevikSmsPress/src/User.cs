@@ -2,7 +2,6 @@ using System;
 using System.Text.RegularExpressions;
 using System.Data;
 using System.Text;
-using SMSPressSecurityAPIs;
 
 namespace Melbevik.SmsPress
 {

@@ -4,7 +4,7 @@
  * of two ways. A MessageMTDocument gets its recipients, sent and deliver-after times, and a status
  * view. Any other document is treated as a MessageMODocument, and the header is squeezed to show
  * only the sender and the received date. Menu items and toolbar buttons both call the same small
- * On* helpers. Reply and forward build a new MessageMTDocument and open EditMessageForm modally,
+ * On* helpers. Reply and forward build a new MessageMTDocument and open SendMessageForm modally,
  * while saving as a template first validates the sender and body.
  */
 using System.Windows.Forms;
@@ -14,6 +14,7 @@ using System.IO;
 using System.Text;
 
 using TD.SandBar;
+using Melbevik.Core.Model;
 
 
 namespace Melbevik.SmsPress
@@ -540,7 +541,7 @@ namespace Melbevik.SmsPress
             MessageMTDocument doc = new MessageMTDocument();
             doc.Originator = new Originator(messageDoc.Originator.Text);
             doc.Content = new Content(messageDoc.Content.Text);
-            EditMessageForm dlg = new EditMessageForm();
+            SendMessageForm dlg = new SendMessageForm();
             dlg.MessageDoc = doc;
             dlg.ShowDialog(this);
         }
@@ -566,7 +567,7 @@ namespace Melbevik.SmsPress
             doc.Content = new Content(messageDoc.Content.Text);
             doc.Originator = new Originator("lmnop");
 
-            EditMessageForm dlg = new EditMessageForm();
+            SendMessageForm dlg = new SendMessageForm();
             dlg.MessageDoc = doc;
             dlg.ShowDialog(this);
         }

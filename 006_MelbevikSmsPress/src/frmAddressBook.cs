@@ -18,7 +18,6 @@ using System.Data;
 using System.Data.Common;
 using TD.SandBar;
 using System.IO;
-using AutoUpgrade;
 using System.Text;
 
 using System.Threading;
@@ -1746,7 +1745,7 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		protected void DoFind()
 		{
-			frmFind find=new frmFind();
+			frmFindControl find=new frmFindControl();
 			find.ShowDialog();
 			if ( find.IsAddressBookUpdated )
 			{
@@ -1808,7 +1807,7 @@ namespace Melbevik.SmsPress
 				Recipient recipient = item.Recipient;
 				recipients.Add(recipient);				
 			}
-			EditMessageForm editMessageForm=new EditMessageForm();
+			SendMessageForm editMessageForm=new SendMessageForm();
 			editMessageForm.recipientsList=recipients;
 			editMessageForm.OnUpdateRecipients();
 			editMessageForm.ShowDialog();
@@ -1839,7 +1838,7 @@ namespace Melbevik.SmsPress
 		{
 			if(!LibManageNWInternetOperation.GetMutexValue("Import",600))
 			{
-				frmContactDetails contactDetails = new frmContactDetails();			
+				ContactPropertiesDialog contactDetails = new ContactPropertiesDialog();			
 				contactDetails.ContactRecipient = contactRecipient;
 				DialogResult dlgResult = contactDetails.ShowDialog(this);
 				if (dlgResult == DialogResult.OK) 
@@ -3142,7 +3141,7 @@ namespace Melbevik.SmsPress
 				Recipient recipient =new DistributionRecipient(
 					int.Parse(tv.SelectedNode.Tag.ToString()), false);
 				recipientsList.Add(recipient);				
-				EditMessageForm editMessageForm=new EditMessageForm();
+				SendMessageForm editMessageForm=new SendMessageForm();
 				editMessageForm.recipientsList=recipientsList;
 				editMessageForm.OnUpdateRecipients();
 				editMessageForm.ShowDialog();

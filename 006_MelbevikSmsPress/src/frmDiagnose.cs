@@ -10,6 +10,7 @@
 using System;
 using System.Windows.Forms;
 using System.Configuration;
+using Melbevik.Common;
 
 namespace Melbevik.SmsPress{
     public class frmDiagnose : System.Windows.Forms.Form

@@ -17,7 +17,6 @@ namespace Melbevik.SmsPress
 	using System.Data;
 	using System.Text;
 	using System.Data.Common;
-	using Utils;
 	using Melbevik.SmsPress.Forms;
 
 	public class frmFindControl : System.Windows.Forms.Form
@@ -1070,7 +1069,7 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		private void OnEditContact(ContactRecipient contactRecipient)
 		{
-			frmContactDetails frm =  new frmContactDetails();
+			ContactPropertiesDialog frm =  new ContactPropertiesDialog();
 			frm.ContactRecipient = contactRecipient;
 			DialogResult dlgResult = frm.ShowDialog(this);
 			if( dlgResult == DialogResult.OK)
@@ -1224,7 +1223,7 @@ namespace Melbevik.SmsPress
 					recipients.Add(recipient);
 				}
 
-				EditMessageForm editMessageForm = new EditMessageForm();
+				SendMessageForm editMessageForm = new SendMessageForm();
                 editMessageForm.recipientsList = recipients;
 				editMessageForm.OnUpdateRecipients();		
 				editMessageForm.ShowDialog();
