@@ -208,6 +208,14 @@ namespace  Melbevik.SmsPress
 		}
 
 		/// <summary>
+		/// Gives the name of the folder type when both types are the same, otherwise "".
+		/// </summary>
+		public string CompareEnum(Folder.FolderType value, Folder.FolderType other)
+		{
+			return value == other ? value.ToString() : "";
+		}
+
+		/// <summary>
 		/// This is a common function for checking if current product is active.
 		/// It will present you with a custom message box asking you if you wish
 		/// to go through an interactive product activation process.
@@ -390,7 +398,7 @@ namespace  Melbevik.SmsPress
         public bool RuleSyncStart = false;
         	public UserDoc NetworkUser = null;
 
-		public CSmtpPref CreateEmailPreference(Preference pref)
+		public CSmtpPref CreateEmailPreference(SMTPPreference.Preference pref)
 		{
 			if (InternetConnection.DetermineConnectedState())
 			{

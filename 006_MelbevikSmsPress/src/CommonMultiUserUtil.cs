@@ -245,7 +245,7 @@ namespace Melbevik.SmsPress
 			IDbConnection m_dbUpdate = DatabaseManager.Instance.CreateDbConnection();
 			DbDataAdapter dataadapter;
 			dataadapter = DatabaseManager.Instance.CreateDataAdapter("select * from t_user",m_dbUpdate);
-			DbCommandBuilder custCB = DatabaseManager.Instance.CreateCommandBuilder(dataadapter) ;
+			DbCommandBuilder custCB = (DbCommandBuilder)DatabaseManager.Instance.CreateCommandBuilder(dataadapter) ;
 			try
 			{
 				dataadapter.Update(ds);

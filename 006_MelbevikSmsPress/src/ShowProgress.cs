@@ -35,6 +35,17 @@ namespace Melbevik.SmsPress
 		public delegate void OnFatalErrorDelegate(string errorDescription);
 		public ShowProgress.OnFatalErrorDelegate onFatalErrorDelegate;
 
+		public delegate void OnSendDelegate();
+		public ShowProgress.OnSendDelegate onSendDelegate;
+
+		public delegate void OnMessageFailedDelegate(bool isStopped);
+		public ShowProgress.OnMessageFailedDelegate onMessageFailedDelegate;
+
+		/// <summary>
+		/// The sender this window shows; its Stop button stops it.
+		/// </summary>
+		public MessageMTSender MessageMTSender;
+
 		private bool doclose = false;
 
 		private System.ComponentModel.Container components = null;
@@ -47,6 +58,9 @@ namespace Melbevik.SmsPress
 			// sends every update to UpdateProgress.
 			updateProgressDelegate = new UpdateProgressDelegate(UpdateProgress);
 			onFatalErrorDelegate = new OnFatalErrorDelegate(OnFatalError);
+			onSendDelegate = new OnSendDelegate(OnSend);
+			onStopDelegate = new OnStopDelegate(OnStop);
+			onMessageFailedDelegate = new OnMessageFailedDelegate(OnMessageFailed);
 		}
 		
 		protected override void Dispose(bool disposing)
@@ -149,10 +163,37 @@ namespace Melbevik.SmsPress
 			// Disable stop button
 			this.stopButton.Enabled = false;
 		}
+		/// <summary>
+		/// A new send/receive run starts: the bar is reset and Stop and Hide are offered.
+		/// </summary>
+		private void OnSend()
+		{
+			this.stopButton.Visible = true;
+			this.stopButton.Enabled = true;
+			this.hideButton.Visible = true;
+			UpdateProgress(0, null, "");
+		}
+		private void OnStop()
+		{
+			UpdateProgress(100, null, "Message send/receive stopped.");
+			this.stopButton.Enabled = false;
+		}
+		/// <summary>
+		/// Some messages failed: the run ends and the reason in errorMessage is shown.
+		/// </summary>
+		private void OnMessageFailed(bool isStopped)
+		{
+			UpdateProgress(100, null, isStopped ? "Message send/receive stopped." : "Message send/receive failed.");
+			this.stopButton.Enabled = false;
+			if (!isStopped && errorMessage != "")
+				App.Instance.UserError(this, errorMessage);
+		}
 		private void stopButton_Click(object sender, System.EventArgs e)
 		{
 			// Disable stop button
 			this.stopButton.Enabled = false;
+			if (MessageMTSender != null)
+				MessageMTSender.Stop();
 		}
 		private void hideButton_Click(object sender, System.EventArgs e)
 		{

@@ -14,6 +14,7 @@ namespace Melbevik.SmsPress
     using System.Threading;
     using System.Web;
     using System.Windows.Forms;
+    using SortOrder = System.Windows.Forms.SortOrder;
     using Melbevik;
     using Melbevik.SmsPress.Rpc;
     using ListViewXP_Style;

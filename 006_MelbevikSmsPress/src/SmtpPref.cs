@@ -44,7 +44,7 @@ namespace Melbevik.SmsPress
 		private GroupBox groupBox1;
 		private ColumnHeader PrefId;
 		private Button btnSave;
-		private Preference EmailPreference;
+		private SMTPPreference.Preference EmailPreference;
 		private Label lblWarning;
 		private Button btnCancel;
         private SMSViaEmail parentForm;
@@ -476,9 +476,9 @@ namespace Melbevik.SmsPress
         /// Loads SMTP Preferences from the server.
         /// </summary>
         /// <returns></returns>
-        public Preference LoadSMTPPreferences()
+        public SMTPPreference.Preference LoadSMTPPreferences()
         {
-            Preference pref = null;
+            SMTPPreference.Preference pref = null;
 
             try
             {
@@ -512,9 +512,9 @@ namespace Melbevik.SmsPress
         /// Builds SMTP Preferences from the XML returned by the server.
         /// </summary>
         /// <returns></returns>
-        public Preference LoadPrefFromXml(string objString)
+        public SMTPPreference.Preference LoadPrefFromXml(string objString)
         {
-            Preference pr = new Preference();
+            SMTPPreference.Preference pr = new SMTPPreference.Preference();
             XmlDocument xDoc = new XmlDocument();
             xDoc.LoadXml(objString);
             XmlElement statusString = (XmlElement)xDoc.SelectSingleNode("//status_String");
@@ -534,7 +534,7 @@ namespace Melbevik.SmsPress
         /// Populates SMTP Preferences
         /// </summary>
         /// <returns></returns>
-        public void PopulatePreferences(Preference pref)
+        public void PopulatePreferences(SMTPPreference.Preference pref)
         {
             if (pref == null)
                 return;
@@ -688,7 +688,7 @@ namespace Melbevik.SmsPress
             EmailPreference.prefDS.AcceptChanges();
             try
             {
-                Preference pref = null;
+                SMTPPreference.Preference pref = null;
 
                 string error = "";
 
