@@ -179,14 +179,15 @@ namespace Melbevik.SmsPress
 			this.stopButton.Enabled = false;
 		}
 		/// <summary>
-		/// Some messages failed: the run ends and the reason in errorMessage is shown.
+		/// Some messages failed: the run ends showing the reason in errorMessage, if any.
 		/// </summary>
 		private void OnMessageFailed(bool isStopped)
 		{
-			UpdateProgress(100, null, isStopped ? "Message send/receive stopped." : "Message send/receive failed.");
+			if (isStopped)
+				OnStop();
+			else
+				UpdateProgress(100, null, errorMessage != "" ? errorMessage : "Message send/receive failed.");
 			this.stopButton.Enabled = false;
-			if (!isStopped && errorMessage != "")
-				App.Instance.UserError(this, errorMessage);
 		}
 		private void stopButton_Click(object sender, System.EventArgs e)
 		{
