@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
 using System.IO;
 namespace Melbevik.SmsPress
 {
@@ -92,9 +92,9 @@ namespace Melbevik.SmsPress
 			string versionNumber;
 			if(!App.nw)
 			{
-				OleDbConnection objcon = new OleDbConnection(DatabaseManager.Instance.ConnectionString);
-				objcon.Open();
-				DataTable tblSchema = objcon.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new Object[] {null,null,null, "TABLE"});
+				IDbConnection objcon = DatabaseManager.Instance.CreateDbConnection();
+				DataTable tblSchema = ((DbConnection)objcon).GetSchema("Tables", new string[] {null,null,null, "TABLE"});
+				DatabaseManager.Instance.CloseDbConnection(objcon);
 				for (int i = 0; i < tblSchema.Rows.Count; i++) 
 				{
 					if (tblSchema.Rows[i]["Table_Name"].ToString().ToLower() == "t_version") 

@@ -496,11 +496,11 @@ namespace Melbevik.SmsPress{
             {
                 if(!App.nw)
                 {
-                    System.Data.OleDb.OleDbConnection dbConnection=new System.Data.OleDb.OleDbConnection(DatabaseManager.Instance.ConnectionString);
-                    dbConnection.Open();
+                    System.Data.IDbConnection dbConnection=DatabaseManager.Instance.CreateDbConnection();
                     // The restriction array's fourth entry filters by table type, so only rows of
                     // type "TABLE" are returned and views and system tables are left out.
-                    System.Data.DataTable dt=dbConnection.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables,new object[] {null,null,null,"TABLE"});
+                    System.Data.DataTable dt=((System.Data.Common.DbConnection)dbConnection).GetSchema("Tables",new string[] {null,null,null,"TABLE"});
+                    DatabaseManager.Instance.CloseDbConnection(dbConnection);
                     foreach(System.Data.DataRow dataRow in dt.Rows)
                     {
                         sb.Append(dataRow["Table_Name"].ToString().ToLower()+CrLf);
