@@ -20,33 +20,26 @@ namespace Excel
 	/// managed handler types. Parameterless events such as this one carry nothing beyond the fact
 	/// that they fired.
 	/// </summary>
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_ActivateEventHandler();
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_AddinInstallEventHandler();
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_AddinUninstallEventHandler();
 	/// <summary>
 	/// Cancel is passed by reference, so whatever the handler assigns to it is returned to the
 	/// event source when the handler exits. The other Before* delegates below share this shape.
 	/// </summary>
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_BeforeCloseEventHandler([In] ref bool Cancel);
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_BeforePrintEventHandler([In] ref bool Cancel);
 	/// <summary>
 	/// SaveAsUI is input only and changing it has no effect on the caller, while Cancel is by
 	/// reference like the close and print callbacks.
 	/// </summary>
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_BeforeSaveEventHandler([In] bool SaveAsUI, [In] ref bool Cancel);
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_DeactivateEventHandler();
 	/// <summary>
@@ -54,13 +47,10 @@ namespace Excel
 	/// sheet interface, so a handler must cast it or use late binding before touching sheet
 	/// members.
 	/// </summary>
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_NewSheetEventHandler([In][MarshalAs(UnmanagedType.IDispatch)] object Sh);
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_OpenEventHandler();
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_SheetActivateEventHandler([In][MarshalAs(UnmanagedType.IDispatch)] object Sh);
 
@@ -68,20 +58,15 @@ namespace Excel
 	/// Target arrives as a Range interface pointer alongside the late-bound sheet. Cancel goes back
 	/// to the source by reference, as in the Before* workbook callbacks.
 	/// </summary>
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_SheetBeforeDoubleClickEventHandler([In][MarshalAs(UnmanagedType.IDispatch)] object Sh, [In][MarshalAs(UnmanagedType.Interface)] Range Target, [In] ref bool Cancel);
 
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_SheetBeforeRightClickEventHandler([In][MarshalAs(UnmanagedType.IDispatch)] object Sh, [In][MarshalAs(UnmanagedType.Interface)] Range Target, [In] ref bool Cancel);
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_SheetCalculateEventHandler([In][MarshalAs(UnmanagedType.IDispatch)] object Sh);
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_SheetChangeEventHandler([In][MarshalAs(UnmanagedType.IDispatch)] object Sh, [In][MarshalAs(UnmanagedType.Interface)] Range Target);
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_SheetDeactivateEventHandler([In][MarshalAs(UnmanagedType.IDispatch)] object Sh);
 
@@ -89,23 +74,18 @@ namespace Excel
 	/// Same sheet-plus-target shape as the selection callbacks, except that Target is a Hyperlink
 	/// interface and there is no Cancel flag.
 	/// </summary>
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_SheetFollowHyperlinkEventHandler([In][MarshalAs(UnmanagedType.IDispatch)] object Sh, [In][MarshalAs(UnmanagedType.Interface)] Hyperlink Target);
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_SheetSelectionChangeEventHandler([In][MarshalAs(UnmanagedType.IDispatch)] object Sh, [In][MarshalAs(UnmanagedType.Interface)] Range Target);
 	/// <summary>
 	/// Window callbacks receive the window as a typed interface pointer, not as an IDispatch object
 	/// like the sheet callbacks.
 	/// </summary>
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_WindowActivateEventHandler([In][MarshalAs(UnmanagedType.Interface)] Window Wn);
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_WindowDeactivateEventHandler([In][MarshalAs(UnmanagedType.Interface)] Window Wn);
-	[TypeLibType((short)16)]
 	[ComVisible(false)]
 	public delegate void WorkbookEvents_WindowResizeEventHandler([In][MarshalAs(UnmanagedType.Interface)] Window Wn);
 

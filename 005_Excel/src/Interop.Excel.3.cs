@@ -524,5 +524,17 @@ namespace Excel
         [LCIDConversion(6)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern void _CheckSpelling([In, Optional, MarshalAs(UnmanagedType.Struct)] object CustomDictionary, [In, Optional, MarshalAs(UnmanagedType.Struct)] object IgnoreUppercase, [In, Optional, MarshalAs(UnmanagedType.Struct)] object AlwaysSuggest, [In, Optional, MarshalAs(UnmanagedType.Struct)] object SpellLang, [In, Optional, MarshalAs(UnmanagedType.Struct)] object IgnoreFinalYaa, [In, Optional, MarshalAs(UnmanagedType.Struct)] object SpellScript);
+
+            // Properties
+
+            /// DISPID: 412
+        // Return Type: Range* 
+        [DispId(412)]
+        public virtual extern Range UsedRange
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
     }
     }
