@@ -50,7 +50,8 @@ namespace ixmeVan
 		}
 
 		// Tells whether the manifest lists a file newer than the installed one; with upgrade true it also
-		// downloads the newer files into the upgrade cache, puts them in place and starts e-txt again.
+		// downloads the newer files into the upgrade cache, puts them in place and starts e-txt again
+		// when this one exits.
 		public bool IsUpgradeAvailable(bool upgrade)
 		{
 			List<File> newer = manifestFiles.FindAll(IsNewer);
@@ -77,10 +78,14 @@ namespace ixmeVan
 					}
 					System.IO.File.Move(Path.Combine(cache, file.Name), etxtAppPath + file.Name);
 				}
-				Process process = new Process();
-				process.StartInfo.FileName = etxtAppPath + "e-txt.exe";
-				process.StartInfo.WorkingDirectory = etxtAppPath;
-				process.Start();
+				// started once this process has ended, so that the new one does not find it still running
+				AppDomain.CurrentDomain.ProcessExit += delegate
+				{
+					Process process = new Process();
+					process.StartInfo.FileName = etxtAppPath + "e-txt.exe";
+					process.StartInfo.WorkingDirectory = etxtAppPath;
+					process.Start();
+				};
 			}
 			return newer.Count > 0;
 		}

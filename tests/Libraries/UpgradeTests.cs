@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests.Libraries
 {
     // An installed e-txt.exe (5.0.0.0) in a folder of its own; the manifest and the newer exe are served as files.
-    public class UpgradeTests
+    public class UpgradeTests : IDisposable
     {
         readonly string app = NewFolder();
         readonly string server = NewFolder();
@@ -23,44 +23,58 @@ namespace Tests.Libraries
             AutoUpgrade.etxtAppPath = app + Path.DirectorySeparatorChar;
         }
 
+        public void Dispose()
+        {
+            Directory.Delete(app, true);
+            Directory.Delete(server, true);
+        }
+
         [Theory]
         [InlineData("5.0.1.0", true)]
         [InlineData("5.0.0.0", false)]
         public void UpgradeIsAvailableOnlyForANewerExe(string version, bool available)
         {
-            Assert.Equal(available, Manifest(version).IsUpgradeAvailable(false));
+            Assert.Equal(available, AutoUpgrade.Create(ManifestUrl(version)).IsUpgradeAvailable(false));
         }
 
         [Fact]
-        public void UpgradePutsTheNewerExeInPlaceAndStartsIt()
+        public void UpgradePutsTheNewerExeInPlaceAndStartsItWhenTheOldOneExits()
         {
-            AutoUpgrade upgrade = Manifest("5.0.1.0");
-            Assert.True(upgrade.IsUpgradeAvailable(true));
+            File.Copy(typeof(AutoUpgrade).Assembly.Location, Path.Combine(app, "ixmeVan.dll"));
+            ProcessStartInfo start = new ProcessStartInfo(Path.Combine(app, "e-txt.exe"), ManifestUrl("5.0.1.0"));
+            start.WorkingDirectory = app;
+            start.UseShellExecute = false;
+            Process.Start(start).WaitForExit();
             Assert.Equal("5.0.1.0", FileVersionInfo.GetVersionInfo(Path.Combine(app, "e-txt.exe")).FileVersion);
-            string started = Path.Combine(app, "started.txt");
-            for (int i = 0; i < 100 && !File.Exists(started); i++)
+            string started = Path.Combine(app, "started.txt"), text = null;
+            for (int i = 0; i < 100 && text != "5.0.1.0"; i++)
             {
                 Thread.Sleep(100);
+                text = File.Exists(started) ? File.ReadAllText(started) : null;
             }
-            Assert.Equal("5.0.1.0", File.ReadAllText(started));
+            Assert.Equal("5.0.1.0", text);
         }
 
-        AutoUpgrade Manifest(string version)
+        // the URL as Main passes it: UpgradePath + "?"
+        string ManifestUrl(string version)
         {
             string manifest = Path.Combine(server, "etxtmanifest.xml");
             File.WriteAllText(manifest, "<?xml version=\"1.0\"?><manifest><file name=\"e-txt.exe\" version=\"" + version + "\" url=\"e-txt-new.exe\" /></manifest>");
-            return AutoUpgrade.Create(new Uri(manifest).AbsoluteUri + "?");
+            return new Uri(manifest).AbsoluteUri + "?";
         }
 
-        // a program that writes its file version to started.txt in its working folder
+        // a program that upgrades itself from the manifest URL it is given, as Main does,
+        // or else writes its file version to started.txt in its working folder
         static void MakeExe(string path, string version)
         {
             CompilerParameters options = new CompilerParameters();
             options.GenerateExecutable = true;
             options.OutputAssembly = path;
+            options.ReferencedAssemblies.Add(typeof(AutoUpgrade).Assembly.Location);
             CompilerResults result = new CSharpCodeProvider().CompileAssemblyFromSource(options,
                 "[assembly: System.Reflection.AssemblyFileVersion(\"" + version + "\")]\n" +
-                "class P { static void Main() { System.IO.File.WriteAllText(\"started.txt\", \"" + version + "\"); } }");
+                "class P { static void Main(string[] args) { if (args.Length > 0) ixmeVan.AutoUpgrade.Create(args[0]).IsUpgradeAvailable(true);\n" +
+                "else System.IO.File.WriteAllText(\"started.txt\", \"" + version + "\"); } }");
             Assert.Empty(result.Errors);
         }
 
