@@ -39,33 +39,33 @@ namespace Outlook
         void BeforeSize([In, Out] ref bool Cancel);
     }
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void InspectorEvents_10_ActivateEventHandler();
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void InspectorEvents_10_BeforeMaximizeEventHandler([In, Out] ref bool Cancel);
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void InspectorEvents_10_BeforeMinimizeEventHandler([In, Out] ref bool Cancel);
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void InspectorEvents_10_BeforeMoveEventHandler([In, Out] ref bool Cancel);
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void InspectorEvents_10_BeforeSizeEventHandler([In, Out] ref bool Cancel);
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void InspectorEvents_10_CloseEventHandler();
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void InspectorEvents_10_DeactivateEventHandler();
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void InspectorEvents_ActivateEventHandler();
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void InspectorEvents_CloseEventHandler();
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void InspectorEvents_DeactivateEventHandler();
 }

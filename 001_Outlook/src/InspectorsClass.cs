@@ -12,5 +12,8 @@ namespace Outlook
         [return: MarshalAs(UnmanagedType.Interface)]
         [DispId(0x5f), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern Outlook.Inspector Add([In, MarshalAs(UnmanagedType.IDispatch)] object Item);
+        [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.5000.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+        [DispId(-4), MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern IEnumerator GetEnumerator();
     }
 }

@@ -3,7 +3,7 @@ namespace Outlook
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void InspectorsEvents_NewInspectorEventHandler([In, MarshalAs(UnmanagedType.Interface)] Outlook.Inspector Inspector);
 
     [TypeLibType((short) 0x1000), Guid("00063079-0000-0000-C000-000000000046"), ComImport]

@@ -26,15 +26,12 @@ namespace Outlook
         void BeforeShortcutRemove([In()] [MarshalAs(UnmanagedType.Interface)] OutlookBarShortcut Shortcut, [In(), Out()] ref bool Cancel);
     }
 
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void OutlookBarShortcutsEvents_ShortcutAddEventHandler([In()] [MarshalAs(UnmanagedType.Interface)] OutlookBarShortcut NewShortcut);
     
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void OutlookBarShortcutsEvents_BeforeShortcutAddEventHandler([In(), Out()] ref bool Cancel);
     
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void OutlookBarShortcutsEvents_BeforeShortcutRemoveEventHandler([In()] [MarshalAs(UnmanagedType.Interface)] OutlookBarShortcut Shortcut, [In(), Out()] ref bool Cancel);
 
@@ -55,11 +52,9 @@ namespace Outlook
     }
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void OutlookBarPaneEvents_BeforeNavigateEventHandler([In()] [MarshalAs(UnmanagedType.Interface)] OutlookBarShortcut Shortcut, [In(), Out()] ref bool Cancel);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void OutlookBarPaneEvents_BeforeGroupSwitchEventHandler([In()] [MarshalAs(UnmanagedType.Interface)] OutlookBarGroup ToGroup, [In(), Out()] ref bool Cancel);
 
     [ComImport()]
@@ -83,15 +78,12 @@ namespace Outlook
     }
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void OutlookBarGroupsEvents_GroupAddEventHandler([In()] [MarshalAs(UnmanagedType.Interface)] OutlookBarGroup NewGroup);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void OutlookBarGroupsEvents_BeforeGroupAddEventHandler([In(), Out()] ref bool Cancel);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void OutlookBarGroupsEvents_BeforeGroupRemoveEventHandler([In()] [MarshalAs(UnmanagedType.Interface)] OutlookBarGroup Group, [In(), Out()] ref bool Cancel);
 
     [ComImport()]
@@ -236,6 +228,11 @@ namespace Outlook
         [DispId(84)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern void Remove([In()] [MarshalAs(UnmanagedType.Struct)] object Index);
+        
+        [DispId(-4)]
+        [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.5000.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern System.Collections.IEnumerator GetEnumerator();
     }
 
     [ComImport()]

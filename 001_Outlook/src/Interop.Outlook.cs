@@ -10,6 +10,9 @@ namespace Outlook
         [MethodImplAttribute(MethodImplOptions.InternalCall), DispIdAttribute(0x5f)]
         [return: MarshalAs(UnmanagedType.Interface)]
         public virtual extern Explorer Add([In, MarshalAs(UnmanagedType.Struct)] object Folder, [In, Optional] OlFolderDisplayMode DisplayMode);
+        [MethodImplAttribute(MethodImplOptions.InternalCall), DispIdAttribute(-4)]
+        [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.5000.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+        public virtual extern IEnumerator GetEnumerator();
     }
 }
 namespace Outlook
@@ -17,7 +20,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorersEvents_NewExplorerEventHandler([In, MarshalAs(UnmanagedType.Interface)] Explorer Explorer);
 }
 namespace Outlook
@@ -50,7 +53,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_ActivateEventHandler();
 }
 namespace Outlook
@@ -98,7 +101,7 @@ namespace Outlook {
     using System;
     using System.Runtime.InteropServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_BeforeMaximizeEventHandler([In, Out] ref bool Cancel);
 }
 namespace Outlook
@@ -106,14 +109,14 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_BeforeMinimizeEventHandler([In, Out] ref bool Cancel);
 }
 namespace Outlook {
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_BeforeMoveEventHandler([In, Out] ref bool Cancel);
 }
 namespace Outlook
@@ -121,7 +124,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_BeforeSizeEventHandler([In, Out] ref bool Cancel);
 }
 namespace Outlook
@@ -129,7 +132,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_DeactivateEventHandler();
 }
 namespace Outlook
@@ -137,7 +140,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_FolderSwitchEventHandler();
 }
 namespace Outlook
@@ -145,7 +148,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_SelectionChangeEventHandler();
 }
 namespace Outlook
@@ -153,7 +156,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_ViewSwitchEventHandler();
 }
 namespace Outlook
@@ -161,7 +164,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_CloseEventHandler();
 }
 namespace Outlook
@@ -169,7 +172,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_BeforeFolderSwitchEventHandler([In, MarshalAs(UnmanagedType.IDispatch)] object NewFolder, [In, Out] ref bool Cancel);
 }
 namespace Outlook
@@ -177,7 +180,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_BeforeViewSwitchEventHandler([In, MarshalAs(UnmanagedType.Struct)] object NewView, [In, Out] ref bool Cancel);
 }
 namespace Outlook
@@ -186,7 +189,7 @@ namespace Outlook
     using System.Runtime.InteropServices;
     using System.Runtime.CompilerServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_BeforeItemCopyEventHandler([In, Out] ref bool Cancel);
 }
 namespace Outlook
@@ -194,14 +197,14 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_BeforeItemCutEventHandler([In, Out] ref bool Cancel);
 }
 namespace Outlook {
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_10_BeforeItemPasteEventHandler([In, MarshalAs(UnmanagedType.Struct)] ref object ClipboardContent, [In, MarshalAs(UnmanagedType.Interface)] MAPIFolder Target, [In, Out] ref bool Cancel);
 }
 namespace Outlook
@@ -209,7 +212,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_ActivateEventHandler();
 }
 namespace Outlook
@@ -217,7 +220,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_BeforeFolderSwitchEventHandler([In, MarshalAs(UnmanagedType.IDispatch)] object NewFolder, [In, Out] ref bool Cancel);
 }
 namespace Outlook
@@ -225,7 +228,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_BeforeViewSwitchEventHandler([In, MarshalAs(UnmanagedType.Struct)] object NewView, [In, Out] ref bool Cancel);
 }
 namespace Outlook
@@ -233,7 +236,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_CloseEventHandler();
 }
 namespace Outlook
@@ -241,7 +244,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_DeactivateEventHandler();
 }
 namespace Outlook
@@ -249,14 +252,14 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_FolderSwitchEventHandler();
 }
 namespace Outlook {
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_SelectionChangeEventHandler();
 }
 namespace Outlook
@@ -264,7 +267,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void ExplorerEvents_ViewSwitchEventHandler();
 }
 namespace Outlook
@@ -293,6 +296,9 @@ namespace Outlook
         public virtual extern MAPIFolder GetPrevious();
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x54)]
         public virtual extern void Remove([In] int Index);
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(-4)]
+        [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.5000.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+        public virtual extern IEnumerator GetEnumerator();
     }
 }
 namespace Outlook
@@ -300,7 +306,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeLibType((short) 0x10), ComVisible(false)]
+    [ComVisible(false)]
     public delegate void FoldersEvents_FolderAddEventHandler([In, MarshalAs(UnmanagedType.Interface)] MAPIFolder Folder);
 }
 namespace Outlook
@@ -308,7 +314,7 @@ namespace Outlook
     using System;
     using System.Runtime.InteropServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void FoldersEvents_FolderChangeEventHandler([In, MarshalAs(UnmanagedType.Interface)] MAPIFolder Folder);
 }
 namespace Outlook
@@ -317,7 +323,7 @@ namespace Outlook
     using System.Runtime.InteropServices;
     using System.Runtime.CompilerServices;
 
-    [ComVisible(false), TypeLibType((short) 0x10)]
+    [ComVisible(false)]
     public delegate void FoldersEvents_FolderRemoveEventHandler();
 }
 namespace Outlook
