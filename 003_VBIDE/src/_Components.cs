@@ -2,7 +2,6 @@ namespace VBIDE
 {
     using System;
     using System.Collections;
-    using System.ComponentModel;
     using System.Reflection;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;

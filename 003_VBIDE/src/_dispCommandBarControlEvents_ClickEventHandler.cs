@@ -3,6 +3,5 @@ namespace VBIDE
     using System.Runtime.InteropServices;
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _dispCommandBarControlEvents_ClickEventHandler([In, MarshalAs(UnmanagedType.IDispatch)] object CommandBarControl, [In] ref bool handled, [In] ref bool CancelDefault);
 }

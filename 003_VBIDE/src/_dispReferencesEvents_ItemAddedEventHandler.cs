@@ -2,7 +2,6 @@ namespace VBIDE
 {
     using System.Runtime.InteropServices;
 
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _dispReferencesEvents_ItemAddedEventHandler([In, MarshalAs(UnmanagedType.Interface)] Reference Reference);
 }
