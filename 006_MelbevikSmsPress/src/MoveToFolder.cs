@@ -17,6 +17,9 @@ namespace Melbevik.SmsPress
 	/// </summary>
 	public class MoveToFolder : System.Windows.Forms.Form
 	{
+		private string selectedFolder = "";
+		private int selectedFolderId = 0;
+
 		private System.Windows.Forms.Label lblFolder;
 		private System.Windows.Forms.TreeView tvFolders;
 		private System.Windows.Forms.Button btnOK;
@@ -138,11 +141,15 @@ namespace Melbevik.SmsPress
 				AddFolder(folders, child, node.Nodes, folderId);
 		}
 
+		/// <summary>
+		/// The chosen folder's name, kept at OK: the tree's selection is not read after the
+		/// dialog's window is gone, as Mono's TreeView then reports the first selection again.
+		/// </summary>
 		public string SelectedFolder
 		{
 			get
 			{
-				return tvFolders.SelectedNode == null ? "" : tvFolders.SelectedNode.Text;
+				return selectedFolder;
 			}
 		}
 
@@ -150,7 +157,7 @@ namespace Melbevik.SmsPress
 		{
 			get
 			{
-				return tvFolders.SelectedNode == null ? 0 : (int)tvFolders.SelectedNode.Tag;
+				return selectedFolderId;
 			}
 		}
 
@@ -161,6 +168,8 @@ namespace Melbevik.SmsPress
 				App.Instance.UserWarning(this, "Please select a folder.");
 				return;
 			}
+			selectedFolder = tvFolders.SelectedNode.Text;
+			selectedFolderId = (int)tvFolders.SelectedNode.Tag;
 			this.DialogResult = DialogResult.OK;
 			this.Close();
 		}

@@ -56,6 +56,7 @@ namespace Melbevik.SmsPress
 		{
 			if( disposing )
 			{
+				FolderTreeView.Dispose();
 				if(components != null)
 					components.Dispose();
 			}
@@ -218,11 +219,20 @@ namespace Melbevik.SmsPress
 				tbFolderName.Focus();
 				return;
 			}
-			if (Activity != "rename" && FolderTreeView.SelectedNode == null)
+			if (Activity != "rename")
 			{
-				App.Instance.UserWarning(this, "Please select the folder to place the new folder in.");
-				FolderTreeView.Focus();
-				return;
+				TreeNode parent = FolderTreeView.SelectedNode;
+				if (parent == null)
+				{
+					App.Instance.UserWarning(this, "Please select the folder to place the new folder in.");
+					FolderTreeView.Focus();
+					return;
+				}
+				// Once its window is gone, as after ShowDialog, Mono's TreeView reports the node
+				// selected before it was first shown; taken off the closing dialog, the tree keeps
+				// its window and the user's choice for the caller.
+				this.Controls.Remove(FolderTreeView);
+				FolderTreeView.SelectedNode = parent;
 			}
 			this.DialogResult = DialogResult.OK;
 			this.Close();
