@@ -11,7 +11,13 @@ namespace SelriNo.beltazo {
 public class SelriNoGateway : System.Web.Services.Protocols.SoapHttpClientProtocol {
     
     public SelriNoGateway() {
-        this.Url = "https://sms-gateway.example/soapservice.php";
+        string urlSetting = System.Configuration.ConfigurationSettings.AppSettings["SelriNo.beltazo.SelriNoGateway"];
+        if ((urlSetting != null)) {
+            this.Url = urlSetting;
+        }
+        else {
+            this.Url = "https://sms-gateway.example/soapservice.php";
+        }
     }
     
     [System.Web.Services.Protocols.SoapRpcMethodAttribute("urn:SelriNo#SendSMS", RequestNamespace="urn:SelriNo", ResponseNamespace="urn:SelriNo")]

@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using SelriNo;
+using Stubs.SelriNoGateway;
+using Xunit;
+
+namespace Tests.Libraries
+{
+    public class SelriNoTests
+    {
+        [Fact]
+        public void SendSmsThenGetLastSmsThroughTheGateway()
+        {
+            int port = FreePort();
+            Gateway gateway = new Gateway(port, "user", "secret", 5);
+            gateway.Start();
+            AppDomain run = RunWithSetting("SelriNo.beltazo.SelriNoGateway", "http://127.0.0.1:" + port + "/soapservice.php", delegate
+            {
+                SMS sms = new SMS();
+                AppDomain.CurrentDomain.SetData("sent", sms.SendSMS("user", "secret", "+4791234567", "Shop", "Hello & bye"));
+                AppDomain.CurrentDomain.SetData("last", sms.GetLastSMS("user", "secret"));
+                AppDomain.CurrentDomain.SetData("balance", sms.GetBalance("user", "secret"));
+            });
+            gateway.Stop();
+            Assert.Equal("OK", run.GetData("sent"));
+            Assert.Equal("+4791234567,Shop,Hello & bye", run.GetData("last"));
+            Assert.Equal("4", run.GetData("balance"));
+            AppDomain.Unload(run);
+        }
+
+        static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        // Runs the code in an application domain whose config holds the one appSetting. Once a SOAP proxy exists, Mono's
+        // System.Web reads appSettings from <ApplicationBase>/<entry assembly>.config, and a domain without an entry
+        // assembly names the file after System.Web itself: so the config is given that name, in a folder of its own.
+        static AppDomain RunWithSetting(string key, string value, CrossAppDomainDelegate code)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            string config = Path.Combine(dir, "System.Web.dll.config");
+            File.WriteAllText(config, "<configuration><appSettings><add key=\"" + key + "\" value=\"" + value + "\" /></appSettings></configuration>");
+            AppDomain domain = AppDomain.CreateDomain(key, null, new AppDomainSetup { ApplicationBase = dir, PrivateBinPath = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            domain.DoCallBack(code);
+            Directory.Delete(dir, true);
+            return domain;
+        }
+    }
+}
