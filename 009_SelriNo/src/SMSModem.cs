@@ -53,9 +53,10 @@ namespace SelriNo
         }
         private bool SendSMSPrivate(string Message,string PhoneNumber, bool DeliveryReport)
         {
-            con.Output("AT+CMGS=154\r\n");
+            string PDU = ConvertSendSMSToPDU(PhoneNumber, Message, DeliveryReport);
+            con.Output("AT+CMGS=" + (PDU.Length / 2 - 1) + "\r\n");
             System.Threading.Thread.Sleep(600);
-            con.Output(ConvertSendSMSToPDU(PhoneNumber, Message, DeliveryReport));
+            con.Output(PDU);
             con.Output("\x001A");                                                            // Sends ctrl+z end of message
             System.Threading.Thread.Sleep(2000);
             bool flag = false;
@@ -377,12 +378,12 @@ namespace SelriNo
             if (octetDCS == "D0")
             {
                 string nasim = string.Empty;
-                for (int i = 0; i < octetNo + 1; i++)
+                for (int i = 0; i < octetNo + octetNo % 2; i++)
                 {
                     nasim += PDU[octetPos + i];
                 }
                 Message = ConvertFromUCS2(nasim);
-                octetPos = octetPos + octetNo + 1;
+                octetPos = octetPos + octetNo + octetNo % 2;
             }
             else
             {
@@ -493,7 +494,7 @@ namespace SelriNo
 
             SMS._Date = Date;
             SMS._Message = ConvertFromUCS2(PhoneNumber);
-            SMS._PhoneNumber =  Message.Trim(new char[] { 'F' });
+            SMS._PhoneNumber = octetDCS == "D0" ? Message : Message.Trim(new char[] { 'F' });
             SMS._Time = Time;
             return SMS;
 
