@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using SelriNo;
+using Stubs.GsmModem;
 using Stubs.SelriNoGateway;
 using Xunit;
 
@@ -28,6 +29,39 @@ namespace Tests.Libraries
             Assert.Equal("+4791234567,Shop,Hello & bye", run.GetData("last"));
             Assert.Equal("4", run.GetData("balance"));
             AppDomain.Unload(run);
+        }
+
+        [Fact]
+        public void SendSmsToATenDigitNumberIsTakenByTheModem()
+        {
+            GsmModem modem = new GsmModem("+4791234567", new string[0]);
+            AppDomain run = RunWithSetting("COM3", modem.Device, delegate
+            {
+                Modem m = new Modem();
+                AppDomain.CurrentDomain.SetData("sent", m.ConnectModem(3, 9600, 8, "N", 1, 500) && m.SendSMS("+4798765432", "Hello", false));
+                m.DisconnectModem();
+            });
+            Assert.Equal(true, run.GetData("sent"));
+            Assert.Equal("+4798765432: Hello", modem.LastSent);
+            AppDomain.Unload(run);
+        }
+
+        [Fact]
+        public void ConvertSendSmsToPduPacksTheText()
+        {
+            Assert.Equal("0011000A9174193254760000AA0AE8329BFD4697D9EC37" + new string('0', 262),
+                new Modem().ConvertSendSMSToPDU("+4791234567", "hellohello", false));
+        }
+
+        [Theory]
+        [InlineData("07917283010010F5040BC87238880900F10000993092516195800AE8329BFD4697D9EC37", "27838890001")]
+        [InlineData("07917283010010F5" + "0410D046F55B4E16D7E773" + "0000993092516195800AE8329BFD4697D9EC37", "Fjordbuss")]
+        public void ConvertRecSmsFromPduReadsSenderDateAndText(string pdu, string sender)
+        {
+            Modem.SMSMessage sms = new Modem().ConvertRecSMSFromPDU(pdu);
+            Assert.Equal(sender, sms._PhoneNumber);
+            Assert.Equal("29/03/99 15:16:59", sms._Date + " " + sms._Time);
+            Assert.Equal("hellohello", sms._Message);
         }
 
         static int FreePort()
