@@ -108,9 +108,10 @@ namespace SmsServer
 			{
 				Reply(context, 200, "text/xml", Manifest());
 			}
-			else if (path == manifestPath.Substring(0, manifestPath.LastIndexOf('/') + 1) + name && File.Exists(Path.Combine(upgradeFolder, name)))
+			else if (path.StartsWith(manifestPath.Substring(0, manifestPath.LastIndexOf('/') + 1))
+				&& File.Exists(Path.Combine(upgradeFolder, Path.GetFileName(Uri.UnescapeDataString(name)))))
 			{
-				Reply(context, 200, "application/octet-stream", File.ReadAllBytes(Path.Combine(upgradeFolder, name)));
+				Reply(context, 200, "application/octet-stream", File.ReadAllBytes(Path.Combine(upgradeFolder, Path.GetFileName(Uri.UnescapeDataString(name)))));
 			}
 			else
 			{
