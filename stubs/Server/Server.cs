@@ -119,7 +119,7 @@ namespace SmsServer
 			}
 		}
 
-		/// <summary>One file element per file of the upgrade folder, with its file version.</summary>
+		/// <summary>One file element per file of the upgrade folder, with its file version (0.0.0.0 when it has none).</summary>
 		private string Manifest()
 		{
 			XmlDocument doc = new XmlDocument();
@@ -131,7 +131,8 @@ namespace SmsServer
 				{
 					XmlElement element = (XmlElement)manifest.AppendChild(doc.CreateElement("file"));
 					element.SetAttribute("name", Path.GetFileName(file));
-					element.SetAttribute("version", FileVersionInfo.GetVersionInfo(file).FileVersion ?? "");
+					string version = FileVersionInfo.GetVersionInfo(file).FileVersion;
+					element.SetAttribute("version", string.IsNullOrEmpty(version) ? "0.0.0.0" : version);
 					element.SetAttribute("url", Uri.EscapeDataString(Path.GetFileName(file)));
 				}
 			}
