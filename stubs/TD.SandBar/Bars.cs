@@ -80,8 +80,6 @@ namespace TD.SandBar
 			SetTextAlign(e.Item);
 			e.Item.ImageScaling = ToolStripItemImageScaling.None;
 			base.OnItemAdded(e);
-			if (Parent != null)
-				Parent.PerformLayout();
 		}
 
 		protected override void SetVisibleCore(bool value)

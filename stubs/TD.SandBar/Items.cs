@@ -168,7 +168,18 @@ namespace TD.SandBar
 		public Shortcut Shortcut
 		{
 			get { return (Shortcut)((ToolStripMenuItem)item).ShortcutKeys; }
-			set { ((ToolStripMenuItem)item).ShortcutKeys = (Keys)value; }
+			set
+			{
+				((ToolStripMenuItem)item).ShortcutKeys = (Keys)value;
+				// Mono's WinForms takes note of a shortcut only as its item joins a strip: join it again.
+				ToolStrip owner = item.Owner;
+				if (owner != null)
+				{
+					int index = owner.Items.IndexOf(item);
+					owner.Items.RemoveAt(index);
+					owner.Items.Insert(index, item);
+				}
+			}
 		}
 
 		internal override void OnClick()
