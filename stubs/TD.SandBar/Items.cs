@@ -130,9 +130,9 @@ namespace TD.SandBar
 		{
 		}
 
-		/// <summary>True when the item can be reached: it and the items above it are enabled and
-		/// visible, and the bar that holds them is shown.</summary>
-		internal bool Reachable()
+		/// <summary>True when the item can be reached in the given window: it and the items above it
+		/// are enabled and visible, and the bar that holds them is shown there.</summary>
+		internal bool Reachable(Control window)
 		{
 			ToolStripItem i = item;
 			while (true)
@@ -141,7 +141,7 @@ namespace TD.SandBar
 				if (owner == null || !owner.Enabled || !owner.Visible)
 					return false;
 				if (i.OwnerItem == null)
-					return i.Owner is ToolBar && i.Owner.Visible;
+					return i.Owner is ToolBar && i.Owner.Visible && i.Owner.TopLevelControl == window;
 				i = i.OwnerItem;
 			}
 		}
@@ -188,22 +188,24 @@ namespace TD.SandBar
 				Activate(this, EventArgs.Empty);
 		}
 
-		internal bool ProcessShortcut(Keys keyData)
+		internal bool ProcessShortcut(Keys keyData, Control window)
 		{
-			if (Shortcut == Shortcut.None || keyData != (Keys)Shortcut || !Reachable())
+			if (Shortcut == Shortcut.None || keyData != (Keys)Shortcut || !Reachable(window))
 				return false;
 			OnClick();
 			return true;
 		}
 	}
 
-	/// <summary>Shows a menu item; its shortcut activates the item only while the item can be reached.</summary>
+	/// <summary>Shows a menu item; its shortcut activates the item only while the item can be reached
+	/// in the window the key was pressed in.</summary>
 	internal class MenuStripItem : ToolStripMenuItem
 	{
 		protected override bool ProcessCmdKey(ref Message m, Keys keyData)
 		{
 			MenuButtonItem owner = Tag as MenuButtonItem;
-			return owner != null && owner.ProcessShortcut(keyData);
+			Control source = Control.FromHandle(m.HWnd);
+			return owner != null && source != null && owner.ProcessShortcut(keyData, source.TopLevelControl);
 		}
 	}
 
