@@ -28,7 +28,7 @@ namespace TD.SandBar
 
 		public ToolBar()
 		{
-			buttons = new ToolbarItemCollection(Items);
+			buttons = new ToolbarItemCollection(this, Items);
 			AutoSize = false;
 			Dock = DockStyle.None;
 			GripStyle = ToolStripGripStyle.Hidden;

@@ -13,6 +13,7 @@ namespace TD.SandBar
 	{
 		internal readonly ToolStripItem item;
 		internal readonly ToolStripSeparator separator = new ToolStripSeparator();
+		internal ItemCollectionBase container;
 		private bool enabled = true;
 		private bool visible = true;
 		private bool beginGroup;
@@ -89,7 +90,7 @@ namespace TD.SandBar
 
 		internal override void OnClick()
 		{
-			ToolBar bar = item.Owner as ToolBar;
+			ToolBar bar = container == null ? null : container.owner as ToolBar;
 			if (bar != null)
 				bar.OnButtonClick(new ToolBarItemEventArgs(this));
 		}
@@ -101,6 +102,7 @@ namespace TD.SandBar
 		{
 		}
 
+		/// <summary>Kept as set: the bar's image list gives its images their size.</summary>
 		public Size IconSize { get; set; }
 	}
 
@@ -118,7 +120,7 @@ namespace TD.SandBar
 
 		internal MenuItemBase() : base(new MenuStripItem())
 		{
-			menuItems = new MenuItemCollection(((ToolStripMenuItem)item).DropDownItems);
+			menuItems = new MenuItemCollection(this, ((ToolStripMenuItem)item).DropDownItems);
 		}
 
 		public MenuItemCollection MenuItems
@@ -134,16 +136,15 @@ namespace TD.SandBar
 		/// are enabled and visible, and the bar that holds them is shown there.</summary>
 		internal bool Reachable(Control window)
 		{
-			ToolStripItem i = item;
-			while (true)
+			ToolbarItemBase i = this;
+			while (i.Enabled && i.Visible && i.container != null)
 			{
-				ToolbarItemBase owner = i.Tag as ToolbarItemBase;
-				if (owner == null || !owner.Enabled || !owner.Visible)
-					return false;
-				if (i.OwnerItem == null)
-					return i.Owner is ToolBar && i.Owner.Visible && i.Owner.TopLevelControl == window;
-				i = i.OwnerItem;
+				ToolBar bar = i.container.owner as ToolBar;
+				if (bar != null)
+					return bar.Visible && bar.TopLevelControl == window;
+				i = (ToolbarItemBase)i.container.owner;
 			}
+			return false;
 		}
 	}
 
@@ -212,16 +213,19 @@ namespace TD.SandBar
 	/// <summary>Items of a bar or menu, kept in step with the ToolStrip items that show them.</summary>
 	public abstract class ItemCollectionBase : CollectionBase
 	{
+		internal readonly object owner;
 		private readonly ToolStripItemCollection shown;
 
-		internal ItemCollectionBase(ToolStripItemCollection shown)
+		internal ItemCollectionBase(object owner, ToolStripItemCollection shown)
 		{
+			this.owner = owner;
 			this.shown = shown;
 		}
 
 		protected override void OnInsertComplete(int index, object value)
 		{
 			ToolbarItemBase i = (ToolbarItemBase)value;
+			i.container = this;
 			shown.Insert(Math.Min(2 * index, shown.Count), i.separator);
 			shown.Insert(Math.Min(2 * index + 1, shown.Count), i.item);
 		}
@@ -229,8 +233,15 @@ namespace TD.SandBar
 		protected override void OnRemoveComplete(int index, object value)
 		{
 			ToolbarItemBase i = (ToolbarItemBase)value;
+			i.container = null;
 			shown.Remove(i.separator);
 			shown.Remove(i.item);
+		}
+
+		protected override void OnClear()
+		{
+			foreach (ToolbarItemBase i in InnerList)
+				i.container = null;
 		}
 
 		protected override void OnClearComplete()
@@ -241,7 +252,7 @@ namespace TD.SandBar
 
 	public class MenuItemCollection : ItemCollectionBase
 	{
-		internal MenuItemCollection(ToolStripItemCollection shown) : base(shown)
+		internal MenuItemCollection(MenuItemBase owner, ToolStripItemCollection shown) : base(owner, shown)
 		{
 		}
 
@@ -264,7 +275,7 @@ namespace TD.SandBar
 
 	public class ToolbarItemCollection : ItemCollectionBase
 	{
-		internal ToolbarItemCollection(ToolStripItemCollection shown) : base(shown)
+		internal ToolbarItemCollection(ToolBar owner, ToolStripItemCollection shown) : base(owner, shown)
 		{
 		}
 
