@@ -7,6 +7,8 @@ namespace Tests.SmsPress
     // These run on the standalone database through DatabaseManager.
     public class DataTests
     {
+        readonly DatabaseManager db = TestDatabase.Open();
+
         [Fact]
         public void SavedPreferencesAreReadBackAtTheNextStart()
         {
@@ -42,15 +44,15 @@ namespace Tests.SmsPress
             Assert.Equal(1, FolderManager.Instance.CreateNewFolder("Test A", drafts));
             Assert.Equal(-1, FolderManager.Instance.CreateNewFolder("Test A", drafts));
             Assert.Equal(1, FolderManager.Instance.CreateNewFolder("Test B", drafts));
-            int a = Convert.ToInt32(DatabaseManager.Instance.ExecuteScalar("select id from t_folder where name='Test A'"));
-            int b = Convert.ToInt32(DatabaseManager.Instance.ExecuteScalar("select id from t_folder where name='Test B'"));
+            int a = Convert.ToInt32(db.ExecuteScalar("select id from t_folder where name='Test A'"));
+            int b = Convert.ToInt32(db.ExecuteScalar("select id from t_folder where name='Test B'"));
 
             Assert.Equal(-1, FolderManager.Instance.RenameFolder(b, "Test A", drafts));
             Assert.Equal(1, FolderManager.Instance.RenameFolder(b, "Test C", drafts));
 
             Assert.Equal(drafts, FolderManager.Instance.DeleteFolder(a));
             Assert.Equal(drafts, FolderManager.Instance.DeleteFolder(b));
-            Assert.Equal(0, Convert.ToInt32(DatabaseManager.Instance.ExecuteScalar("select count(*) from t_folder where name like 'Test %'")));
+            Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("select count(*) from t_folder where name like 'Test %'")));
         }
     }
 }
