@@ -98,8 +98,9 @@ namespace Melbevik.SmsPress
 			WizardPageInfo page = ActivePage;
 
 			backButton.Enabled = index > 0;
-			nextButton.Enabled = index < pages.Count - 1;
-			finishButton.Enabled = index == pages.Count - 1;
+			// Next and Finish share one place: the last page shows Finish.
+			nextButton.Visible = index < pages.Count - 1;
+			finishButton.Visible = index == pages.Count - 1;
 			page.Panel.Visible = true;
 
 			// The wizard may change the instructions and the Back button here.

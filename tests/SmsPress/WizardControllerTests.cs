@@ -59,7 +59,7 @@ namespace Tests.SmsPress
                 Assert.True(wizard.KeyPanel.Visible);
                 Assert.False(wizard.DetailsPanel.Visible);
                 Assert.False(wizard.Back.Enabled);
-                Assert.False(wizard.Finish.Enabled);
+                Assert.False(wizard.Finish.Visible);
 
                 wizard.Controller.OnNext();
                 Assert.Equal("Enter Product Key", wizard.Heading.Text);
@@ -71,8 +71,8 @@ namespace Tests.SmsPress
                 Assert.False(wizard.KeyPanel.Visible);
                 Assert.True(wizard.DetailsPanel.Visible);
                 Assert.True(wizard.Back.Enabled);
-                Assert.False(wizard.Next.Enabled);
-                Assert.True(wizard.Finish.Enabled);
+                Assert.False(wizard.Next.Visible);
+                Assert.True(wizard.Finish.Visible);
 
                 wizard.Controller.OnFinish();
                 Assert.True(wizard.Finished);
