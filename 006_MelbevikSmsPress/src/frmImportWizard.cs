@@ -247,7 +247,7 @@ namespace Melbevik.SmsPress
 			this.cmbColumn.Name = "cmbColumn";
 			this.cmbColumn.Size = new System.Drawing.Size(240, 21);
 			this.cmbColumn.TabIndex = 2;
-			this.cmbColumn.SelectionChangeCommitted += new System.EventHandler(this.cmbColumn_SelectionChangeCommitted);
+			this.cmbColumn.SelectedIndexChanged += new System.EventHandler(this.cmbColumn_SelectedIndexChanged);
 			// 
 			// lblSavedMap
 			// 
@@ -264,7 +264,7 @@ namespace Melbevik.SmsPress
 			this.cmbSavedMap.Name = "cmbSavedMap";
 			this.cmbSavedMap.Size = new System.Drawing.Size(240, 21);
 			this.cmbSavedMap.TabIndex = 4;
-			this.cmbSavedMap.SelectionChangeCommitted += new System.EventHandler(this.cmbSavedMap_SelectionChangeCommitted);
+			this.cmbSavedMap.SelectedIndexChanged += new System.EventHandler(this.cmbSavedMap_SelectedIndexChanged);
 			// 
 			// lblMapName
 			// 
@@ -502,18 +502,18 @@ namespace Melbevik.SmsPress
 				cmbColumn.SelectedItem = lvMap.SelectedItems[0].SubItems[1].Text;
 		}
 
-		private void cmbColumn_SelectionChangeCommitted(object sender, System.EventArgs e)
+		private void cmbColumn_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (lvMap.SelectedItems.Count > 0)
+			if (lvMap.SelectedItems.Count > 0 && cmbColumn.SelectedIndex >= 0)
 				lvMap.SelectedItems[0].SubItems[1].Text = cmbColumn.SelectedItem.ToString();
 		}
 
 		/// <summary>
 		/// Applies a saved matching: each field gets its saved column when the file has it.
 		/// </summary>
-		private void cmbSavedMap_SelectionChangeCommitted(object sender, System.EventArgs e)
+		private void cmbSavedMap_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (cmbSavedMap.SelectedIndex < 0)
+			if (cmbSavedMap.SelectedIndex < 0 || fileData == null)
 				return;
 			IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
 			IDbCommand command = DatabaseManager.Instance.CreateCommand("select dbfieldname, mapfieldname from t_importmapdetail where f_importmapheader_id=@id", connection);
@@ -569,7 +569,6 @@ namespace Melbevik.SmsPress
 				command.ExecuteNonQuery();
 			}
 			DatabaseManager.Instance.CloseDbConnection(connection);
-			LoadSavedMaps();
 		}
 
 		/// <summary>
