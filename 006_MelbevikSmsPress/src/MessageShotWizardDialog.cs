@@ -232,7 +232,7 @@ namespace Melbevik.SmsPress
 			// 
 			// backButton
 			// 
-			this.backButton.Location = new System.Drawing.Point(124, 340);
+			this.backButton.Location = new System.Drawing.Point(205, 340);
 			this.backButton.Name = "backButton";
 			this.backButton.Size = new System.Drawing.Size(75, 24);
 			this.backButton.TabIndex = 5;
@@ -241,7 +241,7 @@ namespace Melbevik.SmsPress
 			// 
 			// nextButton
 			// 
-			this.nextButton.Location = new System.Drawing.Point(205, 340);
+			this.nextButton.Location = new System.Drawing.Point(286, 340);
 			this.nextButton.Name = "nextButton";
 			this.nextButton.Size = new System.Drawing.Size(75, 24);
 			this.nextButton.TabIndex = 6;
