@@ -3729,6 +3729,9 @@ namespace Melbevik.SmsPress
 
         private void SmsPressForm_Closing(object sender, CancelEventArgs e)
         {
+            // Mono's Application.Exit (called below) raises Closing on this form again; .NET's raises only FormClosing
+            if (App.inexit)
+                return;
 
             try
             {
@@ -3741,7 +3744,9 @@ namespace Melbevik.SmsPress
                     ef.Dispose();
                 }
 
-                stateManager.UpdateWindowState();
+                // made on the first Activated, which a display without a window manager never raises
+                if (stateManager != null)
+                    stateManager.UpdateWindowState();
 
                 MessageMTSender.Instance.Terminate();
 
