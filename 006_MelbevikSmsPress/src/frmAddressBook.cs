@@ -3426,7 +3426,8 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		private void frmAddressBook_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			if(this.GetType().Name == "frmAddressBook" )
+			// not as the program exits: Mono's Application.Exit raises Closing here too, once it has closed the main window
+			if(this.GetType().Name == "frmAddressBook" && !App.inexit)
 			{
 				objCTreeView.PopulateTree(App.Instance.SmsPressForm.treeView1);	
 				App.Instance.SmsPressForm.LoadContactNode();
