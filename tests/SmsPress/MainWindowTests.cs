@@ -6,9 +6,9 @@ using Xunit;
 
 namespace Tests.SmsPress
 {
-    // The main window as StartApp opens it, driven through its menu bar and toolbar. A user plays
-    // the dialogs it opens: leaves the activation wizard that Load shows an unactivated user
-    // (answering Yes to "Are you sure?"), and names a new folder.
+    // The main window as the program's start opens it (ProgramStart), driven through its menu bar and
+    // toolbar. A user names the new folder that the menu's shortcut asks for.
+    [Collection("Program")]
     public class MainWindowTests
     {
         const int WM_KEYDOWN = 0x100;
@@ -20,19 +20,6 @@ namespace Tests.SmsPress
                 if (child.Name == name)
                     return child;
                 Control found = Find(child, name);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        static Button Button(Control parent, string text)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is Button && child.Text.Replace("&", "") == text)
-                    return (Button)child;
-                Button found = Button(child, text);
                 if (found != null)
                     return found;
             }
@@ -53,38 +40,25 @@ namespace Tests.SmsPress
             return null;
         }
 
-        [Fact]
-        public void MenuShortcutAndToolbarButtonReachTheirHandlers()
+        // In the program's domain, on its loaded main window.
+        static void Drive(SmsPressForm main)
         {
             string name = "Shortcut " + DateTime.Now.Ticks;
-            List<Form> left = new List<Form>();
             Timer user = new Timer();
             user.Interval = 100;
             user.Tick += delegate
             {
-                List<Form> open = new List<Form>();
                 foreach (Form form in Application.OpenForms)
-                    open.Add(form);
-                foreach (Form form in open)
                 {
                     NewFolder newFolder = form as NewFolder;
                     if (newFolder != null && newFolder.tbFolderName.Text != name)
                     {
                         newFolder.tbFolderName.Text = name;
-                        Button(newFolder, "OK").PerformClick();
+                        newFolder.BeginInvoke((MethodInvoker)ProgramStart.Button(newFolder, "OK").PerformClick);
                     }
-                    else if (form is ProductActivationWizardDialog && !left.Contains(form))
-                    {
-                        left.Add(form);
-                        form.Close();
-                    }
-                    else if (left.Count > 0 && form.Modal && Button(form, "Yes") != null)
-                        Button(form, "Yes").PerformClick();
                 }
             };
             user.Start();
-            SmsPressForm main = new SmsPressForm();
-            main.Show();
 
             // File > New > Folder by its shortcut, Ctrl+Shift+E, pressed in the folder tree on the Inbox
             main.foldersTreeView.SelectedNode = FindFolder(main.foldersTreeView.Nodes, delegate (Folder f) { return f.Type == Folder.FolderType.Inbox; });
@@ -92,17 +66,28 @@ namespace Tests.SmsPress
             Message key = Message.Create(main.foldersTreeView.Handle, WM_KEYDOWN, (IntPtr)(int)(Keys.Control | Keys.Shift | Keys.E), IntPtr.Zero);
             Assert.True(main.foldersTreeView.PreProcessMessage(ref key));
             Assert.NotNull(FindFolder(main.foldersTreeView.Nodes, delegate (Folder f) { return f.Name == name; }));
+            user.Stop();
 
             // the toolbar's Contacts button opens the address book
+            Assert.Null(Common.Addr);
             foreach (ToolStripItem button in ((ToolStrip)Find(main, "mainToolBar")).Items)
                 if (button.Text == "Contacts")
                     button.PerformClick();
             Assert.True(Common.Addr != null && Common.Addr.Visible);
+        }
 
-            user.Stop();
-            Common.Addr.Dispose();
-            MessageMTSender.Instance.Terminate();
-            main.Dispose();
+        [Fact]
+        public void MenuShortcutAndToolbarButtonReachTheirHandlers()
+        {
+            try
+            {
+                ProgramStart.Run(Drive);
+            }
+            finally
+            {
+                // the database stays as its schema made it for the tests after this one
+                TestDatabase.Open().ExecSQLNoRec("delete from t_folder where name like 'Shortcut %'");
+            }
         }
     }
 }

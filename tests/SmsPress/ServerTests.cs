@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -33,23 +32,14 @@ namespace Tests.SmsPress
             Server.Store.DeliverySeconds = 3;
             Server.Start();
 
-            // The program reads some of them through System.Configuration, which in this domain has read the tests'
-            // config file: they join the settings it keeps (Mono's, which it reads again at every look-up).
-            object system = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            KeyValueConfigurationCollection own = ((Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system)).AppSettings.Settings;
-            foreach (string[] setting in new string[][] {
-                new string[] { "PollResourceLocation", Server.Prefix + "SmsPress/Rpc/PollResource.htm" },
-                new string[] { "Rpc\\RootEndpoint", Server.Prefix + "SmsPress/Rpc/" },
-                new string[] { "Rpc\\MessageMtSend\\Endpoint", Server.Prefix + "SmsPress/etxt5/MessageMTSend.aspx" },
-                new string[] { "baseURL", Server.Prefix },
-                new string[] { "baseServiceURL", Server.Prefix + "services/" },
-                new string[] { "UpgradePath", Server.Prefix + "smsupgrade/etxtmanifest.xml" } })
-            {
-                RegistryManager.Instance.writeIntoFile(setting[0], setting[1]);
-                own.Remove(setting[0]);
-                own.Add(setting[0], setting[1]);
-            }
-            RegistryManager.Instance.writeIntoFile("ActivationKey", "");
+            RegistryManager config = RegistryManager.Instance;
+            config.writeIntoFile("PollResourceLocation", Server.Prefix + "SmsPress/Rpc/PollResource.htm");
+            config.writeIntoFile("Rpc\\RootEndpoint", Server.Prefix + "SmsPress/Rpc/");
+            config.writeIntoFile("Rpc\\MessageMtSend\\Endpoint", Server.Prefix + "SmsPress/etxt5/MessageMTSend.aspx");
+            config.writeIntoFile("baseURL", Server.Prefix);
+            config.writeIntoFile("baseServiceURL", Server.Prefix + "services/");
+            config.writeIntoFile("UpgradePath", Server.Prefix + "smsupgrade/etxtmanifest.xml");
+            config.writeIntoFile("ActivationKey", "");
 
             RpcUserCreate create = new RpcUserCreate(null, new InternetConnection(null));
             create.SetInputParameters(UserName, Password, ProductKey);
@@ -77,8 +67,14 @@ namespace Tests.SmsPress
         }
     }
 
+    // One server for the tests of the program: it keeps the address it first polled.
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<ServerFixture>
+    {
+    }
+
     [Collection("Program")]
-    public class ServerTests : IClassFixture<ServerFixture>
+    public class ServerTests
     {
         readonly ServerFixture fixture;
 

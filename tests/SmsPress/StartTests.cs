@@ -9,18 +9,18 @@ using Xunit;
 
 namespace Tests.SmsPress
 {
-    // The program's start as Main runs it once its checks have passed (StartApp, on the test thread),
-    // against the server stand-in, for a product that is not activated. A user leaves the activation
-    // wizard, answers the program's questions, does the test's part once the main window has loaded,
-    // and leaves by File > Exit; the run returns when the program's own exit path has ended it.
+    // The program's start as it runs (Main), against the server stand-in, for a product that is not
+    // activated: in a domain of its own, whose settings are e-txt.exe.config as the program's are. A
+    // user leaves the activation wizard, answers the program's questions, does the test's part once
+    // the main window has loaded, and leaves by File > Exit. The run returns when the program's own
+    // exit path has ended it: its window closed and its worker thread stopped.
     public static class ProgramStart
     {
-        static IEnumerable<Form> OpenForms()
+        static List<Form> OpenForms()
         {
             List<Form> open = new List<Form>();
-            lock (Application.OpenForms)
-                foreach (Form form in Application.OpenForms)
-                    open.Add(form);
+            foreach (Form form in Application.OpenForms)
+                open.Add(form);
             return open;
         }
 
@@ -38,7 +38,7 @@ namespace Tests.SmsPress
         }
 
         // the item of the shown menu bar, as the user finds it
-        public static ToolStripItem MenuItem(Control window, string menu, string item)
+        static ToolStripItem MenuItem(Control window, string menu, string item)
         {
             foreach (Control child in window.Controls)
             {
@@ -55,16 +55,34 @@ namespace Tests.SmsPress
             return null;
         }
 
-        // Runs the program's start; inWindow is called once on the loaded main window, with the
-        // program's message loop running. The user acts after the timer's tick has returned (a tick
-        // that opened a dialog would hold the timer back while the dialog is open).
-        public static SmsPressForm Run(Action<SmsPressForm> inWindow)
+        // inWindow, a static method, runs in the program's domain on its loaded main window, with the
+        // program's message loop running; it hands its findings back through AppDomain.SetData.
+        public static AppDomain Run(Action<SmsPressForm> inWindow)
         {
+            string key = RegistryManager.Instance.GetStringValue("ActivationKey", "", "");
             RegistryManager.Instance.writeIntoFile("ActivationKey", "");
-            App.inexit = false;
-            // the program's folder as e-txt.exe's domain gives it (the test domain's lacks the trailing separator)
-            ixmeVan.AutoUpgrade.etxtAppPath = Path.GetDirectoryName(typeof(SmsPressForm).Assembly.Location) + Path.DirectorySeparatorChar;
-            Exception failed = null;
+            string dir = Path.GetDirectoryName(typeof(SmsPressForm).Assembly.Location) + Path.DirectorySeparatorChar;
+            AppDomain program = AppDomain.CreateDomain("e-txt", null, new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = Path.Combine(dir, "e-txt.exe.config") });
+            program.SetData("inWindow", inWindow);
+            try
+            {
+                program.DoCallBack(Start);
+            }
+            finally
+            {
+                RegistryManager.Instance.writeIntoFile("ActivationKey", key);
+            }
+            if (program.GetData("failed") != null)
+                throw new Exception((string)program.GetData("failed"));
+            return program;
+        }
+
+        // In the program's domain. The user acts after the timer's tick has returned (a tick that
+        // opened a dialog would hold the timer back while the dialog is open).
+        static void Start()
+        {
+            Action<SmsPressForm> inWindow = (Action<SmsPressForm>)AppDomain.CurrentDomain.GetData("inWindow");
+            string failed = null;
             bool leftWizard = false, askedHttps = false, done = false;
             List<Form> answered = new List<Form>();
             DateTime until = DateTime.Now.AddMinutes(1);
@@ -76,15 +94,12 @@ namespace Tests.SmsPress
                 {
                     if (answered.Contains(form) || !form.IsHandleCreated)
                         continue;
+                    answered.Add(form);
                     if (form is ProductActivationWizardDialog)
-                    {
-                        answered.Add(form);
                         form.BeginInvoke((MethodInvoker)form.Close);
-                    }
                     else if (form.GetType().Name == "MessageBoxForm" && Button(form, "Yes") != null)
                     {
                         // "Are you sure you want to leave the Wizard?", then the offer to switch from https to http
-                        answered.Add(form);
                         askedHttps = leftWizard;
                         leftWizard = true;
                         form.BeginInvoke((MethodInvoker)Button(form, "Yes").PerformClick);
@@ -92,20 +107,21 @@ namespace Tests.SmsPress
                     else if (form.GetType().Name == "MessageBoxForm")
                     {
                         // no other message is expected on the way
-                        answered.Add(form);
-                        failed = failed ?? new Exception("Message: " + form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+                        failed = failed ?? "Message: " + form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                         form.BeginInvoke((MethodInvoker)Button(form, "OK").PerformClick);
                     }
+                    else
+                        answered.Remove(form);
                 }
                 SmsPressForm main = App.Instance.SmsPressForm;
                 if (DateTime.Now > until)
                 {
-                    // the start did not come as far as the user's part: leave it (the test fails)
+                    // the program did not come as far as the user's part, or did not end: leave it (the test fails)
                     until = DateTime.MaxValue;
-                    failed = failed ?? new TimeoutException("leftWizard " + leftWizard + ", askedHttps " + askedHttps + ", done " + done);
+                    failed = failed ?? "Timed out: leftWizard " + leftWizard + ", askedHttps " + askedHttps + ", done " + done;
                     Application.Exit();
                 }
-                if (!done && askedHttps && main != null && main.Visible)
+                if (!done && askedHttps && main != null && main.Visible && OpenForms().TrueForAll(delegate (Form f) { return f == main || !f.Visible; }))
                 {
                     done = true;
                     main.BeginInvoke((MethodInvoker)delegate
@@ -113,66 +129,44 @@ namespace Tests.SmsPress
                         try
                         {
                             inWindow(main);
-                            MenuItem(main, "File", "Exit").PerformClick();
                         }
                         catch (Exception e)
                         {
-                            failed = e;
+                            failed = e.ToString();
                         }
+                        MenuItem(main, "File", "Exit").PerformClick();
                     });
                 }
             };
             user.Start();
-            try
-            {
-                typeof(SmsPressForm).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-            }
-            finally
-            {
-                user.Stop();
-                user.Dispose();
-            }
-            if (failed != null)
-                throw failed;
-            return App.Instance.SmsPressForm;
+            typeof(SmsPressForm).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            user.Stop();
+            Thread worker = (Thread)typeof(MessageMTSender).GetField("senderThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MessageMTSender.Instance);
+            if (failed == null && (!App.Instance.SmsPressForm.IsDisposed || worker.IsAlive))
+                failed = "The program did not end: window disposed " + App.Instance.SmsPressForm.IsDisposed + ", worker alive " + worker.IsAlive;
+            AppDomain.CurrentDomain.SetData("failed", failed);
         }
     }
 
     [Collection("Program")]
-    public class StartTests : IClassFixture<ServerFixture>
+    public class StartTests
     {
-        readonly ServerFixture fixture;
-
-        public StartTests(ServerFixture fixture)
+        static void ReadTree(SmsPressForm window)
         {
-            this.fixture = fixture;
-        }
-
-        static List<string> Texts(TreeNodeCollection nodes)
-        {
-            List<string> texts = new List<string>();
-            foreach (TreeNode node in nodes)
-                texts.Add(node.Text);
-            return texts;
+            List<string> folders = new List<string>();
+            foreach (TreeNode node in window.foldersTreeView.Nodes[0].Nodes[1].Nodes)
+                folders.Add(((FolderTreeNode)node).Folder.Name);
+            AppDomain.CurrentDomain.SetData("folders", string.Join(",", folders.ToArray()));
+            AppDomain.CurrentDomain.SetData("contacts", window.ContactNode == null ? null : window.ContactNode.Text);
         }
 
         [Fact]
         public void StartShowsTheMainWindowWithTheFoldersFromTheDatabaseAndTheContactsNode()
         {
-            List<string> folders = null;
-            TreeNode contacts = null;
-            SmsPressForm main = ProgramStart.Run(delegate (SmsPressForm window)
-            {
-                TreeNode root = window.foldersTreeView.Nodes[0];
-                folders = Texts(root.Nodes[1].Nodes);
-                contacts = window.ContactNode;
-            });
+            AppDomain program = ProgramStart.Run(ReadTree);
 
-            Assert.Equal(new[] { "Deleted Items", "Drafts", "Outbox", "Sent Items", "Inbox" }, folders.ToArray());
-            Assert.NotNull(contacts);
-            Assert.True(main.IsDisposed);
-            Thread worker = (Thread)typeof(MessageMTSender).GetField("senderThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MessageMTSender.Instance);
-            Assert.False(worker.IsAlive);
+            Assert.Equal("Deleted Items,Drafts,Outbox,Sent Items,Inbox", program.GetData("folders"));
+            Assert.StartsWith("General Contacts", (string)program.GetData("contacts"));
         }
     }
 }

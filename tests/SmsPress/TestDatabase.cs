@@ -6,7 +6,8 @@ namespace Tests.SmsPress
 {
 	/// <summary>
 	/// Sets up the program's settings file beside e-txt.exe (RelativePath names a database of its own
-	/// for the tests) and removes that database, so that DatabaseManager makes it from Data/schema.sql.
+	/// for the tests; the provider is the Jet stand-in, as the start command sets it) and removes that
+	/// database, so that DatabaseManager makes it from Data/schema.sql.
 	/// This has to happen before anything touches DatabaseManager.
 	/// </summary>
 	public static class TestDatabase
@@ -22,7 +23,9 @@ namespace Tests.SmsPress
 					string dir = Path.GetDirectoryName(typeof(DatabaseManager).Assembly.Location);
 					File.WriteAllText(Path.Combine(dir, "e-txt.exe.config"),
 						"<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <appSettings>\n" +
-						"    <add key=\"RelativePath\" value=\"Data\\test.spd\" />\n  </appSettings>\n</configuration>\n");
+						"    <add key=\"RelativePath\" value=\"Data\\test.spd\" />\n    <add key=\"DBProvider\" value=\"Jet.Sqlite\" />\n  </appSettings>\n" +
+						"  <system.data>\n    <DbProviderFactories>\n      <add name=\"Jet stand-in\" invariant=\"Jet.Sqlite\" description=\"Jet SQL over SQLite (stubs/Jet)\" type=\"Jet.JetProviderFactory, Jet\" />\n" +
+						"    </DbProviderFactories>\n  </system.data>\n</configuration>\n");
 					foreach (string file in Directory.GetFiles(Path.Combine(dir, "Data"), "test.spd*"))
 						File.Delete(file);
 					prepared = true;
