@@ -30,4 +30,6 @@ server_pid=$!
 trap 'kill $server_pid 2>/dev/null' EXIT
 cd run/program
 export MONO_IOMAP=all
-if [[ -n ${DISPLAY:-} ]]; then mono e-txt.exe; else xvfb-run -a mono e-txt.exe; fi
+# An upgrade starts the new e-txt.exe (by its full path) as the old one ends: the server stays while it runs.
+run='mono e-txt.exe; sleep 1; while pgrep -f "$PWD/e-txt.exe" > /dev/null; do sleep 1; done'
+if [[ -n ${DISPLAY:-} ]]; then bash -c "$run"; else xvfb-run -a bash -c "$run"; fi
