@@ -158,6 +158,13 @@ namespace Tests.SmsPress
                 folders.Add(((FolderTreeNode)node).Folder.Name);
             AppDomain.CurrentDomain.SetData("folders", string.Join(",", folders.ToArray()));
             AppDomain.CurrentDomain.SetData("contacts", window.ContactNode == null ? null : window.ContactNode.Text);
+            // as the program reloads it once contacts change: in place of the one there
+            window.LoadContactNode();
+            int shown = 0;
+            foreach (TreeNode node in window.foldersTreeView.Nodes[0].Nodes)
+                if (node.Text.StartsWith("General Contacts"))
+                    shown++;
+            AppDomain.CurrentDomain.SetData("contactNodes", shown);
         }
 
         [Fact]
@@ -167,6 +174,7 @@ namespace Tests.SmsPress
 
             Assert.Equal("Deleted Items,Drafts,Outbox,Sent Items,Inbox", program.GetData("folders"));
             Assert.StartsWith("General Contacts", (string)program.GetData("contacts"));
+            Assert.Equal(1, program.GetData("contactNodes"));
         }
     }
 }
