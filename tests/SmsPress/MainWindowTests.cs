@@ -48,7 +48,7 @@ namespace Tests.SmsPress
             user.Interval = 100;
             user.Tick += delegate
             {
-                foreach (Form form in Application.OpenForms)
+                foreach (Form form in ProgramStart.OpenForms())
                 {
                     NewFolder newFolder = form as NewFolder;
                     if (newFolder != null && newFolder.tbFolderName.Text != name)

@@ -16,7 +16,7 @@ namespace Tests.SmsPress
     // exit path has ended it: its window closed and its worker thread stopped.
     public static class ProgramStart
     {
-        static List<Form> OpenForms()
+        public static List<Form> OpenForms()
         {
             List<Form> open = new List<Form>();
             foreach (Form form in Application.OpenForms)
@@ -35,6 +35,12 @@ namespace Tests.SmsPress
                     return found;
             }
             return null;
+        }
+
+        // what a message box says
+        static string Text(Form box)
+        {
+            return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
         }
 
         // the item of the shown menu bar, as the user finds it
@@ -59,11 +65,18 @@ namespace Tests.SmsPress
         // program's message loop running; it hands its findings back through AppDomain.SetData.
         public static AppDomain Run(Action<SmsPressForm> inWindow)
         {
+            return Run(inWindow, "");
+        }
+
+        // The same with the stored activation key the program starts with.
+        public static AppDomain Run(Action<SmsPressForm> inWindow, string activationKey)
+        {
             string key = RegistryManager.Instance.GetStringValue("ActivationKey", "", "");
-            RegistryManager.Instance.writeIntoFile("ActivationKey", "");
+            RegistryManager.Instance.writeIntoFile("ActivationKey", activationKey);
             string dir = Path.GetDirectoryName(typeof(SmsPressForm).Assembly.Location) + Path.DirectorySeparatorChar;
             AppDomain program = AppDomain.CreateDomain("e-txt", null, new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = Path.Combine(dir, "e-txt.exe.config") });
             program.SetData("inWindow", inWindow);
+            program.SetData("askedHttps", activationKey != "");
             try
             {
                 program.DoCallBack(Start);
@@ -83,31 +96,35 @@ namespace Tests.SmsPress
         {
             Action<SmsPressForm> inWindow = (Action<SmsPressForm>)AppDomain.CurrentDomain.GetData("inWindow");
             string failed = null;
-            bool leftWizard = false, askedHttps = false, done = false;
+            // the https probe's question comes surely on the wizard's way; after it the user acts
+            bool askedHttps = (bool)AppDomain.CurrentDomain.GetData("askedHttps"), done = false, leaving = false;
+            int ticks = 0;
             List<Form> answered = new List<Form>();
             DateTime until = DateTime.Now.AddMinutes(1);
             System.Windows.Forms.Timer user = new System.Windows.Forms.Timer();
             user.Interval = 100;
             user.Tick += delegate
             {
+                // a message box of a background thread may miss its first answer: it is answered again
+                if (++ticks % 50 == 0)
+                    answered.RemoveAll(delegate (Form f) { return f.GetType().Name == "MessageBoxForm"; });
                 foreach (Form form in OpenForms())
                 {
-                    if (answered.Contains(form) || !form.IsHandleCreated)
+                    if (answered.Contains(form) || !form.IsHandleCreated || !form.Visible)
                         continue;
                     answered.Add(form);
                     if (form is ProductActivationWizardDialog)
                         form.BeginInvoke((MethodInvoker)form.Close);
                     else if (form.GetType().Name == "MessageBoxForm" && Button(form, "Yes") != null)
                     {
-                        // "Are you sure you want to leave the Wizard?", then the offer to switch from https to http
-                        askedHttps = leftWizard;
-                        leftWizard = true;
+                        // "Are you sure you want to leave the Wizard?", the offer to switch from https to http
+                        askedHttps |= Text(form).Contains("Secure Channel");
                         form.BeginInvoke((MethodInvoker)Button(form, "Yes").PerformClick);
                     }
                     else if (form.GetType().Name == "MessageBoxForm")
                     {
                         // no other message is expected on the way
-                        failed = failed ?? "Message: " + form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                        failed = failed ?? "Message: " + Text(form);
                         form.BeginInvoke((MethodInvoker)Button(form, "OK").PerformClick);
                     }
                     else
@@ -118,11 +135,14 @@ namespace Tests.SmsPress
                 {
                     // the program did not come as far as the user's part, or did not end: leave it (the test fails)
                     until = DateTime.MaxValue;
-                    failed = failed ?? "Timed out: leftWizard " + leftWizard + ", askedHttps " + askedHttps + ", done " + done;
+                    failed = failed ?? "Timed out: done " + done + ", open:";
+                    foreach (Form form in OpenForms())
+                        failed += " " + form.GetType().Name + (form.Visible ? "" : " (hidden)") + (form.GetType().Name == "MessageBoxForm" ? "[" + Text(form) + "]" + answered.Contains(form) : "");
                     Application.Exit();
                 }
                 if (!done && askedHttps && main != null && main.Visible && OpenForms().TrueForAll(delegate (Form f) { return f == main || !f.Visible; }))
                 {
+                    // the window has loaded: the test's part, then File > Exit
                     done = true;
                     main.BeginInvoke((MethodInvoker)delegate
                     {
@@ -134,9 +154,13 @@ namespace Tests.SmsPress
                         {
                             failed = e.ToString();
                         }
+                        leaving = true;
                         MenuItem(main, "File", "Exit").PerformClick();
                     });
                 }
+                // again should a question of the program's (the https probe's, in the background) have held it off
+                if (leaving && ticks % 50 == 0 && !main.IsDisposed && main.Enabled && !OpenForms().Exists(delegate (Form f) { return f.GetType().Name == "MessageBoxForm"; }))
+                    main.BeginInvoke((MethodInvoker)MenuItem(main, "File", "Exit").PerformClick);
             };
             user.Start();
             typeof(SmsPressForm).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
@@ -175,6 +199,32 @@ namespace Tests.SmsPress
             Assert.Equal("Deleted Items,Drafts,Outbox,Sent Items,Inbox", program.GetData("folders"));
             Assert.StartsWith("General Contacts", (string)program.GetData("contacts"));
             Assert.Equal(1, program.GetData("contactNodes"));
+        }
+
+        static void ReadKey(SmsPressForm window)
+        {
+            AppDomain.CurrentDomain.SetData("key", RegistryManager.Instance.GetStringValue("ActivationKey", "", ""));
+            AppDomain.CurrentDomain.SetData("activated", App.Instance.User.IsProductActivated);
+        }
+
+        [Fact]
+        public void AStoredUserTheServerDoesNotKnowIsDeactivatedAtTheStart()
+        {
+            AppDomain program = ProgramStart.Run(ReadKey, Common.EncodeActivationKey(ServerFixture.ProductKey, "nobody01", "secret01", "No", "Body", ""));
+
+            Assert.Equal("", program.GetData("key"));
+            Assert.Equal(false, program.GetData("activated"));
+        }
+
+        [Fact]
+        public void AnActivatedStartKeepsTheUserAndTakesTheServersStamps()
+        {
+            string key = Common.EncodeActivationKey(ServerFixture.ProductKey, ServerFixture.UserName, ServerFixture.Password, "Test", "User", "");
+            AppDomain program = ProgramStart.Run(ReadKey, key);
+
+            Assert.Equal(key, program.GetData("key"));
+            Assert.Equal(true, program.GetData("activated"));
+            Assert.Equal("1", DatabaseManager.Instance.ExecuteScalar("select timestamp_value from t_timestamp where timestamp_name='countrycode'"));
         }
     }
 }
