@@ -2395,7 +2395,8 @@ namespace Melbevik.SmsPress
             {
                 if (this.foldersTreeView.SelectedNode != null && this.foldersTreeView.SelectedNode.GetType().Name != "FolderTreeNode" && this.foldersTreeView.SelectedNode.GetType().Name != "StatusNode" && this.foldersTreeView.SelectedNode != null)
                     contactnode = this.foldersTreeView.SelectedNode.Tag.ToString().Trim();
-                this.foldersTreeView.Nodes.Remove(ContactNode);
+                // from the node it hangs under (Mono's TreeNodeCollection.Remove removes only its own nodes; .NET's any)
+                ContactNode.Remove();
             }
             ContactNode = (System.Windows.Forms.TreeNode)(this.treeView1.Nodes[0].Clone());
             ContactNode.ImageIndex = 7;
@@ -3729,6 +3730,9 @@ namespace Melbevik.SmsPress
 
         private void SmsPressForm_Closing(object sender, CancelEventArgs e)
         {
+            // Mono's Application.Exit (called below) raises Closing on this form again; .NET's raises only FormClosing
+            if (App.inexit)
+                return;
 
             try
             {
@@ -3741,7 +3745,9 @@ namespace Melbevik.SmsPress
                     ef.Dispose();
                 }
 
-                stateManager.UpdateWindowState();
+                // made on the first Activated, which a display without a window manager never raises
+                if (stateManager != null)
+                    stateManager.UpdateWindowState();
 
                 MessageMTSender.Instance.Terminate();
 

@@ -23,6 +23,7 @@ namespace Tests.SmsPress
 
         public ServerFixture()
         {
+            TestDatabase.Open();
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -66,8 +67,14 @@ namespace Tests.SmsPress
         }
     }
 
+    // One server for the tests of the program: it keeps the address it first polled.
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<ServerFixture>
+    {
+    }
+
     [Collection("Program")]
-    public class ServerTests : IClassFixture<ServerFixture>
+    public class ServerTests
     {
         readonly ServerFixture fixture;
 
