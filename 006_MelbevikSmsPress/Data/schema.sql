@@ -1,7 +1,7 @@
 -- The standalone (Access) database of e-txt at version 5.0.0: the tables, columns and rows that
 -- DatabaseInstall.cs and the VersionUpdaterFor_* classes give, in the column order their updates
 -- leave. OledbDataFactory runs it, one statement per ';', when the file at RelativePath is missing.
--- t_groupcontacts.deleted and t_rule.f_user_id are read by the program and created here.
+-- t_rule.f_user_id is read by the program and created here.
 
 create table t_abbreviation(abbreviation_id integer primary key autoincrement, replaceword varchar(255) collate nocase, withword varchar(50) collate nocase);
 create table t_action(id integer primary key autoincrement, action varchar(50) collate nocase not null, display_name varchar(255) collate nocase, default_text varchar(255) collate nocase, action_pattern varchar(50) collate nocase, run_at_server bit not null default 0);
@@ -15,7 +15,7 @@ create table t_folder(id integer primary key autoincrement, f_folder_type_id int
 create table t_folder_type(id int primary key, name varchar(15) collate nocase not null);
 create table t_from(from_id integer primary key autoincrement, smsfrom varchar(16) collate nocase, ismobile bit, isdirty bit default 0);
 create table t_group(group_id integer primary key autoincrement, parentgroup_id int, groupname varchar(50) collate nocase, deleted bit default 0, created datetime default (datetime('now','localtime')), modified datetime default (datetime('now','localtime')), LastUpdateTime timestamp);
-create table t_groupcontacts(groupcontact_id integer primary key autoincrement, group_id int, contact_id int, deleted bit not null default 0);
+create table t_groupcontacts(groupcontact_id integer primary key autoincrement, group_id int, contact_id int);
 create table t_message_mt(id integer primary key autoincrement, f_folder_id int not null, f_message_mt_status_id int, sms_type_id int not null, sms_class tinyint, originator varchar(16) collate nocase not null, content memo collate nocase not null, deliver_after datetime, sent datetime, send_failure_description varchar(255) collate nocase, created datetime not null default (datetime('now','localtime')), modified datetime not null default (datetime('now','localtime')), deleted bit not null default 0, f_sms_direction_id int default 0, server_msg_id int default 0, sender_option varchar(50) collate nocase, messageguid varchar(100) collate nocase default '-1', recepients_name memo collate nocase, LastUpdateTime timestamp, validity_period int default 0, transaction_id int default 0, sendemail tinyint default 0, status_updated_from_server tinyint default 0);
 create table t_message_mt_recipient(f_message_mt_id int, f_recipient_id int, f_recipient_type_id int, msg_recip_id integer primary key autoincrement);
 create table t_message_mt_status(id int primary key, name varchar(15) collate nocase not null);
