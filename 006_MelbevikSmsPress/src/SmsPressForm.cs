@@ -2395,7 +2395,7 @@ namespace Melbevik.SmsPress
             {
                 if (this.foldersTreeView.SelectedNode != null && this.foldersTreeView.SelectedNode.GetType().Name != "FolderTreeNode" && this.foldersTreeView.SelectedNode.GetType().Name != "StatusNode" && this.foldersTreeView.SelectedNode != null)
                     contactnode = this.foldersTreeView.SelectedNode.Tag.ToString().Trim();
-                this.foldersTreeView.Nodes.Remove(ContactNode);
+                ContactNode.Remove();
             }
             ContactNode = (System.Windows.Forms.TreeNode)(this.treeView1.Nodes[0].Clone());
             ContactNode.ImageIndex = 7;

@@ -2121,7 +2121,7 @@ namespace Melbevik.SmsPress
 						// this is the plain address book.
 						DistributionRecipient distRecipient = new DistributionRecipient(int.Parse(tv.SelectedNode.Tag.ToString()));
 						distRecipient.Delete();
-						tv.Nodes.Remove( tv.SelectedNode );
+						tv.SelectedNode.Remove();
 						tv.Refresh();
 						App.Instance.UserInfo(this, "Group Deleted successfully.");
 						distRecipient = null;
