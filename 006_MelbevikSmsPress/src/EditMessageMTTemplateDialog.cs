@@ -1193,7 +1193,9 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		private void templateNameComboBox_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			this.OnMessageMTTemplateSelected();
+			// Mono also raises this when the selected entry is removed (OnEdit, OnDelete).
+			if (this.templateNameComboBox.SelectedIndex != -1)
+				this.OnMessageMTTemplateSelected();
 		}
 
 		private void closeButton_Click(object sender, EventArgs e)
