@@ -168,6 +168,16 @@ namespace Melbevik.SmsPress
 			}
 		}
 
+		/// <summary>
+		/// Shows the current page again once its callers have deleted rows through DeleteItem, so
+		/// that rows of the pages after it move up.
+		/// </summary>
+		public override void Refresh()
+		{
+			ShowPage();
+			base.Refresh();
+		}
+
 		private int PageCount
 		{
 			get
