@@ -2395,6 +2395,7 @@ namespace Melbevik.SmsPress
             {
                 if (this.foldersTreeView.SelectedNode != null && this.foldersTreeView.SelectedNode.GetType().Name != "FolderTreeNode" && this.foldersTreeView.SelectedNode.GetType().Name != "StatusNode" && this.foldersTreeView.SelectedNode != null)
                     contactnode = this.foldersTreeView.SelectedNode.Tag.ToString().Trim();
+                // from the node it hangs under (Mono's TreeNodeCollection.Remove removes only its own nodes; .NET's any)
                 ContactNode.Remove();
             }
             ContactNode = (System.Windows.Forms.TreeNode)(this.treeView1.Nodes[0].Clone());
