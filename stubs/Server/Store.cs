@@ -44,8 +44,9 @@ namespace SmsServer
 		public static readonly DataTable MarketSectors = Table("MarketSector", "id,name", "1", "Retail", "2", "Education", "3", "Health", "4", "Public sector", "5", "Other");
 		public static readonly DataTable PurchaseChannels = Table("PurchaseChannel", "id,name", "1", "Web site", "2", "Reseller", "3", "Telephone");
 		public static readonly DataTable Bundles = Table("Bundle", "Name,Quantity:Int32,Code,Amount",
-			"100 SMS credits", 100, "SMS100", "8.00", "500 SMS credits", 500, "SMS500", "35.00", "1000 SMS credits", 1000, "SMS1000", "65.00");
-		public static readonly DataTable Currencies = Table("Table", "ID:Int32,CURRENCY,CONVERSION", 1, "GB Pounds", "1", 2, "Euro", "1.15", 3, "US Dollars", "1.25");
+			"100 SMS credits", 100, "SMS100", "0.08", "500 SMS credits", 500, "SMS500", "0.07", "1000 SMS credits", 1000, "SMS1000", "0.065");
+		public static readonly DataTable Currencies = Table("Table", "ID:Int32,CURRENCY,CONVERSION,DECIMALCURRENCY,DECIMALDIVIDOR:Int32",
+			1, "GB Pounds", "1", "pence", 100, 2, "Euro", "1.15", "cent", 100, 3, "US Dollars", "1.25", "cents", 100);
 		public static readonly DataTable Plans = Table("Table", "BillingProductId:Int32,title,AccountType,Description,SetupFee,Monthly_Rent,vat_SetupFee,vat_Monthly_Rent",
 			1, "Shared inbound number", "SHA", "Messages starting with your keyword, sent to a shared number", "0.00", "11.75", "0.00", "1.75",
 			2, "Dedicated inbound number", "DED", "A number of your own for all your messages", "117.50", "58.75", "17.50", "8.75");
