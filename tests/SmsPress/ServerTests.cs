@@ -23,6 +23,7 @@ namespace Tests.SmsPress
 
         public ServerFixture()
         {
+            TestDatabase.Open();
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -50,7 +51,7 @@ namespace Tests.SmsPress
         // The main window as the program's start makes it: App, folders, merge fields, preferences.
         public SmsPressForm MainWindow()
         {
-            if (App.Instance.SmsPressForm == null)
+            if (App.Instance.SmsPressForm == null || App.Instance.SmsPressForm.IsDisposed)
             {
                 new SmsPressForm();
                 FolderManager.Instance.LoadAllFolders();
@@ -66,8 +67,14 @@ namespace Tests.SmsPress
         }
     }
 
+    // One server for the tests that use it: the program keeps the probe's address once read.
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<ServerFixture>
+    {
+    }
+
     [Collection("Program")]
-    public class ServerTests : IClassFixture<ServerFixture>
+    public class ServerTests
     {
         readonly ServerFixture fixture;
 
