@@ -51,7 +51,7 @@ namespace Tests.SmsPress
         // The main window as the program's start makes it: App, folders, merge fields, preferences.
         public SmsPressForm MainWindow()
         {
-            if (App.Instance.SmsPressForm == null)
+            if (App.Instance.SmsPressForm == null || App.Instance.SmsPressForm.IsDisposed)
             {
                 new SmsPressForm();
                 FolderManager.Instance.LoadAllFolders();
