@@ -276,9 +276,9 @@ namespace Melbevik.SmsPress
 					Thread.Sleep(1000);
 					if ((IsStopped == false)&&(messageFailedReceive == false) && (msgFailedResult == false) && (failed == false)&& (failed == false)
 						&& IsSenderFormValid)	
-						senderForm.Hide();
-					else
-						ShowSenderForm();
+						senderForm.Invoke(new MethodInvoker(senderForm.Hide));
+					else if (IsSenderFormValid)
+						senderForm.Invoke(new MethodInvoker(ShowSenderForm));
 	             
 				}
 				catch(ThreadInterruptedException)
