@@ -3221,6 +3221,7 @@ namespace Melbevik.SmsPress
 
             #region Save Template And Delete
             App.Pref.SavePreferences(frmPreference); 
+            From.SaveSenderNames(frmPreference.ObjFrom.FromDataSet);
 
             #endregion
             #region SetPreference
