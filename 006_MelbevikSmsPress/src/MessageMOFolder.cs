@@ -17,6 +17,9 @@ namespace Melbevik.SmsPress
 		#region Open and Save
 		public override void LoadDocuments(ListView listView)
 		{
+			// no layout while the columns go in: under Mono each one lays the list out, and its Layout
+			// handler would give the first column all the width and the others none
+			listView.SuspendLayout();
 			listView.Clear();
 			AddListViewColumnHeaders(listView);
 
@@ -52,6 +55,7 @@ namespace Melbevik.SmsPress
 			AddListViewColumnHeaders(listView);
 			ListViewItem[] liArray = (ListViewItem[])items.ToArray(new ListViewItem().GetType());
 			listView.Items.AddRange(liArray);
+			listView.ResumeLayout();
 			OnFolderDocumentCountChanged(listView);
 		}
 

@@ -18,6 +18,9 @@ namespace Melbevik.SmsPress
 		#region Open and Save
 		public override void LoadDocuments(ListView listView)
 		{
+			// no layout while the columns go in: under Mono each one lays the list out, and its Layout
+			// handler would give the first column all the width and the others none
+			listView.SuspendLayout();
 			listView.Clear();
 			AddListViewColumnHeaders(listView);
 
@@ -53,6 +56,7 @@ namespace Melbevik.SmsPress
 			DatabaseManager.Instance.CloseDbConnection(connection);
 			ListViewItem[] liArray = (ListViewItem[])items.ToArray(new ListViewItem().GetType());
 			listView.Items.AddRange(liArray);
+			listView.ResumeLayout();
 			OnFolderDocumentCountChanged(listView);
 		}
 
