@@ -199,6 +199,11 @@ namespace Melbevik.SmsPress
 			this.lblStatus.Text = "Messages with delivery status '" + statustext + "' in last ";
 			strquery = this.PrepareSelectQuery(statusid);
 			DataTable dt = DatabaseManager.Instance.ExecTable(strquery);
+			// the standalone query of the delivered messages names no contact: their rows show the
+			// message's recipients alone
+			foreach (string column in new string[] { "msisdn", "first_name", "last_name" })
+				if (!dt.Columns.Contains(column))
+					dt.Columns.Add(column);
 			lstMsgStatus.SuspendLayout();
 			lstMsgStatus.BeginUpdate();
 			lstMsgStatus.Items.Clear();
