@@ -39,6 +39,10 @@ namespace Jet
 					t[i] = "'" + s.Substring(1, s.Length - 2).Replace("\"\"", "\"").Replace("'", "''") + "'";
 				else if (l == "isnull" && Next(t, i) >= 0 && t[Next(t, i)] == "(")
 					t[i] = "jet_isnull";
+				// Jet's memo is text, where SQLite would make a column of that type numeric and turn a
+				// text of digits into a number.
+				else if ((verb == "create" || verb == "alter") && l == "memo")
+					t[i] = "longtext";
 				// Jet stores a date written as text in the machine's format as a date.
 				else if ((verb == "insert" || verb == "update") && localDate.IsMatch(s))
 					t[i] = "'" + ToDate(s.Trim('\'')).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'";
