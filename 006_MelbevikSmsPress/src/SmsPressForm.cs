@@ -3692,7 +3692,7 @@ namespace Melbevik.SmsPress
                 if (App.Instance.UserYesNo(this, "Are you sure you want to delete the " + this.foldersTreeView.SelectedNode.Text +" . All messages within this folder will also be deleted.") == DialogResult.Yes)
 				{
                     int parentid = FolderManager.Instance.DeleteFolder(ftn.Folder.ID);
-					this.foldersTreeView.Nodes.Remove(ftn);
+					ftn.Remove();
 				}
 		}
       
