@@ -133,7 +133,7 @@ namespace Melbevik.SmsPress
 			{
                 strSql = "select count(id) as con_count from t_contact inner join t_groupcontacts";
                 strSql += " on t_contact.id=t_groupcontacts.contact_id";
-                strSql += " where group_id=" + gr_id + " and t_contact.deleted=0";	
+                strSql += " where group_id=" + gr_id + " and deleted=0";	
 			}
 			
 			cmd.CommandText=strSql;
