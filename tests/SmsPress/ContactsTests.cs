@@ -111,7 +111,11 @@ namespace Tests.SmsPress
                 App.Instance.User = new User();
             }
             if (App.Instance.SmsPressForm == null)
+            {
+                // as the start makes it, for the tests after this one too
                 new SmsPressForm();
+                FolderManager.Instance.LoadAllFolders();
+            }
             Timer user = User(delegate (Form form)
             {
                 if (form is ContactPropertiesDialog)
