@@ -25,7 +25,7 @@ namespace Tests.SmsPress
 			foreach (string name in new string[] { "t_abbreviation", "t_timestamp", "t_modetails", "t_group" })
 				Assert.Single(tables.Select("TABLE_NAME='" + name + "'"));
 			Assert.Equal("5.0.0", db.ExecuteScalar("select version from t_version"));
-			Assert.Equal(7, (int)db.ExecuteScalar("select count(*) from t_folder where deleted=0"));
+			Assert.Equal(7, (int)db.ExecuteScalar("select count(*) from t_folder where deleted=0 and f_folder_type_id<>6"));
 		}
 
 		[Fact]
