@@ -23,27 +23,14 @@ namespace Tests.SmsPress
             main = fixture.MainWindow();
         }
 
-        static Control Find(Control parent, string name)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child.Name == name)
-                    return child;
-                Control found = Find(child, name);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         static void Press(Control parent, string button)
         {
-            ((Button)Find(parent, button)).PerformClick();
+            ((Button)ProgramStart.Find(parent, button)).PerformClick();
         }
 
         static void Type(Control parent, string textBox, string text)
         {
-            Find(parent, textBox).Text = text;
+            ProgramStart.Find(parent, textBox).Text = text;
         }
 
         static ToolStripMenuItem MenuItem(ToolStripItemCollection items, string text)
@@ -144,9 +131,9 @@ namespace Tests.SmsPress
             string shown = null;
             Play(delegate { Menu("Check Message Credits Online..."); }, delegate (Form form)
             {
-                if (!(form is ShowSummary) || !Find(form, "lblCredits").Text.StartsWith("You"))
+                if (!(form is ShowSummary) || !ProgramStart.Find(form, "lblCredits").Text.StartsWith("You"))
                     return false;
-                shown = Find(form, "lblCredits").Text;
+                shown = ProgramStart.Find(form, "lblCredits").Text;
                 Press(form, "btnOK");
                 return true;
             });
@@ -224,7 +211,7 @@ namespace Tests.SmsPress
                 }
                 else if (form is SMSViaEmail)
                 {
-                    if (!Find(form, "email_pref").Visible)
+                    if (!ProgramStart.Find(form, "email_pref").Visible)
                         return false;
                     Type(form, "tbSenderName", "Ann");
                     Type(form, "tbEmailAddress", "ann@example.com");
@@ -249,9 +236,9 @@ namespace Tests.SmsPress
             {
                 Play(delegate { Menu("Options..."); }, delegate (Form form)
                 {
-                    ((CheckBox)Find(form, "cbCheckEvery")).Checked = true;
-                    ((NumericUpDown)Find(form, "UpDownNoOfmin")).Value = 7;
-                    ((CheckBox)Find(form, "cbPlaySound")).Checked = !before.Play_Sound_On_New_msg;
+                    ((CheckBox)ProgramStart.Find(form, "cbCheckEvery")).Checked = true;
+                    ((NumericUpDown)ProgramStart.Find(form, "UpDownNoOfmin")).Value = 7;
+                    ((CheckBox)ProgramStart.Find(form, "cbPlaySound")).Checked = !before.Play_Sound_On_New_msg;
                     Press(form, "button1");
                     return true;
                 });
@@ -285,8 +272,8 @@ namespace Tests.SmsPress
                     Type(form, "cardNumberTextBox", "4111111111111111");
                     Type(form, "txtCCV", "123");
                     Type(form, "cardCustomerNameTextBox", "Ann Lee");
-                    ((ComboBox)Find(form, "cardExpiryMonthComboBox")).SelectedIndex = 5;
-                    ComboBox year = (ComboBox)Find(form, "cardExpiryYearComboBox");
+                    ((ComboBox)ProgramStart.Find(form, "cardExpiryMonthComboBox")).SelectedIndex = 5;
+                    ComboBox year = (ComboBox)ProgramStart.Find(form, "cardExpiryYearComboBox");
                     year.SelectedIndex = year.Items.Count - 1;
                     Press(form, "nextButton");
                     Press(form, "nextButton");
@@ -325,18 +312,18 @@ namespace Tests.SmsPress
                     return true;
                 // The wizard starts when it is activated, which a window manager does as it shows.
                 typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
-                ComboBox plan = (ComboBox)Find(form, "cboMessageType");
+                ComboBox plan = (ComboBox)ProgramStart.Find(form, "cboMessageType");
                 plans = plan.Items.Count;
                 plan.SelectedValue = 2;
                 Press(form, "btnNext");
                 Type(form, "tbCardNo", "4111111111111111");
                 Type(form, "txtCCV", "123");
                 Type(form, "tbCardHoldersName", "Ann Lee");
-                ((ComboBox)Find(form, "cboExpiry_Month")).SelectedIndex = 5;
-                ComboBox year = (ComboBox)Find(form, "cboExpiry_Year");
+                ((ComboBox)ProgramStart.Find(form, "cboExpiry_Month")).SelectedIndex = 5;
+                ComboBox year = (ComboBox)ProgramStart.Find(form, "cboExpiry_Year");
                 year.SelectedIndex = year.Items.Count - 1;
                 Press(form, "btnNext");
-                result = Find(form, "lblAvailableMOInfo").Text;
+                result = ProgramStart.Find(form, "lblAvailableMOInfo").Text;
                 Press(form, "btnCancel");
                 return true;
             });
@@ -357,7 +344,7 @@ namespace Tests.SmsPress
                 typeof(frmDiagnose).GetField("registeredUser", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, true);
                 foreach (string check in new string[] { "CheckDBConnectivity", "CheckCredits" })
                     typeof(frmDiagnose).GetMethod(check, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
-                foreach (ListViewItem row in ((ListView)Find(form, "listView1")).Items)
+                foreach (ListViewItem row in ((ListView)ProgramStart.Find(form, "listView1")).Items)
                     results.Add(row.Text + " " + row.SubItems[1].Text);
                 form.Close();
                 return true;
@@ -372,7 +359,7 @@ namespace Tests.SmsPress
             string shown = null;
             Play(delegate { Menu("About e-txt"); }, delegate (Form form)
             {
-                shown = Find(form, "lblVersion").Text;
+                shown = ProgramStart.Find(form, "lblVersion").Text;
                 Press(form, "btnOK");
                 return true;
             });

@@ -20,39 +20,6 @@ namespace Tests.SmsPress
                 App.Pref = new Preferences();
         }
 
-        static Control Find(Control parent, string name)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child.Name == name)
-                    return child;
-                Control found = Find(child, name);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        static Button ButtonText(Control parent, string text)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is Button && child.Text.Replace("&", "") == text)
-                    return (Button)child;
-                Button found = ButtonText(child, text);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        static void PressTool(Control form, string bar, string text)
-        {
-            foreach (ToolStripItem button in ((ToolStrip)Find(form, bar)).Items)
-                if (button.Text == text)
-                    button.PerformClick();
-        }
-
         // Plays each dialog from the tick after it shows (play returns true when it took the form)
         // and answers a message with Yes (or OK). Clicks are posted, so that no dialog opens inside
         // the timer's tick (which would hold the timer back while it is open).
@@ -77,7 +44,7 @@ namespace Tests.SmsPress
                     else if (form.GetType().Name == "MessageBoxForm")
                     {
                         answered.Add(form);
-                        form.BeginInvoke((MethodInvoker)(ButtonText(form, "Yes") ?? ButtonText(form, "OK")).PerformClick);
+                        form.BeginInvoke((MethodInvoker)(ProgramStart.Button(form, "Yes") ?? ProgramStart.Button(form, "OK")).PerformClick);
                     }
                 }
             };
@@ -120,12 +87,12 @@ namespace Tests.SmsPress
             {
                 if (form is ContactPropertiesDialog)
                 {
-                    Find(form, "msisdnTextBox").Text = "447700949999";
-                    Find(form, "firstNameTextBox").Text = "Zoe";
-                    form.BeginInvoke((MethodInvoker)((Button)Find(form, "okButton")).PerformClick);
+                    ProgramStart.Find(form, "msisdnTextBox").Text = "447700949999";
+                    ProgramStart.Find(form, "firstNameTextBox").Text = "Zoe";
+                    form.BeginInvoke((MethodInvoker)((Button)ProgramStart.Find(form, "okButton")).PerformClick);
                 }
                 else if (form is Melbevik.SmsPress.Forms.AskContactRemovalMode)
-                    form.BeginInvoke((MethodInvoker)ButtonText(form, "Delete Contact").PerformClick);
+                    form.BeginInvoke((MethodInvoker)ProgramStart.Button(form, "Delete Contact").PerformClick);
                 else
                     return false;
                 return true;
@@ -135,11 +102,11 @@ namespace Tests.SmsPress
             frmAddressBook book = Common.Addr;
             try
             {
-                TreeView tree = (TreeView)Find(book, "treeView1");
-                ListView list = (ListView)Find(book, "recipientsListView");
-                ContactPager pager = (ContactPager)Find(book, "pager");
+                TreeView tree = (TreeView)ProgramStart.Find(book, "treeView1");
+                ListView list = (ListView)ProgramStart.Find(book, "recipientsListView");
+                ContactPager pager = (ContactPager)ProgramStart.Find(book, "pager");
                 tree.SelectedNode = FindNode(tree.Nodes, "Team");
-                PressTool(book, "toolBar1", "New Contact");
+                ProgramStart.PressTool(book, "toolBar1", "New Contact");
                 Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("select count(*) from t_contact c inner join t_groupcontacts g on g.contact_id=c.id where g.group_id=" + team + " and c.first_name='Zoe'")));
 
                 tree.SelectedNode = tree.Nodes[0];
@@ -147,7 +114,7 @@ namespace Tests.SmsPress
                 Assert.Equal(1002, pager.Count());
                 for (int i = 0; i < 1000; i++)
                     list.Items[i].Selected = true;
-                PressTool(book, "toolBar1", "Delete");
+                ProgramStart.PressTool(book, "toolBar1", "Delete");
 
                 Assert.Equal(1000, Convert.ToInt32(db.ExecuteScalar("select count(*) from t_contact where first_name in ('Pg','Zoe') and deleted=1")));
                 Assert.Equal(2, pager.Count());
@@ -166,25 +133,25 @@ namespace Tests.SmsPress
             db.ExecSQLNoRec("insert into t_from(smsfrom,ismobile,isdirty) values('TestCo'," + db.GetTrueFalseValue(false) + "," + db.GetTrueFalseValue(false) + ")");
             EditMessageMTTemplateDialog organise = new EditMessageMTTemplateDialog();
             organise.EditMode = EditMessageMTTemplateDialog.EditModeType.Organise;
-            ComboBox names = (ComboBox)Find(organise, "templateNameComboBox");
+            ComboBox names = (ComboBox)ProgramStart.Find(organise, "templateNameComboBox");
             string added = null, renamed = null;
             Timer user = User(delegate (Form form)
             {
                 EditMessageMTTemplateDialog nested = form as EditMessageMTTemplateDialog;
                 if (nested == null || nested == organise)
                     return false;
-                ((TextBox)Find(nested, "templateNameTextBox")).Text = added == null ? "Opening" : "Hours";
-                Find(nested, "contentTextBox").Text = "We open at nine";
-                nested.BeginInvoke((MethodInvoker)((Button)Find(nested, "okButton")).PerformClick);
+                ((TextBox)ProgramStart.Find(nested, "templateNameTextBox")).Text = added == null ? "Opening" : "Hours";
+                ProgramStart.Find(nested, "contentTextBox").Text = "We open at nine";
+                nested.BeginInvoke((MethodInvoker)((Button)ProgramStart.Find(nested, "okButton")).PerformClick);
                 return true;
             });
             organise.Shown += delegate
             {
-                ((Button)Find(organise, "newButton")).PerformClick();
+                ((Button)ProgramStart.Find(organise, "newButton")).PerformClick();
                 added = names.Text;
-                ((Button)Find(organise, "editButton")).PerformClick();
+                ((Button)ProgramStart.Find(organise, "editButton")).PerformClick();
                 renamed = names.Text;
-                ((Button)Find(organise, "deleteButton")).PerformClick();
+                ((Button)ProgramStart.Find(organise, "deleteButton")).PerformClick();
                 organise.Close();
             };
             try

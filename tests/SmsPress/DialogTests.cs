@@ -10,22 +10,9 @@ namespace Tests.SmsPress
     // dialog is shown, and the caller's reads follow ShowDialog.
     public class DialogTests
     {
-        static Control Find(Control parent, string name)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child.Name == name)
-                    return child;
-                Control found = Find(child, name);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         static void Press(Control parent, string button)
         {
-            ((Button)Find(parent, button)).PerformClick();
+            ((Button)ProgramStart.Find(parent, button)).PerformClick();
         }
 
         static DialogResult Run(Form dialog, Action user)
@@ -84,8 +71,8 @@ namespace Tests.SmsPress
 
             DialogResult result = Run(dialog, delegate
             {
-                ((CheckBox)Find(dialog, "cbDeliverAfter")).Checked = true;
-                ((DateTimePicker)Find(dialog, "dtpDeliverAfter")).Value = new DateTime(2031, 3, 4, 18, 30, 45);
+                ((CheckBox)ProgramStart.Find(dialog, "cbDeliverAfter")).Checked = true;
+                ((DateTimePicker)ProgramStart.Find(dialog, "dtpDeliverAfter")).Value = new DateTime(2031, 3, 4, 18, 30, 45);
                 Press(dialog, "btnOK");
             });
 
@@ -102,10 +89,10 @@ namespace Tests.SmsPress
 
             DialogResult result = Run(dialog, delegate
             {
-                ((TextBox)Find(dialog, "tbEntry")).Text = "447700900003";
+                ((TextBox)ProgramStart.Find(dialog, "tbEntry")).Text = "447700900003";
                 Press(dialog, "btnAdd");
-                ((RadioButton)Find(dialog, "rbAnd")).Checked = true;
-                ((CheckBox)Find(dialog, "cbNegate")).Checked = true;
+                ((RadioButton)ProgramStart.Find(dialog, "rbAnd")).Checked = true;
+                ((CheckBox)ProgramStart.Find(dialog, "cbNegate")).Checked = true;
                 Press(dialog, "btnOK");
             });
 
@@ -122,7 +109,7 @@ namespace Tests.SmsPress
 
             DialogResult result = Run(dialog, delegate
             {
-                ((CheckBox)Find(dialog, "cbSaturday")).Checked = false;
+                ((CheckBox)ProgramStart.Find(dialog, "cbSaturday")).Checked = false;
                 Press(dialog, "btnOK");
             });
 
@@ -138,10 +125,10 @@ namespace Tests.SmsPress
             CtrlProxySetting control = new CtrlProxySetting();
             options.Controls.Add(control);
             options.Show();
-            ((CheckBox)Find(control, "cbUseProxy")).Checked = true;
-            ((TextBox)Find(control, "tbServer")).Text = "proxy.example";
-            ((TextBox)Find(control, "tbPort")).Text = "8080";
-            ((TextBox)Find(control, "tbUsername")).Text = "someone";
+            ((CheckBox)ProgramStart.Find(control, "cbUseProxy")).Checked = true;
+            ((TextBox)ProgramStart.Find(control, "tbServer")).Text = "proxy.example";
+            ((TextBox)ProgramStart.Find(control, "tbPort")).Text = "8080";
+            ((TextBox)ProgramStart.Find(control, "tbUsername")).Text = "someone";
 
             control.PopulateValues();
             options.Close();

@@ -20,27 +20,14 @@ namespace Tests.SmsPress
             MergeFieldManager.Instance.Initialize();
         }
 
-        static Control Find(Control parent, string name)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child.Name == name)
-                    return child;
-                Control found = Find(child, name);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         static void Press(Control parent, string button)
         {
-            ((Button)Find(parent, button)).PerformClick();
+            ((Button)ProgramStart.Find(parent, button)).PerformClick();
         }
 
         static void Type(Control parent, string textBox, string text)
         {
-            ((TextBox)Find(parent, textBox)).Text = text;
+            ((TextBox)ProgramStart.Find(parent, textBox)).Text = text;
         }
 
         static DialogResult Run(Form dialog, Action user, DialogResult answer = DialogResult.OK)
@@ -100,8 +87,8 @@ namespace Tests.SmsPress
                 Type(wizard, "tbFile", path);
                 Press(wizard, "nextButton");
                 Press(wizard, "nextButton");
-                ((CheckBox)Find(wizard, "cbAddToGroup")).Checked = true;
-                ((ComboBox)Find(wizard, "cmbGroup")).SelectedValue = 1;
+                ((CheckBox)ProgramStart.Find(wizard, "cbAddToGroup")).Checked = true;
+                ((ComboBox)ProgramStart.Find(wizard, "cmbGroup")).SelectedValue = 1;
                 Press(wizard, "finishButton");
             });
             File.Delete(path);
@@ -126,8 +113,8 @@ namespace Tests.SmsPress
             {
                 Type(wizard, "tbFile", first);
                 Press(wizard, "nextButton");
-                ListView map = (ListView)Find(wizard, "lvMap");
-                ComboBox column = (ComboBox)Find(wizard, "cmbColumn");
+                ListView map = (ListView)ProgramStart.Find(wizard, "lvMap");
+                ComboBox column = (ComboBox)ProgramStart.Find(wizard, "cmbColumn");
                 map.Items[0].Selected = true;
                 column.SelectedItem = "Name";
                 map.Items[0].Selected = false;
@@ -143,7 +130,7 @@ namespace Tests.SmsPress
             {
                 Type(wizard, "tbFile", second);
                 Press(wizard, "nextButton");
-                ComboBox saved = (ComboBox)Find(wizard, "cmbSavedMap");
+                ComboBox saved = (ComboBox)ProgramStart.Find(wizard, "cmbSavedMap");
                 for (int i = 0; i < saved.Items.Count; i++)
                     if (((DataRowView)saved.Items[i])["importmapname"].ToString() == "Phone list")
                         saved.SelectedIndex = i;
@@ -172,9 +159,9 @@ namespace Tests.SmsPress
 
             DialogResult result = Run(wizard, delegate
             {
-                ((RadioButton)Find(wizard, "rbGroup")).Checked = true;
-                ((ComboBox)Find(wizard, "cmbGroup")).SelectedValue = group;
-                CheckedListBox fields = (CheckedListBox)Find(wizard, "clbFields");
+                ((RadioButton)ProgramStart.Find(wizard, "rbGroup")).Checked = true;
+                ((ComboBox)ProgramStart.Find(wizard, "cmbGroup")).SelectedValue = group;
+                CheckedListBox fields = (CheckedListBox)ProgramStart.Find(wizard, "clbFields");
                 for (int i = 0; i < fields.Items.Count; i++)
                     fields.SetItemChecked(i, i == 0 || i == 4 || i == 6);
                 Press(wizard, "nextButton");
@@ -221,11 +208,11 @@ namespace Tests.SmsPress
 
             DialogResult result = Run(dialog, delegate
             {
-                ListView criteria = (ListView)Find(dialog, "lvCriteria");
+                ListView criteria = (ListView)ProgramStart.Find(dialog, "lvCriteria");
                 foreach (ListViewItem item in criteria.Items)
                     item.Checked = (int)item.Tag == 4;
                 criteria.Items[3].Selected = true;
-                ((NumericUpDown)Find(dialog, "nudCount")).Value = 2;
+                ((NumericUpDown)ProgramStart.Find(dialog, "nudCount")).Value = 2;
                 Press(dialog, "btnOK");
             });
 
@@ -250,14 +237,14 @@ namespace Tests.SmsPress
 
             Run(dialog, delegate
             {
-                CheckedListBox rules = (CheckedListBox)Find(dialog, "clbRules");
+                CheckedListBox rules = (CheckedListBox)ProgramStart.Find(dialog, "clbRules");
                 int index = -1;
                 for (int i = 0; i < rules.Items.Count; i++)
                     if ((int)((DataRowView)rules.Items[i])["id"] == 60)
                         index = i;
                 wasEnabled = rules.GetItemChecked(index);
                 rules.SelectedIndex = index;
-                description = ((RichTextBox)Find(dialog, "rtbRule")).Text;
+                description = ((RichTextBox)ProgramStart.Find(dialog, "rtbRule")).Text;
                 Type(dialog, "tbRuleName", "Help replies");
                 rules.SetItemChecked(index, false);
                 Press(dialog, "btnSave");
@@ -280,7 +267,7 @@ namespace Tests.SmsPress
             DialogResult result = Run(dialog, delegate
             {
                 Type(dialog, "tbSignature", "Kind regards, Ann");
-                ((CheckBox)Find(dialog, "cbAppend")).Checked = true;
+                ((CheckBox)ProgramStart.Find(dialog, "cbAppend")).Checked = true;
                 Press(dialog, "btnOK");
             });
 

@@ -13,19 +13,6 @@ namespace Tests.SmsPress
     {
         const int WM_KEYDOWN = 0x100;
 
-        static Control Find(Control parent, string name)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child.Name == name)
-                    return child;
-                Control found = Find(child, name);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         static FolderTreeNode FindFolder(TreeNodeCollection nodes, Predicate<Folder> match)
         {
             foreach (TreeNode node in nodes)
@@ -70,9 +57,7 @@ namespace Tests.SmsPress
 
             // the toolbar's Contacts button opens the address book
             Assert.Null(Common.Addr);
-            foreach (ToolStripItem button in ((ToolStrip)Find(main, "mainToolBar")).Items)
-                if (button.Text == "Contacts")
-                    button.PerformClick();
+            ProgramStart.PressTool(main, "mainToolBar", "Contacts");
             Assert.True(Common.Addr != null && Common.Addr.Visible);
         }
 

@@ -38,26 +38,6 @@ namespace Tests.SmsPress
             }
         }
 
-        static Control Find(Control parent, string name)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child.Name == name)
-                    return child;
-                Control found = Find(child, name);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        static void PressTool(Control form, string bar, string text)
-        {
-            foreach (ToolStripItem button in ((ToolStrip)Find(form, bar)).Items)
-                if (button.Text == text)
-                    button.PerformClick();
-        }
-
         // A user who plays the first shown form of type T, from the tick after it shows.
         static System.Windows.Forms.Timer Play<T>(Action<T> play) where T : Form
         {
@@ -92,11 +72,11 @@ namespace Tests.SmsPress
         {
             Play(delegate (SendMessageForm form)
             {
-                Find(form, "toTextBox").Text = "447700900123";
-                Find(form, "contentTextBox").Text = "0042";
-                PressTool(form, "toolBar", "Send");
+                ProgramStart.Find(form, "toTextBox").Text = "447700900123";
+                ProgramStart.Find(form, "contentTextBox").Text = "0042";
+                ProgramStart.PressTool(form, "toolBar", "Send");
             });
-            PressTool(main, "mainToolBar", "New SMS");
+            ProgramStart.PressTool(main, "mainToolBar", "New SMS");
             Wait(delegate { return FolderOf("0042") == Fixed(Folder.FolderType.SentItems) && FolderOf("Are you open?") == Fixed(Folder.FolderType.Inbox); });
             Wait(delegate { return !MessageMTSender.Instance.senderForm.Visible; });
             AppDomain.CurrentDomain.SetData("sent", FolderOf("0042") == Fixed(Folder.FolderType.SentItems));
@@ -119,21 +99,21 @@ namespace Tests.SmsPress
         // In the program: Send/Recv., then the received message opened from the Inbox and replied to.
         static void OpenAndReply(SmsPressForm main)
         {
-            PressTool(main, "mainToolBar", "Send/Recv.");
+            ProgramStart.PressTool(main, "mainToolBar", "Send/Recv.");
             Wait(delegate { return FolderOf("Call me") != 0 && !MessageMTSender.Instance.senderForm.Visible; });
             main.foldersTreeView.SelectedNode = FolderManager.Instance.GetFixedFolder(Folder.FolderType.Inbox).Node;
             Application.DoEvents();
-            foreach (DocumentListViewItem item in ((ListView)Find(main, "documentsListView")).Items)
+            foreach (DocumentListViewItem item in ((ListView)ProgramStart.Find(main, "documentsListView")).Items)
                 item.Selected = item.Document.Content.Text == "Call me";
             Play(delegate (ViewMessageForm view)
             {
-                AppDomain.CurrentDomain.SetData("shown", Find(view, "contentTextBox").Text);
+                AppDomain.CurrentDomain.SetData("shown", ProgramStart.Find(view, "contentTextBox").Text);
                 Play(delegate (SendMessageForm reply)
                 {
-                    AppDomain.CurrentDomain.SetData("to", Find(reply, "toTextBox").Text);
+                    AppDomain.CurrentDomain.SetData("to", ProgramStart.Find(reply, "toTextBox").Text);
                     reply.Close();
                 });
-                PressTool(view, "toolBar", "Reply");
+                ProgramStart.PressTool(view, "toolBar", "Reply");
                 view.Close();
             });
             typeof(SmsPressForm).GetMethod("documentsListView_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { null, EventArgs.Empty });

@@ -13,7 +13,8 @@ namespace Tests.SmsPress
     // activated: in a domain of its own, whose settings are e-txt.exe.config as the program's are. A
     // user leaves the activation wizard, answers the program's questions, does the test's part once
     // the main window has loaded, and leaves by File > Exit. The run returns when the program's own
-    // exit path has ended it: its window closed and its worker thread stopped.
+    // exit path has ended it: its window closed and its worker thread stopped. Its finders of
+    // controls serve the other tests of the program's windows too.
     public static class ProgramStart
     {
         public static List<Form> OpenForms()
@@ -22,6 +23,27 @@ namespace Tests.SmsPress
             foreach (Form form in Application.OpenForms)
                 open.Add(form);
             return open;
+        }
+
+        public static Control Find(Control parent, string name)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child.Name == name)
+                    return child;
+                Control found = Find(child, name);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        // a button of the named toolbar of the form
+        public static void PressTool(Control form, string bar, string text)
+        {
+            foreach (ToolStripItem button in ((ToolStrip)Find(form, bar)).Items)
+                if (button.Text == text)
+                    button.PerformClick();
         }
 
         public static Button Button(Control parent, string text)
