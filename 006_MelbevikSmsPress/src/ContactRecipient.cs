@@ -368,7 +368,7 @@ namespace Melbevik.SmsPress
 			this.firstName = GetTextFieldFromDataReader(dataReader, "first_name");
 			this.lastName = GetTextFieldFromDataReader(dataReader, "last_name");
 			this.nickName = GetTextFieldFromDataReader(dataReader, "nick_name");
-			this.msisdn = new Msisdn(GetTextFieldFromDataReader(dataReader, "msisdn"));
+			this.msisdn = new Msisdn { Text = GetTextFieldFromDataReader(dataReader, "msisdn") };
 			this.email = GetTextFieldFromDataReader(dataReader, "email");
 			this.notes = GetTextFieldFromDataReader(dataReader, "notes");
 			this.company = GetTextFieldFromDataReader(dataReader, "company");

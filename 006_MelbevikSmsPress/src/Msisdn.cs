@@ -17,9 +17,24 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		public static DataTable dtCountry;
 
+		/// <summary>
+		/// A number as the user or a file gives it: 1 to 16 characters (the number box's MaxLength),
+		/// digits with an optional leading +.
+		/// </summary>
 		public Msisdn(string text)
 		{
+			if (text.Length == 0 || text.Length > 16)
+				throw new MsisdnLengthException();
+			if (!Regex.IsMatch(text, @"^\+?[0-9]+$"))
+				throw new MsisdnFormatException();
 			this.text = text;
+		}
+
+		/// <summary>
+		/// A number kept before (the database, a received message), set as it stands through Text.
+		/// </summary>
+		internal Msisdn()
+		{
 		}
 
 		public string Text

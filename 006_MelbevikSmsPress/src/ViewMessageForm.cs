@@ -556,7 +556,7 @@ namespace Melbevik.SmsPress
             MessageMTDocument doc = new MessageMTDocument();
             System.Collections.ArrayList recipients = new System.Collections.ArrayList();
             ContactRecipient recipient = new ContactRecipient();
-            recipient.Msisdn = new Msisdn(messageDoc.Originator.Text);
+            recipient.Msisdn = new Msisdn { Text = messageDoc.Originator.Text };
 
             // Marks the recipient with "Manual" in CustomField5, because it comes from a typed
             // number and not from a stored contact entry.

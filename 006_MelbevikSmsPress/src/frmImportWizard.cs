@@ -596,7 +596,15 @@ namespace Melbevik.SmsPress
 					continue;
 				}
 				ContactRecipient contact = new ContactRecipient();
-				contact.Msisdn = new Msisdn(number);
+				try
+				{
+					contact.Msisdn = new Msisdn(number);
+				}
+				catch (ApplicationException)
+				{
+					skippedCount++;
+					continue;
+				}
 				contact.FirstName = FieldValue(row, 0, 15);
 				contact.LastName = FieldValue(row, 1, 15);
 				contact.NickName = FieldValue(row, 2, 15);

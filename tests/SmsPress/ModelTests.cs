@@ -42,6 +42,16 @@ namespace Tests.SmsPress
         }
 
         [Fact]
+        public void AMobileNumberIsOneToSixteenDigitsWithAnOptionalPlus()
+        {
+            Assert.Throws<MsisdnLengthException>(() => new Msisdn(""));
+            Assert.Throws<MsisdnLengthException>(() => new Msisdn("+4477009001234567"));
+            Assert.Throws<MsisdnFormatException>(() => new Msisdn("4477abc"));
+            Assert.Throws<MsisdnFormatException>(() => new Msisdn("447700900111Alic"));
+            Assert.Equal("+447700900123", new Msisdn("+447700900123").Text);
+        }
+
+        [Fact]
         public void CreditsProductPricesThePackWithVat()
         {
             SmsMTCreditsProduct product = new SmsMTCreditsProduct("1000 credits", 1000, "C1000", 0.09m);
