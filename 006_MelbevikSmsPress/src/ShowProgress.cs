@@ -198,8 +198,9 @@ namespace Melbevik.SmsPress
 		}
 		private void hideButton_Click(object sender, System.EventArgs e)
 		{
-			// Below 100 the window is only hidden, which keeps its state for a later Show.
-			if (this.progressBar.Value == 100) this.Close();
+			// At 100 Close ends the window (the next run makes a new one); below 100 the window is only
+			// hidden, which keeps its state for a later Show.
+			if (this.progressBar.Value == 100) this.DoClose();
 			else this.Hide();
 		}
 		private void tbDesc_TextChanged(object sender, System.EventArgs e)

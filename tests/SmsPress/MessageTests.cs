@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -94,6 +95,34 @@ namespace Tests.SmsPress
             Assert.NotEqual(0, Convert.ToInt32(db.ExecuteScalar("select transaction_id from t_message_mt where content='0042'")));
             Assert.Equal("447700900123", db.ExecuteScalar("select msisdn from t_contact where id in (select f_recipient_id from t_message_mt_recipient "
                 + "where f_message_mt_id in (select id from t_message_mt where content='0042'))"));
+        }
+
+        // In the program: Send/Recv. stopped, its progress window closed at 100 %, then Send/Recv. again.
+        static void StopAndClose(SmsPressForm main)
+        {
+            ProgramStart.PressTool(main, "mainToolBar", "Send/Recv.");
+            ShowProgress stopped = MessageMTSender.Instance.senderForm;
+            ProgramStart.Button(stopped, "Stop").PerformClick();
+            Wait(delegate { return ProgramStart.Button(stopped, "Close") != null; });
+            ProgramStart.Button(stopped, "Close").PerformClick();
+            Application.DoEvents();
+            AppDomain.CurrentDomain.SetData("closed", stopped.IsDisposed);
+            new WebClient().UploadString(RegistryManager.Instance.GetStringValue("baseURL", "", "") + "inject?user=" + ServerFixture.UserName + "&from=447700900303", "Still there?");
+            ProgramStart.PressTool(main, "mainToolBar", "Send/Recv.");
+            ShowProgress next = MessageMTSender.Instance.senderForm;
+            AppDomain.CurrentDomain.SetData("shown", next.Visible);
+            Wait(delegate { return FolderOf("Still there?") != 0 && !next.Visible; });
+            AppDomain.CurrentDomain.SetData("completed", FolderOf("Still there?") == Fixed(Folder.FolderType.Inbox) && !next.Visible);
+        }
+
+        [Fact]
+        public void AStoppedRunsProgressWindowClosesAndTheNextRunShowsItsOwn()
+        {
+            AppDomain program = ProgramStart.Run(StopAndClose, Key);
+
+            Assert.Equal(true, program.GetData("closed"));
+            Assert.Equal(true, program.GetData("shown"));
+            Assert.Equal(true, program.GetData("completed"));
         }
 
         // In the program: Send/Recv., then the received message opened from the Inbox and replied to.
