@@ -299,23 +299,23 @@ namespace Melbevik.SmsPress
 			return action_text;
 		}
 		
+		// The text takes the format set at the end before it is added (under Mono a range selected
+		// after AppendText is formatted at shifted places, so a link's underline missed its text).
 		private void AddNormalText(RichTextBox rtb, Font f, string text)
 		{
-			int beginpos = rtb.Text.Length;
-			rtb.AppendText(text);
-			rtb.Select(beginpos, rtb.Text.Length - 1);
+			rtb.Select(rtb.Text.Length, 0);
 			rtb.SelectionFont = f;
 			rtb.SelectionColor = Color.Black;
+			rtb.AppendText(text);
 
 		}
 
 		private void AddUnderlineText(RichTextBox rtb, Font f, string text)
 		{
-			int beginpos = rtb.Text.Length;
-			rtb.AppendText(text);
-			rtb.Select(beginpos, rtb.Text.Length-1);
+			rtb.Select(rtb.Text.Length, 0);
 			rtb.SelectionFont = new Font(f.FontFamily, f.Size, FontStyle.Underline);
 			rtb.SelectionColor = Color.Blue;
+			rtb.AppendText(text);
 		}
 
 		public int AddNewRuleCondition(CheckedListBox clb, int index, int SelectedRule)

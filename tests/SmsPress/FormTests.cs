@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Melbevik.SmsPress;
 using Xunit;
@@ -238,10 +239,7 @@ namespace Tests.SmsPress
             Run(dialog, delegate
             {
                 CheckedListBox rules = (CheckedListBox)ProgramStart.Find(dialog, "clbRules");
-                int index = -1;
-                for (int i = 0; i < rules.Items.Count; i++)
-                    if ((int)((DataRowView)rules.Items[i])["id"] == 60)
-                        index = i;
+                int index = RuleIndex(rules, 60);
                 wasEnabled = rules.GetItemChecked(index);
                 rules.SelectedIndex = index;
                 description = ((RichTextBox)ProgramStart.Find(dialog, "rtbRule")).Text;
@@ -257,6 +255,54 @@ namespace Tests.SmsPress
             Assert.Equal("Help replies", rule.Rows[0]["rule_name"]);
             Assert.False(Convert.ToBoolean(rule.Rows[0]["enabled"]));
             Assert.Equal("Not Uploaded", rule.Rows[0]["uploaded_to_server"]);
+        }
+
+        static int RuleIndex(CheckedListBox rules, int id)
+        {
+            for (int i = 0; i < rules.Items.Count; i++)
+                if ((int)((DataRowView)rules.Items[i])["id"] == id)
+                    return i;
+            return -1;
+        }
+
+        [Fact]
+        public void MessageRuleTakesTheWordsOfAClickedConditionLink()
+        {
+            db.ExecSQLNoRec("insert into t_rule(id,rule_name,global_condition,enabled,uploaded_to_server,unique_id) values(61,'Orders','and'," + db.GetTrueFalseValue(true) + ",'Uploaded','" + Guid.NewGuid() + "')");
+            db.ExecSQLNoRec("insert into t_rule_criteria(f_rule_id,f_criteria_id,text_to_match,logic,negate_criteria) values(61,2,'starts with specific words','or'," + db.GetTrueFalseValue(false) + ")");
+            db.ExecSQLNoRec("insert into t_rule_action(f_rule_id,f_action_id,action_text) values(61,7,'')");
+            if (App.Instance.User == null)
+                App.Instance.User = StartUser();
+            MessageRule dialog = new MessageRule();
+            Timer user = new Timer();
+            user.Interval = 100;
+            user.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                    if (form is AddWords && form.Visible)
+                    {
+                        user.Stop();
+                        Type(form, "tbEntry", "ORDER");
+                        Press(form, "btnAdd");
+                        Press(form, "btnOK");
+                        return;
+                    }
+            };
+
+            Run(dialog, delegate
+            {
+                CheckedListBox rules = (CheckedListBox)ProgramStart.Find(dialog, "clbRules");
+                rules.SelectedIndex = RuleIndex(rules, 61);
+                // a click inside the link: the caret stands in it as the mouse button is released
+                RichTextBox description = (RichTextBox)ProgramStart.Find(dialog, "rtbRule");
+                description.Select(description.Text.IndexOf("specific words") + 4, 0);
+                user.Start();
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(description, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                Press(dialog, "btnSave");
+                Press(dialog, "btnClose");
+            });
+
+            Assert.Equal("starts with 'ORDER'", db.ExecuteScalar("select text_to_match from t_rule_criteria where f_rule_id=61"));
         }
 
         [Fact]
