@@ -4248,7 +4248,8 @@ namespace Melbevik.SmsPress
             DialogResult res = dialog.ShowDialog();
             if (DialogResult.OK == res)
             {
-                App.Restart();
+                // the upgrade starts the new e-txt once this one has ended
+                this.Close();
             }
         }
 

@@ -52,7 +52,9 @@ namespace Tests.Libraries
                 Thread.Sleep(100);
                 text = File.Exists(started) ? File.ReadAllText(started) : null;
             }
-            Assert.Equal("5.0.1.0", text);
+            // one copy started: a second would write its version again
+            Thread.Sleep(1000);
+            Assert.Equal("5.0.1.0", File.ReadAllText(started));
         }
 
         // the URL as Main passes it: UpgradePath + "?"
@@ -64,7 +66,7 @@ namespace Tests.Libraries
         }
 
         // a program that upgrades itself from the manifest URL it is given, as Main does,
-        // or else writes its file version to started.txt in its working folder
+        // or else adds its file version to started.txt in its working folder
         static void MakeExe(string path, string version)
         {
             CompilerParameters options = new CompilerParameters();
@@ -74,7 +76,7 @@ namespace Tests.Libraries
             CompilerResults result = new CSharpCodeProvider().CompileAssemblyFromSource(options,
                 "[assembly: System.Reflection.AssemblyFileVersion(\"" + version + "\")]\n" +
                 "class P { static void Main(string[] args) { if (args.Length > 0) ixmeVan.AutoUpgrade.Create(args[0]).IsUpgradeAvailable(true);\n" +
-                "else System.IO.File.WriteAllText(\"started.txt\", \"" + version + "\"); } }");
+                "else System.IO.File.AppendAllText(\"started.txt\", \"" + version + "\"); } }");
             Assert.Empty(result.Errors);
         }
 
