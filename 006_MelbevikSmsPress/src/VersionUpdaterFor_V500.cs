@@ -1,5 +1,6 @@
 namespace Melbevik.SmsPress
 {
+	using System.Data;
 	/// <summary>
 	/// This code updates e-txt from v4.5.2 to v5.0.0.
 	/// </summary>
@@ -8,8 +9,30 @@ namespace Melbevik.SmsPress
 		public override CurrentVersion RunUpdates()
 		{
 			SetCurrentVersion(5, 0, 0);
+			if (App.nw)
+			{
+				AddMutexes();
+			}
 			UpdateVersionTable(ver);
 			return ver;
+		}
+
+		/// <summary>
+		/// The locks that automatic send/receive, delivery-status polling and the network-user sync
+		/// take by name (LibManageNWInternetOperation updates their t_mutex rows), added as V452 adds
+		/// UserDialog.
+		/// </summary>
+		private void AddMutexes()
+		{
+			foreach (string name in new string[] { "AutoSendReceive", "DeliveryStatus", "MasterComm" })
+			{
+				IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
+				IDbCommand command = DatabaseManager.Instance.CreateCommand("insert into t_mutex(mutex, mutexname) values(0, @name)", connection);
+				command.Parameters.Add(DatabaseManager.Instance.CreateDataParameter("@name", name));
+				command.ExecuteNonQuery();
+				command.Dispose();
+				DatabaseManager.Instance.CloseDbConnection(connection);
+			}
 		}
 
 		/// <summary>

@@ -70,6 +70,24 @@ namespace Tests.SmsPress
 		}
 
 		[Fact]
+		public void TheUpdaterFor500AddsTheLocksOfTheTimedJobsInNetworkModeOnly()
+		{
+			string count = "select count(*) from t_mutex where mutex=0 and mutexname in ('AutoSendReceive','DeliveryStatus','MasterComm')";
+			new VersionUpdaterFor_V500().RunUpdates();
+			Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar(count)));
+			App.nw = true;
+			try
+			{
+				new VersionUpdaterFor_V500().RunUpdates();
+			}
+			finally
+			{
+				App.nw = false;
+			}
+			Assert.Equal(3, Convert.ToInt32(db.ExecuteScalar(count)));
+		}
+
+		[Fact]
 		public void TheUpdaterFor301AppendsMessageGuidToAnOlderMessageTable()
 		{
 			db.ExecSQLNoRec("alter table t_message_mt rename to t_message_mt_current");
