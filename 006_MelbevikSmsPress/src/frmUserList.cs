@@ -17,9 +17,14 @@ namespace Melbevik.SmsPress
 	public class frmUserList : System.Windows.Forms.Form
 	{
 		/// <summary>
-		/// The user shown in the boxes; 0 for a new one.
+		/// The id of a new user, which no user has (the administrator that VersionUpdaterFor_V452
+		/// migrates has id 0).
 		/// </summary>
-		private int editUserId = 0;
+		private const int NewUser = -1;
+		/// <summary>
+		/// The user shown in the boxes; NewUser for a new one.
+		/// </summary>
+		private int editUserId = NewUser;
 
 		private System.Windows.Forms.ListView lvUsers;
 		private System.Windows.Forms.ColumnHeader colUserName;
@@ -281,7 +286,7 @@ namespace Melbevik.SmsPress
 			cmbPrivilege.DisplayMember = "description";
 			cmbPrivilege.ValueMember = "id";
 			LoadUsers();
-			ShowUser(0);
+			ShowUser(NewUser);
 		}
 
 		/// <summary>
@@ -302,8 +307,8 @@ namespace Melbevik.SmsPress
 
 		private void ShowUser(int userId)
 		{
-			UserDoc user = userId == 0 ? null : UserDoc.LoadUser(userId);
-			editUserId = user == null ? 0 : userId;
+			UserDoc user = userId == NewUser ? null : UserDoc.LoadUser(userId);
+			editUserId = user == null ? NewUser : userId;
 			tbUserName.Text = user == null ? "" : user.Username;
 			tbPassword.Text = tbConfirmPassword.Text = user == null ? "" : user.Password;
 			if (user != null)
@@ -331,7 +336,7 @@ namespace Melbevik.SmsPress
 		private void btnNew_Click(object sender, System.EventArgs e)
 		{
 			lvUsers.SelectedItems.Clear();
-			ShowUser(0);
+			ShowUser(NewUser);
 			tbUserName.Focus();
 		}
 
@@ -355,12 +360,12 @@ namespace Melbevik.SmsPress
 				App.Instance.UserError(this, "A user named " + user.Username + " already exists.");
 				return;
 			}
-			if (editUserId != 0 && !UserDoc.IsAdminUserPresentInSystem(editUserId, user.Role))
+			if (editUserId != NewUser && !UserDoc.IsAdminUserPresentInSystem(editUserId, user.Role))
 			{
 				App.Instance.UserError(this, "This is the only Admin User; its role cannot be changed.");
 				return;
 			}
-			if (editUserId == 0)
+			if (editUserId == NewUser)
 			{
 				object maxId = DatabaseManager.Instance.ExecuteScalar("select max(id) from t_user");
 				user.Id = maxId == null ? 1 : Convert.ToInt32(maxId) + 1;
@@ -395,7 +400,7 @@ namespace Melbevik.SmsPress
 				return;
 			new UserDoc().DeleteUser(ids);
 			LoadUsers();
-			ShowUser(0);
+			ShowUser(NewUser);
 		}
 	}
 }

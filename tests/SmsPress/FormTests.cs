@@ -354,6 +354,36 @@ namespace Tests.SmsPress
         }
 
         [Fact]
+        public void UsersDialogSavesTheUserWithIdZeroInPlace()
+        {
+            // the tables VersionUpdaterFor_V452 adds in network mode, with the administrator it migrates (id 0)
+            db.ExecSQLNoRec("create table t_role(id integer primary key autoincrement, code varchar(10), description varchar(50))");
+            db.ExecSQLNoRec("create table t_privilege(id integer primary key autoincrement, code varchar(5), description varchar(50), plevel int)");
+            db.ExecSQLNoRec("create table t_user(id int, user_name varchar(50), password varchar(50), f_role_id int, f_privilege_id int, deleted bit not null default 0)");
+            db.ExecSQLNoRec("insert into t_role(code, description) values('adm', 'Admin User')");
+            db.ExecSQLNoRec("insert into t_privilege(code, description, plevel) values('aview', 'All View', 3)");
+            db.ExecSQLNoRec("insert into t_user(id, user_name, password, f_role_id, f_privilege_id) values(0, 'adminuser', 'secret01', 1, 1)");
+            frmUserList dialog = new frmUserList();
+            string shown = null;
+
+            Run(dialog, delegate
+            {
+                ((ListView)ProgramStart.Find(dialog, "lvUsers")).Items[0].Selected = true;
+                shown = ProgramStart.Find(dialog, "tbUserName").Text;
+                Type(dialog, "tbPassword", "secret02");
+                Type(dialog, "tbConfirmPassword", "secret02");
+                Press(dialog, "btnSave");
+                Press(dialog, "btnClose");
+            });
+
+            Assert.Equal("adminuser", shown);
+            DataTable users = db.ExecTable("select id, password from t_user");
+            Assert.Single(users.Rows);
+            Assert.Equal(0, Convert.ToInt32(users.Rows[0]["id"]));
+            Assert.Equal("secret02", users.Rows[0]["password"]);
+        }
+
+        [Fact]
         public void DatabaseSettingKeepsTheServerSettingsTheNetworkFactoryReads()
         {
             DatabaseSetting dialog = new DatabaseSetting();
