@@ -2,7 +2,7 @@
 # Starts the program (e-txt.exe) here: builds it if needed, lays out its folder in run/program
 # (the database is made from Data/schema.sql at the first start), starts the server stand-in
 # (stubs/Server) and runs the program under Mono with a copy of its config that points at the
-# stand-ins. Without a display it runs under Xvfb. Put newer files for Tools > Auto Upgrade in
+# stand-ins. Without a display it runs under Xvfb. Put newer files for Help > Auto Upgrade in
 # run/server/upgrade.
 set -euo pipefail
 cd "$(dirname "$0")"

@@ -427,7 +427,7 @@ namespace Melbevik.SmsPress
 		public void IWizard_OnFinish()
 		{
 			ImportContacts();
-			App.Instance.UserInfo(this, importedCount + " contact(s) imported, " + skippedCount + " row(s) skipped (no mobile number, or the number is already in your address book).");
+			App.Instance.UserInfo(this, importedCount + " contact(s) imported, " + skippedCount + " row(s) skipped (no valid mobile number, or the number is already in your address book).");
 		}
 
 		#endregion
