@@ -224,15 +224,21 @@ namespace Tests.SmsPress
             Assert.Equal(2, stored.Rows[0]["status_count"]);
         }
 
+        // An enabled rule with one condition and the OPT-OUT action, and the rules editor over the rules.
+        MessageRule RuleEditor(int id, string name, int criteria, string textToMatch)
+        {
+            db.ExecSQLNoRec("insert into t_rule(id,rule_name,global_condition,enabled,uploaded_to_server,unique_id) values(" + id + ",'" + name + "','and'," + db.GetTrueFalseValue(true) + ",'Uploaded','" + Guid.NewGuid() + "')");
+            db.ExecSQLNoRec("insert into t_rule_criteria(f_rule_id,f_criteria_id,text_to_match,logic,negate_criteria) values(" + id + "," + criteria + ",'" + textToMatch.Replace("'", "''") + "','or'," + db.GetTrueFalseValue(false) + ")");
+            db.ExecSQLNoRec("insert into t_rule_action(f_rule_id,f_action_id,action_text) values(" + id + ",7,'')");
+            if (App.Instance.User == null)
+                App.Instance.User = StartUser();
+            return new MessageRule();
+        }
+
         [Fact]
         public void MessageRuleSavesTheRenamedAndDisabledRule()
         {
-            db.ExecSQLNoRec("insert into t_rule(id,rule_name,global_condition,enabled,uploaded_to_server,unique_id) values(60,'Help rule','and'," + db.GetTrueFalseValue(true) + ",'Uploaded','" + Guid.NewGuid() + "')");
-            db.ExecSQLNoRec("insert into t_rule_criteria(f_rule_id,f_criteria_id,text_to_match,logic,negate_criteria) values(60,4,'is equal to ''HELP''','or'," + db.GetTrueFalseValue(false) + ")");
-            db.ExecSQLNoRec("insert into t_rule_action(f_rule_id,f_action_id,action_text) values(60,7,'')");
-            if (App.Instance.User == null)
-                App.Instance.User = StartUser();
-            MessageRule dialog = new MessageRule();
+            MessageRule dialog = RuleEditor(60, "Help rule", 4, "is equal to 'HELP'");
             bool wasEnabled = false;
             string description = null;
 
@@ -268,12 +274,7 @@ namespace Tests.SmsPress
         [Fact]
         public void MessageRuleTakesTheWordsOfAClickedConditionLink()
         {
-            db.ExecSQLNoRec("insert into t_rule(id,rule_name,global_condition,enabled,uploaded_to_server,unique_id) values(61,'Orders','and'," + db.GetTrueFalseValue(true) + ",'Uploaded','" + Guid.NewGuid() + "')");
-            db.ExecSQLNoRec("insert into t_rule_criteria(f_rule_id,f_criteria_id,text_to_match,logic,negate_criteria) values(61,2,'starts with specific words','or'," + db.GetTrueFalseValue(false) + ")");
-            db.ExecSQLNoRec("insert into t_rule_action(f_rule_id,f_action_id,action_text) values(61,7,'')");
-            if (App.Instance.User == null)
-                App.Instance.User = StartUser();
-            MessageRule dialog = new MessageRule();
+            MessageRule dialog = RuleEditor(61, "Orders", 2, "starts with specific words");
             Timer user = new Timer();
             user.Interval = 100;
             user.Tick += delegate
