@@ -98,7 +98,7 @@ namespace Tests.SmsPress
             string dir = Path.GetDirectoryName(typeof(SmsPressForm).Assembly.Location) + Path.DirectorySeparatorChar;
             AppDomain program = AppDomain.CreateDomain("e-txt", null, new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = Path.Combine(dir, "e-txt.exe.config") });
             program.SetData("inWindow", inWindow);
-            program.SetData("askedHttps", activationKey != "");
+            program.SetData("activated", activationKey != "");
             try
             {
                 program.DoCallBack(Start);
@@ -118,9 +118,12 @@ namespace Tests.SmsPress
         {
             Action<SmsPressForm> inWindow = (Action<SmsPressForm>)AppDomain.CurrentDomain.GetData("inWindow");
             string failed = null;
-            // the https probe's question comes surely on the wizard's way; after it the user acts
-            bool askedHttps = (bool)AppDomain.CurrentDomain.GetData("askedHttps"), done = false, leaving = false;
-            int ticks = 0;
+            // The https probe's question comes from a background thread: surely on the wizard's way, and in
+            // an activated start mostly as the main window loads. The user acts after it (a message box's
+            // loop on another thread can lock Mono's X11 driver while the user's part runs), or, activated,
+            // 3 s after the load without it.
+            bool activated = (bool)AppDomain.CurrentDomain.GetData("activated"), askedHttps = false, done = false, leaving = false;
+            int ticks = 0, loaded = 0;
             List<Form> answered = new List<Form>();
             DateTime until = DateTime.Now.AddMinutes(1);
             System.Windows.Forms.Timer user = new System.Windows.Forms.Timer();
@@ -162,7 +165,10 @@ namespace Tests.SmsPress
                         failed += " " + form.GetType().Name + (form.Visible ? "" : " (hidden)") + (form.GetType().Name == "MessageBoxForm" ? "[" + Text(form) + "]" + answered.Contains(form) : "");
                     Application.Exit();
                 }
-                if (!done && askedHttps && main != null && main.Visible && OpenForms().TrueForAll(delegate (Form f) { return f == main || !f.Visible; }))
+                bool loadedNow = !done && main != null && main.Visible && OpenForms().TrueForAll(delegate (Form f) { return f == main || !f.Visible; });
+                if (loadedNow && loaded == 0)
+                    loaded = ticks;
+                if (loadedNow && (askedHttps || (activated && ticks - loaded >= 30)))
                 {
                     // the window has loaded: the test's part, then File > Exit
                     done = true;
