@@ -24,15 +24,15 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		private void AddMutexes()
 		{
+			IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
 			foreach (string name in new string[] { "AutoSendReceive", "DeliveryStatus", "MasterComm" })
 			{
-				IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
 				IDbCommand command = DatabaseManager.Instance.CreateCommand("insert into t_mutex(mutex, mutexname) values(0, @name)", connection);
 				command.Parameters.Add(DatabaseManager.Instance.CreateDataParameter("@name", name));
 				command.ExecuteNonQuery();
 				command.Dispose();
-				DatabaseManager.Instance.CloseDbConnection(connection);
 			}
+			DatabaseManager.Instance.CloseDbConnection(connection);
 		}
 
 		/// <summary>
