@@ -275,20 +275,6 @@ namespace Tests.SmsPress
         public void MessageRuleTakesTheWordsOfAClickedConditionLink()
         {
             MessageRule dialog = RuleEditor(61, "Orders", 2, "starts with specific words");
-            Timer user = new Timer();
-            user.Interval = 100;
-            user.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms)
-                    if (form is AddWords && form.Visible)
-                    {
-                        user.Stop();
-                        Type(form, "tbEntry", "ORDER");
-                        Press(form, "btnAdd");
-                        Press(form, "btnOK");
-                        return;
-                    }
-            };
 
             Run(dialog, delegate
             {
@@ -297,7 +283,12 @@ namespace Tests.SmsPress
                 // a click inside the link: the caret stands in it as the mouse button is released
                 RichTextBox description = (RichTextBox)ProgramStart.Find(dialog, "rtbRule");
                 description.Select(description.Text.IndexOf("specific words") + 4, 0);
-                user.Start();
+                ProgramStart.Play(delegate (AddWords words)
+                {
+                    Type(words, "tbEntry", "ORDER");
+                    Press(words, "btnAdd");
+                    Press(words, "btnOK");
+                });
                 typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(description, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
                 Press(dialog, "btnSave");
                 Press(dialog, "btnClose");

@@ -39,24 +39,6 @@ namespace Tests.SmsPress
             }
         }
 
-        // A user who plays the first shown form of type T, from the tick after it shows.
-        static System.Windows.Forms.Timer Play<T>(Action<T> play) where T : Form
-        {
-            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer();
-            user.Interval = 100;
-            user.Tick += delegate
-            {
-                foreach (Form form in ProgramStart.OpenForms())
-                    if (form is T && form.Visible)
-                    {
-                        user.Stop();
-                        form.BeginInvoke((MethodInvoker)delegate { play((T)form); });
-                    }
-            };
-            user.Start();
-            return user;
-        }
-
         static int FolderOf(string content)
         {
             object folder = DatabaseManager.Instance.ExecuteScalar("select f_folder_id from t_message_mt where content='" + content + "'");
@@ -71,7 +53,7 @@ namespace Tests.SmsPress
         // In the program: New SMS, written and sent, which runs Send & Receive.
         static void SendAndReceive(SmsPressForm main)
         {
-            Play(delegate (SendMessageForm form)
+            ProgramStart.Play(delegate (SendMessageForm form)
             {
                 ProgramStart.Find(form, "toTextBox").Text = "447700900123";
                 ProgramStart.Find(form, "contentTextBox").Text = "0042";
@@ -134,10 +116,10 @@ namespace Tests.SmsPress
             Application.DoEvents();
             foreach (DocumentListViewItem item in ((ListView)ProgramStart.Find(main, "documentsListView")).Items)
                 item.Selected = item.Document.Content.Text == "Call me";
-            Play(delegate (ViewMessageForm view)
+            ProgramStart.Play(delegate (ViewMessageForm view)
             {
                 AppDomain.CurrentDomain.SetData("shown", ProgramStart.Find(view, "contentTextBox").Text);
-                Play(delegate (SendMessageForm reply)
+                ProgramStart.Play(delegate (SendMessageForm reply)
                 {
                     AppDomain.CurrentDomain.SetData("to", ProgramStart.Find(reply, "toTextBox").Text);
                     reply.Close();

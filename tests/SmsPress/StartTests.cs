@@ -59,6 +59,24 @@ namespace Tests.SmsPress
             return null;
         }
 
+        // A user who plays the first shown form of type T, from the tick after it shows.
+        public static System.Windows.Forms.Timer Play<T>(Action<T> play) where T : Form
+        {
+            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer();
+            user.Interval = 100;
+            user.Tick += delegate
+            {
+                foreach (Form form in OpenForms())
+                    if (form is T && form.Visible)
+                    {
+                        user.Stop();
+                        form.BeginInvoke((MethodInvoker)delegate { play((T)form); });
+                    }
+            };
+            user.Start();
+            return user;
+        }
+
         // what a message box says
         static string Text(Form box)
         {
