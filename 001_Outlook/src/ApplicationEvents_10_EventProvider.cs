@@ -70,7 +70,31 @@ namespace Outlook
         /// </summary>
         public void Dispose()
         {
-            Finalize();
+            System.Threading.Monitor.Enter(this);
+            try
+            {
+                if (m_ConnectionPoint != null)
+                {
+                    int nCount = m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < nCount; i++)
+                    {
+                        ApplicationEvents_10_SinkHelper aSinkHelper =
+                            (ApplicationEvents_10_SinkHelper)m_aEventSinkHelpers[i];
+                        m_ConnectionPoint.Unadvise(aSinkHelper.m_dwCookie);
+                    }
+
+                    // Release generated Runtime Callable
+                    // Wrapper(RCW) from memory.
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(
+                        m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(this);
+            }
 
             System.GC.SuppressFinalize(this);
         }
@@ -131,7 +155,7 @@ namespace Outlook
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int nCount = m_aEventSinkHelpers.Count;
+                    int nCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                     for (int i = 0; i < nCount; i++)
                     {
                         ApplicationEvents_10_SinkHelper aSinkHelper =
@@ -217,7 +241,7 @@ namespace Outlook
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int nCount = m_aEventSinkHelpers.Count;
+                    int nCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                     for (int i = 0; i < nCount; i++)
                     {
                         ApplicationEvents_10_SinkHelper aSinkHelper =
@@ -305,7 +329,7 @@ namespace Outlook
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int nCount = m_aEventSinkHelpers.Count;
+                    int nCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                     for (int i = 0; i < nCount; i++)
                     {
                         ApplicationEvents_10_SinkHelper aSinkHelper =
@@ -393,7 +417,7 @@ namespace Outlook
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int nCount = m_aEventSinkHelpers.Count;
+                    int nCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                     for (int i = 0; i < nCount; i++)
                     {
                         ApplicationEvents_10_SinkHelper aSinkHelper =
@@ -479,7 +503,7 @@ namespace Outlook
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int nCount = m_aEventSinkHelpers.Count;
+                    int nCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                     for (int i = 0; i < nCount; i++)
                     {
                         ApplicationEvents_10_SinkHelper aSinkHelper =
@@ -565,7 +589,7 @@ namespace Outlook
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int nCount = m_aEventSinkHelpers.Count;
+                    int nCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                     for (int i = 0; i < nCount; i++)
                     {
                         ApplicationEvents_10_SinkHelper aSinkHelper =
@@ -653,7 +677,7 @@ namespace Outlook
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int nCount = m_aEventSinkHelpers.Count;
+                    int nCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                     for (int i = 0; i < nCount; i++)
                     {
                         ApplicationEvents_10_SinkHelper aSinkHelper =
@@ -739,7 +763,7 @@ namespace Outlook
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int nCount = m_aEventSinkHelpers.Count;
+                    int nCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                     for (int i = 0; i < nCount; i++)
                     {
                         ApplicationEvents_10_SinkHelper aSinkHelper =
@@ -825,7 +849,7 @@ namespace Outlook
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int nCount = m_aEventSinkHelpers.Count;
+                    int nCount = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                     for (int i = 0; i < nCount; i++)
                     {
                         ApplicationEvents_10_SinkHelper aSinkHelper =
