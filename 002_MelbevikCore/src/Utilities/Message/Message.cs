@@ -67,9 +67,9 @@ namespace Melbevik.Core.Utilities.Message
                 }
                 else
                 {
-                    msgCount += 62;
-                    msgCount = msgCount - (msgCount % 63);
-                    msgCount = msgCount / 63;
+                    msgCount += 66;
+                    msgCount = msgCount - (msgCount % 67);
+                    msgCount = msgCount / 67;
                 }
 
                 charsUsed = messageContent.Length;
