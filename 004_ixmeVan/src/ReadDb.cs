@@ -82,11 +82,11 @@ namespace ixmeVan
                         {
                             if (arrSettings[a].StartsWith("username"))
                             {
-                                pUserName = arrSettings[a].Split('=')[1].Trim();
+                                pUserName = arrSettings[a].Split(new char[] { '=' }, 2)[1].Trim();
                             }
                             if (arrSettings[a].StartsWith("password"))
                             {
-                                pPassword = arrSettings[a].Split('=')[1].Trim();
+                                pPassword = arrSettings[a].Split(new char[] { '=' }, 2)[1].Trim();
                             }
                         }
                     }
@@ -95,12 +95,14 @@ namespace ixmeVan
 
             }
 
+#if DEBUG
             Interaction.MsgBox(useproxy);
             Interaction.MsgBox(authenticate);
             Interaction.MsgBox(pServerName);
             Interaction.MsgBox(pPort);
             Interaction.MsgBox(pUserName);
             Interaction.MsgBox(pPassword);
+#endif
 
             if (useproxy)
             {
