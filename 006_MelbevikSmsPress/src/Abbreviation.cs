@@ -73,10 +73,17 @@ namespace Melbevik.SmsPress
 			db_command.CommandType=System.Data.CommandType.Text;
 			this.AddTextFieldParamToCommand(db_command, "@Replace", ReplaceWord);
 
-			db_command.ExecuteNonQuery();
-			DatabaseManager.Instance.CloseDbConnection(db_connection);
+			try
+			{
+				db_command.ExecuteNonQuery();
+			}
+			finally
+			{
+				DatabaseManager.Instance.CloseDbConnection(db_connection);
+			}
 			
 			Abbreviations.Remove(ReplaceWord);
+			SetAbbreviations();
 
 
 
@@ -112,6 +119,8 @@ namespace Melbevik.SmsPress
 			}
 			
 
+			try
+			{
 			db_command.ExecuteNonQuery();
 			if(IsInsert)
 			{
@@ -130,7 +139,11 @@ namespace Melbevik.SmsPress
 			
 			}
 		
-			DatabaseManager.Instance.CloseDbConnection(db_connection);
+			}
+			finally
+			{
+				DatabaseManager.Instance.CloseDbConnection(db_connection);
+			}
 
 			if(IsInsert)
 			{
@@ -140,6 +153,7 @@ namespace Melbevik.SmsPress
 			{	Abbreviations.Remove(ReplaceWord);
 				Abbreviations.Add(ReplaceWord,WithWord);
 			}
+			SetAbbreviations();
 
 
 
@@ -158,13 +172,16 @@ namespace Melbevik.SmsPress
 				DataSet DS = new DataSet();
 				System.Data.Common.DbDataAdapter DA = DatabaseManager.Instance.CreateDataAdapter(str_query,db_connection);
 				
-				DA.Fill(DS);
-				AbbreviationTable  = DS.Tables[0];
-				DA.Dispose();
-
-
-
-			DatabaseManager.Instance.CloseDbConnection(db_connection);
+				try
+				{
+					DA.Fill(DS);
+					AbbreviationTable  = DS.Tables[0];
+				}
+				finally
+				{
+					DA.Dispose();
+					DatabaseManager.Instance.CloseDbConnection(db_connection);
+				}
 
             Abbreviations.Clear();
 
@@ -221,8 +238,8 @@ namespace Melbevik.SmsPress
           for(int i=0; i<AbbreviationTable.Rows.Count ; i++)
 
 		    	{
-						string replaceword="\\b"+AbbreviationTable.Rows[i]["replaceword"].ToString()+"\\b";
-						string withword=AbbreviationTable.Rows[i]["withword"].ToString();
+						string replaceword="\\b"+Regex.Escape(AbbreviationTable.Rows[i]["replaceword"].ToString())+"\\b";
+						string withword=AbbreviationTable.Rows[i]["withword"].ToString().Replace("$","$$");
 
 						strContent= Regex.Replace(strContent, replaceword , withword, RegexOptions.IgnoreCase | RegexOptions.Multiline);
 		     	}

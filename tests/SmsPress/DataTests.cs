@@ -54,5 +54,20 @@ namespace Tests.SmsPress
             Assert.Equal(drafts, FolderManager.Instance.DeleteFolder(b));
             Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("select count(*) from t_folder where name like 'Test %'")));
         }
+
+        [Fact]
+        public void AnAbbreviationIsUsedAsSoonAsItIsAdded()
+        {
+            Abbreviation abbreviations = new Abbreviation();
+            abbreviations.AddAbbreviation("gr8", "great");
+            try
+            {
+                Assert.Equal("a great day", abbreviations.DoAbbreviation("a gr8 day"));
+            }
+            finally
+            {
+                abbreviations.DeleteAbbreviation("gr8");
+            }
+        }
     }
 }
