@@ -444,7 +444,8 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		private void OnEditContact(ContactRecipient contactRecipient)
 		{
-			ContactPropertiesDialog dialog = new ContactPropertiesDialog();
+			using (ContactPropertiesDialog dialog = new ContactPropertiesDialog())
+			{
 			dialog.ContactRecipient = contactRecipient;
 			DialogResult dialogResult = dialog.ShowDialog(this);
 			if (dialogResult == DialogResult.OK)
@@ -457,6 +458,7 @@ namespace Melbevik.SmsPress
 				{
 					this.recipientManager.UpdateAndSaveRecipient(dialog.ContactRecipient);
 				}
+			}
 			}
 		}
 
@@ -507,8 +509,10 @@ namespace Melbevik.SmsPress
 
 		public void OnAbout()
 		{
-			Form form = new AboutDialog();
-			form.ShowDialog(this);
+			using (Form form = new AboutDialog())
+			{
+				form.ShowDialog(this);
+			}
 		}
 
 		#region Form Event Handlers
