@@ -543,10 +543,11 @@ namespace  Melbevik.SmsPress
             Hashtable hashtable = new Hashtable();
 
 
-            IDataReader reader = command.ExecuteReader();
+            IDataReader reader = null;
 
             try
             {
+                reader = command.ExecuteReader();
                 while (reader.Read())
                 {
 
@@ -557,8 +558,11 @@ namespace  Melbevik.SmsPress
             finally
             {
                 command.Dispose();
-                reader.Close();
-                reader.Dispose();
+                if (reader != null)
+                {
+                    reader.Close();
+                    reader.Dispose();
+                }
                 db_connection.Close();
             }
 
@@ -617,6 +621,8 @@ namespace  Melbevik.SmsPress
             IDbCommand command = DatabaseManager.Instance.CreateCommand(strQry, db_connection);
 
             command.CommandType = System.Data.CommandType.Text;
+            try
+            {
             for (int i = 0; i < lastestStamps.Count; i++)
             {
                 command.Parameters.Clear();
@@ -641,8 +647,12 @@ namespace  Melbevik.SmsPress
 
             }
 
-            command.Dispose();
-            db_connection.Close();
+            }
+            finally
+            {
+                command.Dispose();
+                db_connection.Close();
+            }
         }
 
         private static void AddStringParameter(IDbCommand command, string paramName, string value)
