@@ -76,7 +76,7 @@ namespace Melbevik.SmsPress
             }
             catch (Exception exp)
             {
-                
+                MessageBox.Show(exp.ToString());
             }
            
         }
@@ -108,7 +108,7 @@ namespace Melbevik.SmsPress
             command.CommandType = System.Data.CommandType.Text;
             
 
-            if (ResultSet.Tables.Count == 0)
+            if (ResultSet.Tables.Count == 0 || ResultSet.Tables[0].Rows.Count == 0)
             {
                 if (dt.Rows.Count > 0)
                 {
@@ -120,10 +120,9 @@ namespace Melbevik.SmsPress
                         command.CommandText += " where f_user_id = " + App.Instance.User.UserId;
                     }
                     command.ExecuteNonQuery();
-                    command.Dispose();
-                    DatabaseManager.Instance.CloseDbConnection(db_connection);
                 }
-
+                command.Dispose();
+                DatabaseManager.Instance.CloseDbConnection(db_connection);
 
                 return;
             }
@@ -178,9 +177,15 @@ namespace Melbevik.SmsPress
                 AddStringParameter(command, "@UserId", f_user_id);
             }
 
-            command.ExecuteNonQuery();
-            command.Dispose();
-            DatabaseManager.Instance.CloseDbConnection(db_connection);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                command.Dispose();
+                DatabaseManager.Instance.CloseDbConnection(db_connection);
+            }
             if (dt.Select("monumber='" + oldnumber + "'").GetLength(0) == 0)
             {
                 Numbers += "Number: " + number + " ";
