@@ -174,7 +174,7 @@ namespace Melbevik.SmsPress
                 }
 
                 mtdoc = new MessageMTDocument();
-                mtdoc.SmsClass = new SmsClass(Byte.Parse(prefix));
+                mtdoc.SmsClass = new SmsClass(Byte.Parse(prefix.Split('~')[0]));
                 mtdoc.Content = new Content(message);
             }
             else
