@@ -28,7 +28,7 @@ namespace Melbevik.SmsPress
 		public int LastAssignedTime() 
 		{
 			System.TimeSpan timeDifference = System.DateTime.Now.Subtract(assigned);
-			return timeDifference.Minutes;	
+			return (int)timeDifference.TotalMinutes;	
 		}
 
 	}
