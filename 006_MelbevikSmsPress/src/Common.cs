@@ -116,7 +116,7 @@ namespace Melbevik.SmsPress
 
         public static bool IsValidEmail(string email)
         {
-            return Regex.IsMatch(email, @"^[\w\.\-]+@[a-zA-Z0-9\-]+(\.[a-zA-Z0-9\-]{1,})*(\.[a-zA-Z]{2,3}){1,2}$");
+            return Regex.IsMatch(email, @"^[\w\.\-]+@[a-zA-Z0-9\-]+(\.[a-zA-Z0-9\-]{1,})*(\.[a-zA-Z]{2,}){1,2}$");
         }
 
 		public static int IsFieldName(string FieldName)
@@ -276,7 +276,7 @@ namespace Melbevik.SmsPress
 				for (int counter=count-1;counter>=0;counter--)
 				{
 					ContactRecipient c_target=(ContactRecipient)oRecipient[counter];
-					if(c_target.ID==c_src.ID)
+					if(c_target.ID==c_src.ID && !m_delete.Contains(counter))
 					{
 						m_delete.Add(counter);
 					}
