@@ -56,6 +56,7 @@ namespace Melbevik.SmsPress
 			dtTable.Rows.Add("Recipient May Respond To A Mobile Number", "MOBILE");
 
 			string resType = "";
+			bool etxtPooledAdded = false;
 			if (MOTable != null && MOTable.Rows.Count > 0) {
 				//the message has MO
 				foreach (DataRow dr in MOTable.Rows) {
@@ -85,11 +86,12 @@ namespace Melbevik.SmsPress
 										dtTable.Rows.Add(spc[idx,0],spc[idx,1]);
 								}
 								dtTable.Rows.Add("Response To e-txt", "POOLED");
+								etxtPooledAdded = true;
 							}
 							break;
 					}
 				}
-				if (resType != "DED"){
+				if (resType != "DED" && !etxtPooledAdded){
 					dtTable.Rows.Add("Response To e-txt", "POOLED");
 				}
 			}
