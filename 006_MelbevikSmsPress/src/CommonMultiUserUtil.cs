@@ -201,10 +201,7 @@ namespace Melbevik.SmsPress
 			try
 			{
 				IAsyncResult ar = m_NetworkUsersSyncDelegate.BeginInvoke(null,null) ;
-				if(ar.AsyncWaitHandle.WaitOne(30000,true))
-				{
-					m_NetworkUsersSyncDelegate.EndInvoke(ar) ;
-				}
+				m_NetworkUsersSyncDelegate.EndInvoke(ar) ;
 			}
 			catch(Exception)
 			{
@@ -256,6 +253,7 @@ namespace Melbevik.SmsPress
 			}
 			dataadapter.Dispose();
 			dataadapter = null;
+			m_dbUpdate.Dispose();
 		}
 
 		#endregion user synchronization
@@ -302,7 +300,10 @@ namespace Melbevik.SmsPress
 				App.Instance.NetworkUser = UserDoc.LoadUser(username);
 
 			}
-			catch {}
+			catch(Exception ex)
+			{
+				App.Instance.UserInfo(null,ex.ToString());
+			}
 		}	
 
 		public static bool IsActivationKeyInConfig(out string act_key)
@@ -426,7 +427,7 @@ namespace Melbevik.SmsPress
 
             string department = GetDepartmentName(DepartmentId, DepartmentName);
 
-			if(department!=null &&  department.Length>0 && department.Equals(DepartmentName))
+			if(department!=null &&  department.Length>0 && department.Equals(DepartmentName, StringComparison.OrdinalIgnoreCase))
 			{
 					retStatus = true;
 			}
