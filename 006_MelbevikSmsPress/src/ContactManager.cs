@@ -178,12 +178,14 @@ namespace Melbevik.SmsPress
 
             IDbConnection dbConnection = DatabaseManager.Instance.CreateDbConnection();
             string sql = "select * from t_group where parentgroup_id=" + parentFolderID.ToString() + " order by groupname asc";
-            IDbCommand dbCommand = DatabaseManager.Instance.CreateCommand(sql, dbConnection);
-            dbCommand.CommandType = CommandType.Text;
-            IDataReader dr = dbCommand.ExecuteReader();
+            IDbCommand dbCommand = null;
+            IDataReader dr = null;
 
             try
             {
+                dbCommand = DatabaseManager.Instance.CreateCommand(sql, dbConnection);
+                dbCommand.CommandType = CommandType.Text;
+                dr = dbCommand.ExecuteReader();
                 while (dr.Read())
                 {
                     int id = System.Convert.ToInt32(dr[0]);
@@ -194,10 +196,17 @@ namespace Melbevik.SmsPress
             }//End of try
             finally
             {
-                dr.Close();
-                dr.Dispose();
+                if (dr != null)
+                {
+                    dr.Close();
+                    dr.Dispose();
+                }
+                if (dbCommand != null)
+                {
+                    dbCommand.Dispose();
+                }
+                DatabaseManager.Instance.CloseDbConnection(dbConnection);
             }
-            DatabaseManager.Instance.CloseDbConnection(dbConnection);
             return childFolderList;
 
         }//End of load custom folders
