@@ -337,8 +337,10 @@ namespace Melbevik.SmsPress
             command.CommandText = sqlStatement;
             command.Parameters.Add(DatabaseManager.Instance.CreateDataParameter("@msisdn", DbType.String));
             ((IDataParameter)command.Parameters["@msisdn"]).Value = msisdn == null ? "" : msisdn;
-            IDataReader dataReader = command.ExecuteReader();
             ContactRecipient contactRecipient = null;
+            try
+            {
+            IDataReader dataReader = command.ExecuteReader();
             try
             {
                 if (dataReader.Read())
@@ -351,8 +353,12 @@ namespace Melbevik.SmsPress
                 dataReader.Close();
                 dataReader.Dispose();
             }
-            // Shutdown.
-            DatabaseManager.Instance.CloseDbConnection(connection);
+            }
+            finally
+            {
+                // Shutdown.
+                DatabaseManager.Instance.CloseDbConnection(connection);
+            }
             return contactRecipient;
         }
 
@@ -499,8 +505,6 @@ namespace Melbevik.SmsPress
                 {
                     this.ID = (int)((IDataParameter)dbcmd.Parameters["@nid"]).Value;
                 }
-                dbcmd.Dispose();
-                DatabaseManager.Instance.CloseDbConnection(dbcon);
 
                 if (retval == 1)
                 {
@@ -522,6 +526,11 @@ namespace Melbevik.SmsPress
                 returnVal = false;
 
             }
+            finally
+            {
+                dbcmd.Dispose();
+                DatabaseManager.Instance.CloseDbConnection(dbcon);
+            }
             return returnVal;
         }
 		/// <summary>
@@ -539,6 +548,8 @@ namespace Melbevik.SmsPress
 			IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
 			IDbCommand command = DatabaseManager.Instance.CreateCommand();
 			command.Connection = connection;
+			try
+			{
 			if (this.ID != 0)
 			{
 				sqlStatement = "";
@@ -658,7 +669,11 @@ namespace Melbevik.SmsPress
 					dataReader.Dispose();
 				}
 			}
+			}
+			finally
+			{
 			DatabaseManager.Instance.CloseDbConnection(connection);
+			}
 
 			return true;
 		}
@@ -669,6 +684,8 @@ namespace Melbevik.SmsPress
 			{
 				IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
 
+				try
+				{
 				string sqlStatement = "update t_contact set deleted=1 where id = @ID";
 				IDbCommand command = DatabaseManager.Instance.CreateCommand(sqlStatement, connection);
 				command.CommandType = CommandType.Text;
@@ -689,7 +706,11 @@ namespace Melbevik.SmsPress
 				
 				command.ExecuteNonQuery();
 				
+				}
+				finally
+				{
 				DatabaseManager.Instance.CloseDbConnection(connection);
+				}
 			}
 		}
 
