@@ -181,11 +181,11 @@ namespace Melbevik.SmsPress
 						throw new InvalidValidityPeriodException();
 					break;
 				case "Days":
-					if (period > 3)
+					if (period < 1 || period > 3)
 						throw new InvalidValidityPeriodException();
 					break;
 				case "Hours":
-					if (period > 24)
+					if (period < 1 || period > 24)
 						throw new InvalidValidityPeriodException();
 					break;
 			}
