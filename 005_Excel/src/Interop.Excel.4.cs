@@ -17,6 +17,7 @@ namespace Excel
 	public interface Workbook
 	{
 		Sheets Worksheets { get; }
+		void Close(object SaveChanges, object Filename, object RouteWorkbook);
 	}
 
 	public interface Sheets

@@ -215,6 +215,31 @@ namespace Melbevik.SmsPress
             }
             return CurrentColumnName;
         }
+
+        private static string[] SplitCsvLine(string line)
+        {
+            ArrayList fields = new ArrayList();
+            StringBuilder field = new StringBuilder();
+            bool inQuotes = false;
+            foreach (char c in line)
+            {
+                if (c == '"')
+                {
+                    inQuotes = !inQuotes;
+                }
+                if (c == ',' && !inQuotes)
+                {
+                    fields.Add(field.ToString());
+                    field.Length = 0;
+                }
+                else
+                {
+                    field.Append(c);
+                }
+            }
+            fields.Add(field.ToString());
+            return (string[])fields.ToArray(typeof(string));
+        }
         #region importfrom CSV
         public static DataTable ImportFromCSV(string FilePath, bool IsFirstRowHeader)
         {
@@ -244,8 +269,7 @@ namespace Melbevik.SmsPress
                     {
                         if ((IsFirstRowHeader) && (rowCount == 0))
                         {
-                            char[] separator = { ',' };
-                            ColNames = currLine.Split(separator);
+                            ColNames = SplitCsvLine(currLine);
                             for (int i = 0; i < ColNames.Length; i++)
                             {
                                 if (ColNames[i].Length == 0)
@@ -296,8 +320,7 @@ namespace Melbevik.SmsPress
                         }
                         if ((!IsFirstRowHeader) && (rowCount == 0))
                         {
-                            char[] separator = { ',' };
-                            ColNames = currLine.Split(separator);
+                            ColNames = SplitCsvLine(currLine);
                             int ColNamesCount = ColNames.Length;
                             for (int i = 0; i < ColNamesCount; i++)
                             {
@@ -314,8 +337,7 @@ namespace Melbevik.SmsPress
                         }
                         if (rowCount > 0)
                         {
-                            char[] separator = { ',' };
-                            Fields = currLine.Split(separator);
+                            Fields = SplitCsvLine(currLine);
                             DataRow Dr = Dtbl.NewRow();
                             for (int i = 0; i < TotalColumns; i++)
                             {
@@ -358,6 +380,7 @@ namespace Melbevik.SmsPress
         {
             System.Data.DataTable FullData = new DataTable("FileData");
             Excel.Application app = null;
+            Excel.Workbook w = null;
             System.Globalization.CultureInfo oldCulture = null;
             try
             {
@@ -370,7 +393,7 @@ namespace Melbevik.SmsPress
                     return FullData;
                 }
                 app.Visible = false;
-                Excel.Workbook w = app.Workbooks.Open(FilePath, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, true);
+                w = app.Workbooks.Open(FilePath, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, true);
                 Excel.Sheets sheets = w.Worksheets;
                 Excel.Worksheet sheet = (Excel.Worksheet)sheets[1];
                 sheet.Activate();
@@ -385,7 +408,7 @@ namespace Melbevik.SmsPress
                             {
                                 str1 = "Col - " + i.ToString();
                             }
-                            FullData.Columns.Add(str1, typeof(string));
+                            FullData.Columns.Add(GetUniqueColumnName(FullData, str1), typeof(string));
                         }
  
                 }
@@ -418,6 +441,10 @@ namespace Melbevik.SmsPress
             }
             finally
             {
+                if (w != null)
+                {
+                    w.Close(false, Type.Missing, Type.Missing);
+                }
                 if (app != null)
                 {
                     app.Quit();

@@ -90,6 +90,11 @@ namespace Excel
 			get { return this; }
 		}
 
+		// the file was read whole when opened: nothing stays open
+		public void Close(object SaveChanges, object Filename, object RouteWorkbook)
+		{
+		}
+
 		// sheets are numbered from 1
 		public object this[object Index]
 		{
