@@ -728,7 +728,7 @@ namespace Melbevik.SmsPress
 			script += "@msisdn varchar(15), \n";
 			script += "@email varchar(50), \n";
 			script += "@company varchar(50), \n";
-			script += "@notes varchar(500), \n";
+			script += "@notes varchar(50), \n";
 			script += "@cf1 varchar(15), \n";
 			script += "@cf2 varchar(15), \n";
 			script += "@cf3 varchar(15), \n";
@@ -984,6 +984,20 @@ namespace Melbevik.SmsPress
 				+" drop procedure [dbo].[getfoldergroupupdates]");
 			dropObjectScripts.Add("if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[getnewid]') and OBJECTPROPERTY(id, N'IsProcedure') = 1) \n"
 				+" drop procedure [dbo].[getnewid]");
+			dropObjectScripts.Add("if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[sp_contact]') and OBJECTPROPERTY(id, N'IsProcedure') = 1) \n"
+				+" drop procedure [dbo].[sp_contact]");
+			dropObjectScripts.Add("if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[sp_group]') and OBJECTPROPERTY(id, N'IsProcedure') = 1) \n"
+				+" drop procedure [dbo].[sp_group]");
+			dropObjectScripts.Add("if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[get_timestamps]') and OBJECTPROPERTY(id, N'IsProcedure') = 1) \n"
+				+" drop procedure [dbo].[get_timestamps]");
+			dropObjectScripts.Add("if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[sp_folder]') and OBJECTPROPERTY(id, N'IsProcedure') = 1) \n"
+				+" drop procedure [dbo].[sp_folder]");
+			dropObjectScripts.Add("if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[sp_msg_template]') and OBJECTPROPERTY(id, N'IsProcedure') = 1) \n"
+				+" drop procedure [dbo].[sp_msg_template]");
+			dropObjectScripts.Add("if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[t_timestamp]') and OBJECTPROPERTY(id, N'IsUserTable') = 1) \n"
+				+" drop table [dbo].[t_timestamp]");
+			dropObjectScripts.Add("if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[t_version]') and OBJECTPROPERTY(id, N'IsUserTable') = 1) \n"
+				+" drop table [dbo].[t_version]");
 			dropObjectScripts.Add("if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[t_abbreviation]') and OBJECTPROPERTY(id, N'IsUserTable') = 1) \n"
 				+" drop table [dbo].[t_abbreviation]");
 			dropObjectScripts.Add("if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[t_action]') and OBJECTPROPERTY(id, N'IsUserTable') = 1) \n"
