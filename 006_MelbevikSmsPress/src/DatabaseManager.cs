@@ -75,6 +75,7 @@ namespace Melbevik.SmsPress
                 catch (System.Exception ex1)
                 {
                 }
+                throw;
 			}
 			return objConn;
 		}
