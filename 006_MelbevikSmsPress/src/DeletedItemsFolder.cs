@@ -41,6 +41,8 @@ namespace Melbevik.SmsPress
 				IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();		
 				IDbCommand command = DatabaseManager.Instance.CreateCommand();
 				command.Connection = connection;			
+				try
+				{
 						
 				string	sql = "select id from t_message_mt where f_folder_id = @FolderID";
 				
@@ -75,7 +77,12 @@ namespace Melbevik.SmsPress
 							
 				command.ExecuteNonQuery();					
 
-				DatabaseManager.Instance.CloseDbConnection(connection);
+				}
+				finally
+				{
+					command.Dispose();
+					DatabaseManager.Instance.CloseDbConnection(connection);
+				}
 
 				if(Node.IsSelected)
 				{
