@@ -248,6 +248,7 @@ namespace Melbevik.SmsPress
 				rtb.Text=html;
 				MergeFieldManager.Instance.ConvertRichTextBoxMergeFieldsToDisplayRepresentation(rtb);
 				li.SubItems.AddRange(new string[]{rtb.Text,dt.Rows[x]["sent"].ToString(),recipientname,recip_info,dt.Rows[x]["brief_description"].ToString()});
+				rtb.Dispose();
 				lstMsgStatus.Items.Add(li);   
 			}
 			lstMsgStatus.EndUpdate();
@@ -277,7 +278,7 @@ namespace Melbevik.SmsPress
 					case 1:
 						btnOptOut.Visible=false;
 						// This query returns all such records that do not have contantctid against the message
-						strquery = "SELECT t_message_mt.originator, t_message_mt.content, t_message_mt.sent, t_contact.first_name, t_contact.last_name, t_contact.msisdn, 'Delivered to handset' as brief_description ";
+						strquery = "SELECT t_message_mt.originator, t_message_mt.content, t_message_mt.sent, t_message_mt.recepients_name, t_contact.first_name, t_contact.last_name, t_contact.msisdn, 'Delivered to handset' as brief_description ";
                         strquery += " FROM (t_message_mt_recipient INNER JOIN t_message_mt ON t_message_mt_recipient.f_message_mt_id = t_message_mt.id) INNER JOIN t_contact ON t_message_mt_recipient.f_recipient_id = t_contact.id";
 						strquery += " where t_message_mt.status_updated_from_server = 1 and t_contact.id not in (select f_contact_id from t_message_mt_delivery_status where t_message_mt_delivery_status.f_message_mt_id=t_message_mt.id) and t_message_mt_recipient.f_recipient_type_id=1 and DateDiff(d,t_message_mt.sent,'"+DateTime.Now.ToString("s")+"') <= "+days+ " "+CommonMultiUserUtil.GetUserClause();
 						strquery += " order by t_message_mt.sent desc";
@@ -302,28 +303,28 @@ namespace Melbevik.SmsPress
 						btnOptOut.Visible=false;
 						strquery = "SELECT t_message_mt.id, t_contact.msisdn, t_message_mt.originator, t_message_mt.content, t_message_mt.sent, t_message_mt.recepients_name, t_notification_summary.brief_description,t_contact.first_name, t_contact.last_name ";
                         strquery += "FROM ((t_message_mt INNER JOIN t_message_mt_delivery_status ON t_message_mt.id = t_message_mt_delivery_status.f_message_mt_id) INNER JOIN t_contact ON t_message_mt_delivery_status.f_contact_id = t_contact.id) INNER JOIN t_notification_summary ON t_message_mt_delivery_status.f_status_id = t_notification_summary.id ";
-						strquery += "WHERE DateDiff(\"d\",t_message_mt.sent,'"+DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss")+"') <= "+days;
+						strquery += "WHERE DateDiff(\"d\",t_message_mt.sent,'"+DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss",System.Globalization.CultureInfo.InvariantCulture)+"') <= "+days;
 						strquery += " UNION ALL ";
 						strquery += "SELECT t_message_mt.id, '' as msisdn, t_message_mt.originator, t_message_mt.content, t_message_mt.sent, t_message_mt.recepients_name, 'Waiting for status update' as brief_description,'' as first_name, '' as last_name ";
 						strquery += "FROM t_message_mt ";
-						strquery += "WHERE t_message_mt.server_msg_id = 0 and t_message_mt.transaction_id <> 0 and t_message_mt.f_sms_direction_id=1 and t_message_mt.f_message_mt_status_id=4 and t_message_mt.status_updated_from_server = 0 and DateDiff(\"d\",t_message_mt.sent,'"+DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss")+"') <= "+days;
+						strquery += "WHERE t_message_mt.server_msg_id = 0 and t_message_mt.transaction_id <> 0 and t_message_mt.f_sms_direction_id=1 and t_message_mt.f_message_mt_status_id=4 and t_message_mt.status_updated_from_server = 0 and DateDiff(\"d\",t_message_mt.sent,'"+DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss",System.Globalization.CultureInfo.InvariantCulture)+"') <= "+days;
 						break;
 					case 1:
 						btnOptOut.Visible=false;
-						strquery = "SELECT t_contact.id, t_message_mt.status_updated_from_server, t_message_mt.originator, t_message_mt.content, t_message_mt.sent, iif(isnull(t_contact.id),t_message_mt.recepients_name,t_contact.first_name + t_contact.last_name) as recepients_name, IIf(t_message_mt.status_updated_from_server=0,'Waiting for delivery from Melbevik',IIf(IsNull(t_message_mt_delivery_status.f_status_id) And t_message_mt.status_updated_from_server=1,'Delivered to Handset',t_notification_summary.brief_description)) AS brief_description, t_contact.deleted";
+						strquery = "SELECT t_contact.id, t_message_mt.status_updated_from_server, t_message_mt.originator, t_message_mt.content, t_message_mt.sent, iif(isnull(t_contact.id),t_message_mt.recepients_name,t_contact.first_name + t_contact.last_name) as recepients_name, IIf(t_message_mt.status_updated_from_server=0,'Waiting for delivery from Melbevik',IIf(IsNull(t_message_mt_delivery_status.f_status_id) And t_message_mt.status_updated_from_server=1,'Delivered to Handset',t_notification_summary.brief_description)) AS brief_description, t_contact.deleted, t_contact.msisdn, t_contact.first_name, t_contact.last_name";
                         strquery += " FROM ((t_message_mt LEFT JOIN t_message_mt_delivery_status ON t_message_mt.id = t_message_mt_delivery_status.f_message_mt_id) LEFT JOIN t_contact ON t_message_mt_delivery_status.f_contact_id = t_contact.id) LEFT JOIN t_notification_summary ON t_message_mt_delivery_status.f_status_id = t_notification_summary.id ";
-						strquery += " WHERE t_message_mt.status_updated_from_server = 1 and isnull(t_message_mt_delivery_status.f_status_id) and (((t_message_mt.f_folder_id)<>9) AND ((t_message_mt.f_sms_direction_id)=1)) and DateDiff(\"d\",t_message_mt.sent,'"+DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss")+"') <= "+days;
+						strquery += " WHERE t_message_mt.status_updated_from_server = 1 and isnull(t_message_mt_delivery_status.f_status_id) and (((t_message_mt.f_folder_id)<>9) AND ((t_message_mt.f_sms_direction_id)=1)) and DateDiff(\"d\",t_message_mt.sent,'"+DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss",System.Globalization.CultureInfo.InvariantCulture)+"') <= "+days;
 						break;
 					case 10:
 						btnOptOut.Visible=false;
 						strquery = "SELECT t_message_mt.id, '' as msisdn, t_message_mt.originator, t_message_mt.content, t_message_mt.sent, t_message_mt.recepients_name, 'Waiting for status update' as brief_description,'' as first_name, '' as last_name ";
 						strquery += "FROM t_message_mt ";
-						strquery += "WHERE t_message_mt.server_msg_id = 0 and t_message_mt.transaction_id <> 0 and t_message_mt.f_sms_direction_id=1 and t_message_mt.f_message_mt_status_id=4 and t_message_mt.status_updated_from_server = 0 and DateDiff(\"d\",t_message_mt.sent,'"+DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss")+"') <= "+days;
+						strquery += "WHERE t_message_mt.server_msg_id = 0 and t_message_mt.transaction_id <> 0 and t_message_mt.f_sms_direction_id=1 and t_message_mt.f_message_mt_status_id=4 and t_message_mt.status_updated_from_server = 0 and DateDiff(\"d\",t_message_mt.sent,'"+DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss",System.Globalization.CultureInfo.InvariantCulture)+"') <= "+days;
 						break;
 					default:
 						strquery = "SELECT t_message_mt.id, t_contact.msisdn, t_message_mt.originator, t_message_mt.content, t_message_mt.sent, t_message_mt.recepients_name, t_notification_summary.brief_description,t_contact.first_name, t_contact.last_name ";
                         strquery += "FROM ((t_message_mt INNER JOIN t_message_mt_delivery_status ON t_message_mt.id = t_message_mt_delivery_status.f_message_mt_id) INNER JOIN t_contact ON t_message_mt_delivery_status.f_contact_id = t_contact.id) INNER JOIN t_notification_summary ON t_message_mt_delivery_status.f_status_id = t_notification_summary.id ";
-						strquery += "WHERE t_message_mt_delivery_status.f_status_id = "+statusid+" and DateDiff(\"d\",t_message_mt.sent,'"+DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss")+"') <= "+days;
+						strquery += "WHERE t_message_mt_delivery_status.f_status_id = "+statusid+" and DateDiff(\"d\",t_message_mt.sent,'"+DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss",System.Globalization.CultureInfo.InvariantCulture)+"') <= "+days;
 						break;
 				}
 			}
@@ -350,7 +351,7 @@ namespace Melbevik.SmsPress
 			double val;
 			if(double.TryParse(tbDays.Text,System.Globalization.NumberStyles.Integer,null,out val))
 			{
-				if(int.Parse(tbDays.Text) <= 0)
+				if(val <= 0 || val > int.MaxValue)
 				{
 					App.Instance.UserInfo(this,"Please enter an integer greater than 1.");
 					return;
@@ -410,7 +411,7 @@ namespace Melbevik.SmsPress
 			itemsorter.CurrentColumn= colindex;
 			if (!this.freshsort)
 			{
-				if(this.itemsorter.bAscending = this.lstMsgStatus.Sorting == SortOrder.Ascending)
+				if(!(this.itemsorter.bAscending = this.lstMsgStatus.Sorting != SortOrder.Ascending))
 				{
 					this.lstMsgStatus.Sorting = SortOrder.Descending;
 				}
