@@ -151,7 +151,7 @@ namespace Melbevik.SmsPress
 					string cellnum = row["msisdn"].ToString() ;
                     if (msgstatus == 0)
                     {
-                        break;
+                        continue;
                     }
 					cellnum = GetCommoSeparatedString(cellnum.Split(','));
 					string sqlgetmsg = "Select t_message_mt.id from t_message_mt where transaction_id={0}";
@@ -218,7 +218,7 @@ namespace Melbevik.SmsPress
                                     	+ " FROM t_contact c "
                                         + " INNER JOIN t_message_mt_recipient mr on mr.f_recipient_type_id=1 and mr.f_recipient_id = c.id "
                                         + " AND mr.f_message_mt_id = " + msgID
-                                        + " left outer join t_message_mt_delivery_status mmds on mr.f_message_mt_id = mmds.f_message_mt_id "
+                                        + " left outer join t_message_mt_delivery_status mmds on mr.f_message_mt_id = mmds.f_message_mt_id and mmds.f_contact_id = c.id "
                                         + " WHERE c.msisdn IN (" + cellnum + ") " + " AND mmds.id is NULL ";
                                 DatabaseManager.Instance.ExecSQLNoRec(sqlgetmsg);
                                 sqlgetmsg = "INSERT into t_message_mt_delivery_status "
