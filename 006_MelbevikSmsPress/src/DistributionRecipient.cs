@@ -219,7 +219,7 @@ namespace Melbevik.SmsPress
 
         private string GetTextFieldFromDataReader(IDataReader dataReader, string fieldname)
         {
-            if (Convert.IsDBNull(dataReader.GetValue(dataReader.GetOrdinal(fieldname)).ToString()) == false)
+            if (Convert.IsDBNull(dataReader.GetValue(dataReader.GetOrdinal(fieldname))) == false)
             {
                 return dataReader.GetValue(dataReader.GetOrdinal(fieldname)).ToString();
             }
@@ -270,6 +270,10 @@ namespace Melbevik.SmsPress
 
             cmd.CommandType = CommandType.Text;
           
+            IDbTransaction tx = conn.BeginTransaction();
+            cmd.Transaction = tx;
+            try
+            {
             cmd.CommandText = "delete from t_groupcontacts where group_id=" + ID.ToString();
             cmd.ExecuteNonQuery();
 
@@ -292,9 +296,18 @@ namespace Melbevik.SmsPress
                 }
                 cmd.ExecuteNonQuery();
             }
-
+                tx.Commit();
+            }
+            catch
+            {
+                tx.Rollback();
+                throw;
+            }
+            finally
+            {
             cmd.Dispose();
             DatabaseManager.Instance.CloseDbConnection(conn);
+            }
         
             return true;
         }
@@ -344,8 +357,6 @@ namespace Melbevik.SmsPress
                 if (retval == 1)
                     ID = (int)((IDataParameter)cmd.Parameters["@nid"]).Value;
 
-                cmd.Dispose();
-                DatabaseManager.Instance.CloseDbConnection(conn);
                 
                 if (retval == 1)
                     bResult = true;
@@ -356,6 +367,11 @@ namespace Melbevik.SmsPress
             {
                 App.Instance.UserError(null, "Could not save Group. Try again later.");
                 bResult = false;
+            }
+            finally
+            {
+                cmd.Dispose();
+                DatabaseManager.Instance.CloseDbConnection(conn);
             }
 
             return bResult;
@@ -493,6 +509,8 @@ namespace Melbevik.SmsPress
                 IDbConnection conn = DatabaseManager.Instance.CreateDbConnection();
                 IDbCommand cmd = DatabaseManager.Instance.CreateCommand();
                 cmd.Connection = conn;
+                try
+                {
 
                 string strSql = "update t_group set deleted=1 where group_id = @GroupId";
                 cmd.CommandText = strSql;
@@ -507,6 +525,12 @@ namespace Melbevik.SmsPress
                 AddTextFieldParamToCommand(cmd, "@GroupId", ID.ToString());
 
                 cmd.ExecuteNonQuery();
+                }
+                finally
+                {
+                    cmd.Dispose();
+                    DatabaseManager.Instance.CloseDbConnection(conn);
+                }
             }            
         }
 
@@ -528,6 +552,8 @@ namespace Melbevik.SmsPress
                 ObjDbDataAdapter = DatabaseManager.Instance.CreateDataAdapter(strSql,conn);
                 ObjDbDataAdapter.SelectCommand.Parameters.Add(DatabaseManager.Instance.CreateDataParameter("@GroupName", DbType.String, 15));
                 ((IDataParameter)ObjDbDataAdapter.SelectCommand.Parameters["@GroupName"]).Value = GroupName.Trim();
+                if (ObjDataSet.Tables["Group"] != null)
+                    ObjDataSet.Tables["Group"].Clear();
                 ObjDbDataAdapter.Fill(ObjDataSet,"Group");
                 ObjDbDataAdapter.Dispose();
             }
@@ -742,9 +768,9 @@ namespace Melbevik.SmsPress
                             {
                             string strSql;
                             strSql = "";
-                            string strDGname = sGName[j];
-                            if (strDGname.Length > 50)
-                                strDGname = strDGname.Substring(0, 50);
+                            string strDGname = sGName[j].Trim();
+                            if (strDGname.Length > 15)
+                                strDGname = strDGname.Substring(0, 15);
                             strDGname = strDGname.Replace("'", "''");
 
                             strSql += "insert into t_group ";
