@@ -214,10 +214,16 @@ namespace Melbevik.SmsPress
                 + monum.Replace("'", "''") + "' and deleted=0";
             
             object objName = null;
-            objName = command.ExecuteScalar();
-            command.Dispose();
-            DatabaseManager.Instance.CloseDbConnection(dbConnection);
-            if (objName != null)
+            try
+            {
+                objName = command.ExecuteScalar();
+            }
+            finally
+            {
+                command.Dispose();
+                DatabaseManager.Instance.CloseDbConnection(dbConnection);
+            }
+            if (objName != null && objName != DBNull.Value)
                 return objName.ToString();
             return monum;
         }
