@@ -761,7 +761,7 @@ namespace Melbevik.SmsPress
 		private bool OnSave()
 		{
 			bool isSaved = false;
-			bool allowMultiSegmentMessages = false;
+			bool allowMultiSegmentMessages = App.Pref.Allow_Message_Greater_160_Charecter;
             try
             {
                 if (Sender_Option == "" || Sender_Option == "MOBILE")
@@ -1219,13 +1219,13 @@ namespace Melbevik.SmsPress
 		}
 
 		/// <summary>
-		/// Characters equal to Keys.Delete or Keys.Back are never checked. For other keys, once the
+		/// The DEL character and characters equal to Keys.Back are never checked. For other keys, once the
 		/// width reaches SmsMaxLength the user is asked once. No swallows the key; Yes sets
 		/// AllowMultiPart, which stops further prompts.
 		/// </summary>
 		private void contentTextBox_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (e.KeyChar != Convert.ToChar(Keys.Delete) &&
+			if (e.KeyChar != (char)127 &&
 				e.KeyChar != Convert.ToChar(Keys.Back))
 			{
 				if(!AllowMultiPart)
