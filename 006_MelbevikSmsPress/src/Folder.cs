@@ -67,9 +67,12 @@ namespace Melbevik.SmsPress
 				command.Dispose();
 
 				DatabaseManager.Instance.CloseDbConnection(connection);
-				count = (int)obj;
+				count = Convert.ToInt32(obj);
 			}
-			catch(Exception){}
+			catch(Exception ex)
+			{
+				System.Diagnostics.Trace.WriteLine("Message count query failed: " + ex.ToString());
+			}
 
 			return count;
 		}
