@@ -63,6 +63,8 @@ namespace Melbevik.SmsPress
 			oCmd.Parameters.Clear();
 			if(obj!=null && obj!=Convert.DBNull){
 				ret=false;
+				oCmd.Dispose();
+				DatabaseManager.Instance.CloseDbConnection(oConn);
 			}else
 			{
 				sql = "insert into t_from(smsfrom,ismobile) values(@From,@ismobile)";
@@ -119,6 +121,8 @@ namespace Melbevik.SmsPress
 			oCmd.Parameters.Clear();
 			if(obj!=null && obj!=Convert.DBNull){
 				App.Instance.UserError(null,"From name already exists. Please enter a different name.");
+				oCmd.Dispose();
+				DatabaseManager.Instance.CloseDbConnection(oConn);
 				return false;
 			}
 
