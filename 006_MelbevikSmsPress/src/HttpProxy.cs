@@ -277,11 +277,11 @@ namespace Melbevik.SmsPress
 					{
 						if(arrProxySettings[i].StartsWith("username"))
 						{
-							httpProxy.Username = (arrProxySettings[i].Split('=')[1]).Trim();
+							httpProxy.Username = GetSettingValue(arrProxySettings, i);
 						}
 						if(arrProxySettings[i].StartsWith("password"))
 						{
-							httpProxy.Password = (arrProxySettings[i].Split('=')[1]).Trim();
+							httpProxy.Password = GetSettingValue(arrProxySettings, i);
 						}
 						if(arrProxySettings[i].StartsWith("domain"))
 						{
@@ -292,6 +292,35 @@ namespace Melbevik.SmsPress
 			}
 			
 			return httpProxy;		
+		}
+
+		/// <summary>
+		/// Returns the text after the first '=' of a setting, rejoining following parts that are not settings.
+		/// </summary>
+		private static string GetSettingValue(string[] settings, int index)
+		{
+			string value = settings[index].Substring(settings[index].IndexOf('=') + 1);
+			for(int j = index + 1; j < settings.Length && !IsSettingKey(settings[j]); j++)
+			{
+				value += "&" + settings[j];
+			}
+			return value;
+		}
+
+		/// <summary>
+		/// Returns true if the part starts with a known setting name.
+		/// </summary>
+		private static bool IsSettingKey(string part)
+		{
+			string[] keys = { "useproxy", "servername", "port", "authenticate", "username", "password", "domain" };
+			foreach(string key in keys)
+			{
+				if(part.StartsWith(key))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		/// <summary>
