@@ -59,6 +59,8 @@ namespace Melbevik.SmsPress
 			}
 			catch(WebException webex)
 			{
+				if(webex.Response!=null)
+					webex.Response.Close();
 				if(webex.Status==WebExceptionStatus.SecureChannelFailure || webex.Status==WebExceptionStatus.TrustFailure)
 				{	// success will be false and change settings to http
 					success				= false;
