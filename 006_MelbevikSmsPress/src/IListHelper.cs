@@ -37,7 +37,7 @@ namespace Melbevik.SmsPress
 					try{
 						val2 = DataBinder.Eval(sourceObject[i], evalExpression); 
 					
-						if(val2 != null && String.Compare((val2.ToString().Trim()), CompareValue,true) == 0  ){
+						if(val2 != null && String.Compare((val2.ToString().Trim()), CompareValue.Trim(),true) == 0  ){
 							return i ; 
 						}
 					}catch(Exception)
