@@ -37,8 +37,10 @@ namespace Melbevik.SmsPress
 						object readmessage = DatabaseManager.Instance.ExecuteScalar(query);
 						if(Convert.IsDBNull(readmessage) || readmessage == null)
 							readmessage = "";
-						OperationBusyDialog dlg = new OperationBusyDialog(mutexName, readmessage.ToString());
-						dlg.ShowDialog();
+						using (OperationBusyDialog dlg = new OperationBusyDialog(mutexName, readmessage.ToString()))
+						{
+							dlg.ShowDialog();
+						}
 					}
 					return false;
 				}
