@@ -90,6 +90,8 @@ namespace Melbevik.SmsPress
 			
 							if(serverStamp > lastStamp || lastCount != serverCount)
 							{
+								lastStamp = serverStamp;
+								lastCount = serverCount;
 								cmdObj.Execute();
 							}
 						}
@@ -197,7 +199,7 @@ namespace Melbevik.SmsPress
 					
 					if(selectedNode != null && parentnodetype == "contact")
 					{
-						SelectNode(App.Instance.SmsPressForm.foldersTreeView, App.Instance.SmsPressForm.foldersTreeView.Nodes[0].Nodes[1], selectedNode.Tag.ToString());
+						SelectNode(App.Instance.SmsPressForm.foldersTreeView, App.Instance.SmsPressForm.foldersTreeView.Nodes[0].Nodes[2], selectedNode.Tag.ToString());
 					}
 
 					if(selectedNode != null && parentnodetype == "status")
