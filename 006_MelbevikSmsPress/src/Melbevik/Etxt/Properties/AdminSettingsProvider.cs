@@ -174,11 +174,13 @@ namespace Melbevik.Etxt.Properties
 			IDbConnection con = DatabaseManager.Instance.CreateDbConnection();
 			string result = null;
 			string query = String.Format("select preference_name,preference_value from t_preference where preference_name = '{0}'",name.Replace("'", "''"));
-			IDbCommand cmd = DatabaseManager.Instance.CreateCommand(query,con);
-			cmd.CommandType = CommandType.Text;
-			IDataReader rdr = cmd.ExecuteReader();
+			IDbCommand cmd = null;
+			IDataReader rdr = null;
 			try
 			{
+				cmd = DatabaseManager.Instance.CreateCommand(query,con);
+				cmd.CommandType = CommandType.Text;
+				rdr = cmd.ExecuteReader();
 				while (rdr.Read())
 				{
 					if (rdr.GetString(rdr.GetOrdinal("preference_name")).ToLower() == name.ToLower())
@@ -189,8 +191,13 @@ namespace Melbevik.Etxt.Properties
 			}
 			finally
 			{
-				rdr.Close();
-				rdr.Dispose();
+				if (rdr != null)
+				{
+					rdr.Close();
+					rdr.Dispose();
+				}
+				if (cmd != null)
+					cmd.Dispose();
 				DatabaseManager.Instance.CloseDbConnection(con);
 			}
 
