@@ -189,11 +189,17 @@ namespace Melbevik.Etxt
 		{
 			DataTable result = new DataTable();
 			IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
-			string command = String.Format("SELECT preference_id, preference_name, preference_value, datatype, f_user_id FROM t_preference WHERE(f_user_id = {0})", userID());
-			IDbCommand cmd = DatabaseManager.Instance.CreateCommand(command, connection);
-			IDataReader reader = cmd.ExecuteReader();
-			result.Load(reader);
-			DatabaseManager.Instance.CloseDbConnection(connection);
+			try
+			{
+				string command = String.Format("SELECT preference_id, preference_name, preference_value, datatype, f_user_id FROM t_preference WHERE(f_user_id = {0})", userID());
+				IDbCommand cmd = DatabaseManager.Instance.CreateCommand(command, connection);
+				IDataReader reader = cmd.ExecuteReader();
+				result.Load(reader);
+			}
+			finally
+			{
+				DatabaseManager.Instance.CloseDbConnection(connection);
+			}
 			return result;
 		}
 		/// <summary>
@@ -204,26 +210,37 @@ namespace Melbevik.Etxt
 		{
 			DataTable result = new DataTable();
 			IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
-			string command;
-			if(App.nw)
-				command = "SELECT preference_id, preference_name, preference_value, datatype, f_user_id FROM t_preference WHERE(f_user_id = NULL)";
-			else
-				command = "SELECT preference_id, preference_name, preference_value, datatype FROM t_preference";
-			IDbCommand cmd = DatabaseManager.Instance.CreateCommand(command, connection);
-			IDataReader reader = cmd.ExecuteReader();
-			result.Load(reader);
-			DatabaseManager.Instance.CloseDbConnection(connection);
+			try
+			{
+				string command;
+				if(App.nw)
+					command = "SELECT preference_id, preference_name, preference_value, datatype, f_user_id FROM t_preference WHERE(f_user_id IS NULL)";
+				else
+					command = "SELECT preference_id, preference_name, preference_value, datatype FROM t_preference";
+				IDbCommand cmd = DatabaseManager.Instance.CreateCommand(command, connection);
+				IDataReader reader = cmd.ExecuteReader();
+				result.Load(reader);
+			}
+			finally
+			{
+				DatabaseManager.Instance.CloseDbConnection(connection);
+			}
 			return result;
 		}
 
 		private void deleteUserDBSettings()
 		{
 			IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
-			string command = String.Format("DELETE FROM t_preference WHERE(f_user_id = {0})", userID());
-			IDbCommand cmd = DatabaseManager.Instance.CreateCommand(command, connection);
-			cmd.ExecuteNonQuery();
-			
-			DatabaseManager.Instance.CloseDbConnection(connection);
+			try
+			{
+				string command = String.Format("DELETE FROM t_preference WHERE(f_user_id = {0})", userID());
+				IDbCommand cmd = DatabaseManager.Instance.CreateCommand(command, connection);
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				DatabaseManager.Instance.CloseDbConnection(connection);
+			}
 		}
 
 		private string userID()
