@@ -140,6 +140,7 @@ namespace Melbevik.SmsPress
             DataTable schema = reader.GetSchemaTable();            
             reader.Close();
             reader.Dispose();
+            DatabaseManager.Instance.CloseDbConnection(connection);
         
             foreach (DataRow row in schema.Rows)
             {
@@ -208,6 +209,7 @@ namespace Melbevik.SmsPress
                 if (textBox.Text.Trim().Length + mergeFieldDisplayTextLength > App.Instance.SmsMaxLength)
                 {
                     App.Instance.UserWarning(null," character count cannot exceed " + App.Instance.SmsMaxLength.ToString());
+                    textBox.ResumeLayout();
                     return;
                 }
             }
@@ -286,8 +288,8 @@ namespace Melbevik.SmsPress
                     textBox.SelectionFont = textBox.Font;
                     textBox.SelectionColor = textBox.ForeColor;
                     textBox.SelectedText = "";
-                    textBox.ResumeLayout();
                 }
+                textBox.ResumeLayout();
             }
             catch (Exception) { }
         }
