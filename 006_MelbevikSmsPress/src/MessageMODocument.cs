@@ -268,13 +268,19 @@ namespace Melbevik.SmsPress
             IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();            
             string sql = "delete from t_message_mt where id = @ID";            
             IDbCommand command = DatabaseManager.Instance.CreateCommand(sql, connection);            
-            command.CommandType = CommandType.Text;
-            command.CommandText = sql;
-            command.Parameters.Clear();
-            command.Parameters.Add(DatabaseManager.Instance.CreateDataParameter("@ID",DbType.Int32));            
-            ((IDataParameter)command.Parameters["@ID"]).Value = ID;
-            command.ExecuteNonQuery();
-            DatabaseManager.Instance.CloseDbConnection(connection);
+            try
+            {
+                command.CommandType = CommandType.Text;
+                command.CommandText = sql;
+                command.Parameters.Clear();
+                command.Parameters.Add(DatabaseManager.Instance.CreateDataParameter("@ID",DbType.Int32));            
+                ((IDataParameter)command.Parameters["@ID"]).Value = ID;
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DatabaseManager.Instance.CloseDbConnection(connection);
+            }
         }
 
         private void UpdateContacts()
@@ -298,6 +304,7 @@ namespace Melbevik.SmsPress
                     }
                     catch (Exception)
                     {
+                        contact = null;
 
                     }                    
                 }
@@ -345,9 +352,16 @@ namespace Melbevik.SmsPress
             IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
             string sql = "select etxtDescription from t_modetails where etxtdescription like 'moid=" + moid.ToString() + "%'";
             IDbCommand command = DatabaseManager.Instance.CreateCommand(sql, connection);
-            object o = command.ExecuteScalar();
-            command.Dispose();
-            DatabaseManager.Instance.CloseDbConnection(connection);
+            object o;
+            try
+            {
+                o = command.ExecuteScalar();
+            }
+            finally
+            {
+                command.Dispose();
+                DatabaseManager.Instance.CloseDbConnection(connection);
+            }
 
             if (Convert.IsDBNull(o) || o == null) return "";
             
