@@ -37,20 +37,27 @@ namespace Melbevik.SmsPress
 			
 			ArrayList docs = new ArrayList();
 			ArrayList items = new ArrayList();
-			IDbCommand command = DatabaseManager.Instance.CreateCommand(sql, connection);
-			command.CommandType = CommandType.Text ;
-			using (IDataReader dataReader = command.ExecuteReader())
+			try
 			{
-				while(dataReader.Read())
+				using (IDbCommand command = DatabaseManager.Instance.CreateCommand(sql, connection))
 				{
-					MessageMODocument doc = new MessageMODocument(this,dataReader);
-					docs.Add(doc);
-					doc.CreateListViewItem();
-					items.Add(doc.ListViewItem);
+					command.CommandType = CommandType.Text ;
+					using (IDataReader dataReader = command.ExecuteReader())
+					{
+						while(dataReader.Read())
+						{
+							MessageMODocument doc = new MessageMODocument(this,dataReader);
+							docs.Add(doc);
+							doc.CreateListViewItem();
+							items.Add(doc.ListViewItem);
+						}
+					}
 				}
 			}
-
-			DatabaseManager.Instance.CloseDbConnection(connection);
+			finally
+			{
+				DatabaseManager.Instance.CloseDbConnection(connection);
+			}
 			listView.Clear();
 			AddListViewColumnHeaders(listView);
 			ListViewItem[] liArray = (ListViewItem[])items.ToArray(new ListViewItem().GetType());
