@@ -330,6 +330,9 @@ namespace Melbevik.SmsPress
 			if(!Convert.IsDBNull(dr["recepients_name"]))
 				sNew_RecipientsDisplayText = dr["recepients_name"].ToString();
 
+			if(dr["validity_period"] != null && !Convert.IsDBNull(dr["validity_period"]))
+				this.validity_period = Int32.Parse(dr["validity_period"].ToString());
+
 			if(dr["transaction_id"] != null && !Convert.IsDBNull(dr["transaction_id"]))
 				this.transaction_id = (int) dr["transaction_id"];
 
@@ -424,12 +427,20 @@ namespace Melbevik.SmsPress
 			}
 			else
 			{
-				Mutex mux = new Mutex();
-				mux.WaitOne();
-				textBox.Text = "";
-				textBox.Text = content;
-				MergeFieldManager.Instance.ConvertRichTextBoxMergeFieldsToDisplayRepresentation(textBox);
-				mux.ReleaseMutex();
+				using (Mutex mux = new Mutex())
+				{
+					mux.WaitOne();
+					try
+					{
+						textBox.Text = "";
+						textBox.Text = content;
+						MergeFieldManager.Instance.ConvertRichTextBoxMergeFieldsToDisplayRepresentation(textBox);
+					}
+					finally
+					{
+						mux.ReleaseMutex();
+					}
+				}
 			}
 		}
 	
@@ -719,7 +730,7 @@ namespace Melbevik.SmsPress
 					ID = Convert.ToInt32(command.ExecuteScalar());
 				}
 
-				if(blnSaveRecipients && recipients.Count != 0)
+				if(blnSaveRecipients)
 				{
 					sqlMessageInsert = "";
 					sqlMessageInsert += "delete from t_message_mt_recipient ";
@@ -748,6 +759,8 @@ namespace Melbevik.SmsPress
 						progress.Refresh();
 					}
 
+					try
+					{
 					for (int i=0; i<recipients.Count; i++)
 					{ 
 						if (progress != null)
@@ -773,11 +786,15 @@ namespace Melbevik.SmsPress
 						((IDataParameter) command.Parameters["@RecipientTypeID"]).Value = (int) recipient.GetRecipientType();
 						command.ExecuteNonQuery();
 					}
+					}
+					finally
+					{
 						if (progress != null)
 						{
 							progress.Cursor = Cursors.Default;
 							progress.DoClose();
 						}
+					}
 
 					
 						progress = null; 
@@ -796,10 +813,11 @@ namespace Melbevik.SmsPress
 				}
 				if(App.nw)
 					trans.Rollback();
-				App.Instance.UserError(null,e.Message);
+				App.Instance.UserError(null,strMsg);
 			}
 			finally
 			{
+				command.Dispose();
 				DatabaseManager.Instance.CloseDbConnection(connection);
 			}
 			
@@ -811,10 +829,13 @@ namespace Melbevik.SmsPress
 		public override void PermanentlyDelete()
 		{
 			IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
+			IDbCommand command = null;
+			try
+			{
 
 			string sql = "delete from t_message_mt_recipient where f_message_mt_id = @ID";
 
-			IDbCommand command = DatabaseManager.Instance.CreateCommand(sql, connection);
+			command = DatabaseManager.Instance.CreateCommand(sql, connection);
 			command.CommandType = CommandType.Text;
 			command.Parameters.Add(DatabaseManager.Instance.CreateDataParameter("@ID", DbType.Int32));
 			((IDataParameter) command.Parameters["@ID"]).Value = this.ID;
@@ -828,7 +849,13 @@ namespace Melbevik.SmsPress
 			((IDataParameter) command.Parameters["@ID"]).Value = this.ID;
 			command.ExecuteNonQuery();
 			
-			DatabaseManager.Instance.CloseDbConnection(connection);
+			}
+			finally
+			{
+				if (command != null)
+					command.Dispose();
+				DatabaseManager.Instance.CloseDbConnection(connection);
+			}
 		}
 		#endregion
 

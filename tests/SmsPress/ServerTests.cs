@@ -109,6 +109,7 @@ namespace Tests.SmsPress
             message.SmsClass = new SmsClass(1);
             message.MessageGUID = Guid.NewGuid().ToString();
             message.SaveRecipients = true;
+            message.ValidityPeriod = 120;
             foreach (string number in new string[] { "447700900123", "447700900124" })
             {
                 // as typed numbers are kept: a contact of its own, marked Manual
@@ -121,6 +122,9 @@ namespace Tests.SmsPress
             }
             message.Folder = FolderManager.Instance.GetFixedFolder(Folder.FolderType.Outbox);
             message.Save();
+            // the sender reads the outbox message from its row and saves it again as it goes
+            new MessageMTDocument(message.Folder, DatabaseManager.Instance.ExecTable("select * from t_message_mt where id = " + message.ID).Rows[0]).Save();
+            Assert.Equal(120, Count("select validity_period from t_message_mt where id = " + message.ID));
             int before = Balance();
 
             RpcMessageMTSend send = new RpcMessageMTSend(null, new InternetConnection(null));
