@@ -36,7 +36,10 @@ namespace Melbevik.SmsPress
 
 			ArrayList docs = new ArrayList();
 			ArrayList items = new ArrayList();
-			IDbCommand command = DatabaseManager.Instance.CreateCommand(sql, connection);
+			try
+			{
+			using (IDbCommand command = DatabaseManager.Instance.CreateCommand(sql, connection))
+			{
 			command.CommandType = CommandType.Text ;
 			using (IDataReader dataReader = command.ExecuteReader())
 			{
@@ -52,8 +55,12 @@ namespace Melbevik.SmsPress
 				}
 				catch(Exception){}
 			}
-
-			DatabaseManager.Instance.CloseDbConnection(connection);
+			}
+			}
+			finally
+			{
+				DatabaseManager.Instance.CloseDbConnection(connection);
+			}
 			ListViewItem[] liArray = (ListViewItem[])items.ToArray(new ListViewItem().GetType());
 			listView.Items.AddRange(liArray);
 			listView.ResumeLayout();
