@@ -381,6 +381,7 @@ namespace Melbevik.SmsPress
 				App.Instance.WriteTrace(iE);
 				if(App.nw)
 					transaction.Rollback();
+				DatabaseManager.Instance.CloseDbConnection(dbConnection);
 				throw iE;
 			}
 			finally
@@ -390,6 +391,8 @@ namespace Melbevik.SmsPress
 			}
 
 			// Loads recipients list, too
+			try
+			{
 			foreach (MessageMTDocument document in documentList)
 			{
 				ArrayList recipients = new ArrayList();
@@ -477,6 +480,12 @@ namespace Melbevik.SmsPress
 					dataReader3.Close();
 					dataReader3.Dispose();
 				}
+			}
+			}
+			catch(Exception)
+			{
+				DatabaseManager.Instance.CloseDbConnection(dbConnection);
+				throw;
 			}
 			DatabaseManager.Instance.CloseDbConnection(dbConnection);
 
@@ -569,6 +578,8 @@ namespace Melbevik.SmsPress
 			mainform.UpdateReceiptStatus("Receiving...");
 			do
 			{	
+				if (IsStopped == true)
+					break;
 				responseCount = MessageMOReceive();
 
 				totalCount += responseCount;
@@ -579,6 +590,8 @@ namespace Melbevik.SmsPress
 			}while (responseCount >= 50);	//50 is max messages to receive in one try 
 			do
 			{	
+				if (IsStopped == true)
+					break;
 				responseCount = MessageMTReceive();
 
 				totalCount += responseCount;
@@ -656,6 +669,8 @@ namespace Melbevik.SmsPress
 							detail = detail + "\r\nRetry Attempt " + retry + " of 3...";
 
 						retry ++;
+						if(retry > 3)
+							SenderForm_OnFatalError(detail);
 					}
 					else
 					{
