@@ -62,9 +62,12 @@ namespace Melbevik.SmsPress
         private static void LoadAll()
 		{
 			IDbConnection conn = DatabaseManager.Instance.CreateDbConnection();
+			IDbCommand cmd = null;
+			try
+			{
 			
-			string sql = "select name from t_message_mt_status";
-			IDbCommand cmd = DatabaseManager.Instance.CreateCommand(sql, conn);
+			string sql = "select name from t_message_mt_status order by id";
+			cmd = DatabaseManager.Instance.CreateCommand(sql, conn);
 			cmd.CommandType = CommandType.Text;
 
 			IDataReader reader = cmd.ExecuteReader();
@@ -82,7 +85,13 @@ namespace Melbevik.SmsPress
 				reader.Dispose();
 			}
 
-			DatabaseManager.Instance.CloseDbConnection(conn);
+			}
+			finally
+			{
+				if (cmd != null)
+					cmd.Dispose();
+				DatabaseManager.Instance.CloseDbConnection(conn);
+			}
 		}
         #endregion
 	}
