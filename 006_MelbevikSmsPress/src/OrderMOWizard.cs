@@ -1517,6 +1517,9 @@ namespace Melbevik.SmsPress
 			oDbCmd.CommandType = System.Data.CommandType.Text;
 			oDbCmd.CommandText = strSQL;
 			oDbCmd.ExecuteNonQuery();
+
+			oDbCmd.Dispose();
+			DatabaseManager.Instance.CloseDbConnection(oDbCon);
 		}
 
 		/// <summary>
@@ -1799,8 +1802,8 @@ namespace Melbevik.SmsPress
 		}
 
 		/// <summary>
-		/// Returns the service's status string; a thrown exception becomes its Message, and both
-		/// datasets start as null.
+		/// Returns the service's status string; a thrown exception becomes "Error: " and its
+		/// Message, and both datasets start as null.
 		/// </summary>
 		private string RetreiveMoNumbers(out DataSet DSNumbers, out DataSet DSKeywords)
 		{
@@ -1818,9 +1821,9 @@ namespace Melbevik.SmsPress
 			}
 			catch(Exception exc)
 			{
-				// The exception text does not begin with "Error:", so ShowCreditCardPage goes on
-				// to read DSNumbers.
-				sResult = exc.Message;
+				// The exception text is given the "Error:" prefix, so ShowCreditCardPage shows it
+				// instead of reading DSNumbers.
+				sResult = "Error: " + exc.Message;
 			}
 			return sResult;
 		}
