@@ -1215,6 +1215,7 @@ namespace Melbevik.SmsPress
 
             PopulateControl(cbSignature, App.Pref.Add_Signature);
             tbSignature.Text = App.Pref.SignatureText;
+            tbSignature.Enabled = cbSignature.Checked;
 
             if (App.Pref.Show_preview)
             {
@@ -1334,26 +1335,28 @@ namespace Melbevik.SmsPress
             {
                 return;
             }
-            Translator trans = new Translator();
-            DialogResult ret = trans.ShowDialog();
-
-            if (ret == DialogResult.OK)
+            using (Translator trans = new Translator())
             {
-                // The duplicate check uses the trimmed text, the same text that is saved, so
-                // entries differing only by spaces count as the same.
-                if (Abbreviat.DuplicateAbbreviation(trans.tbReplace.Text.Trim()) == true)
+                DialogResult ret = trans.ShowDialog();
+
+                if (ret == DialogResult.OK)
                 {
-                    App.Instance.UserError(this, "Abbreviation already added to the dictionary. Please add a different abbreviation.");
-                    return;
+                    // The duplicate check uses the trimmed text, the same text that is saved, so
+                    // entries differing only by spaces count as the same.
+                    if (Abbreviat.DuplicateAbbreviation(trans.tbReplace.Text.Trim()) == true)
+                    {
+                        App.Instance.UserError(this, "Abbreviation already added to the dictionary. Please add a different abbreviation.");
+                        return;
+                    }
+                    Abbreviat.AddAbbreviation(trans.tbReplace.Text.Trim(), trans.tbWith.Text.Trim());
+                    ListViewItem item1 = new ListViewItem(trans.tbReplace.Text.Trim());
+                    item1.SubItems.Add(trans.tbWith.Text.Trim());
+                    // AbbreviationId is read after AddAbbreviation, so it carries the id the insert
+                    // produced. Later edits use that id.
+                    item1.Tag = Abbreviat.AbbreviationId;
+                    AbbrivateListView.Items.Add(item1);
+                    item1 = null;
                 }
-                Abbreviat.AddAbbreviation(trans.tbReplace.Text.Trim(), trans.tbWith.Text.Trim());
-                ListViewItem item1 = new ListViewItem(trans.tbReplace.Text.Trim());
-                item1.SubItems.Add(trans.tbWith.Text.Trim());
-                // AbbreviationId is read after AddAbbreviation, so it carries the id the insert
-                // produced. Later edits use that id.
-                item1.Tag = Abbreviat.AbbreviationId;
-                AbbrivateListView.Items.Add(item1);
-                item1 = null;
             }
         }
 
@@ -1575,6 +1578,11 @@ namespace Melbevik.SmsPress
                 return;
             }
 
+            if (LostPreferenceMutex())
+            {
+                return;
+            }
+
             if (MessageBox.Show(this, "Are you sure you want to delete the selected sender name?", "", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 this.ObjFrom.DeleFrom(lbFrom.Text);
@@ -1697,38 +1705,40 @@ namespace Melbevik.SmsPress
                     return;
                 }
 
-                Translator trans = new Translator();
-                trans.tbReplace.Text = AbbrivateListView.SelectedItems[0].Text;
-                trans.tbWith.Text = AbbrivateListView.SelectedItems[0].SubItems[1].Text;
-                DialogResult ret = trans.ShowDialog();
-                if (ret == DialogResult.OK)
+                using (Translator trans = new Translator())
                 {
-                    // The old Replace text is passed along with the new pair, so that keeping an
-                    // entry unchanged is not reported as a duplicate of itself.
-                    if (Abbreviat.IsAbbreviationPresent(AbbrivateListView.SelectedItems[0].Text, trans.tbReplace.Text.Trim(), trans.tbWith.Text.Trim()) == true)
+                    trans.tbReplace.Text = AbbrivateListView.SelectedItems[0].Text;
+                    trans.tbWith.Text = AbbrivateListView.SelectedItems[0].SubItems[1].Text;
+                    DialogResult ret = trans.ShowDialog();
+                    if (ret == DialogResult.OK)
                     {
-                        App.Instance.UserError(this, "Abbreviation already added to the dictionary. Please add a different abbreviation.");
-                        return;
+                        // The old Replace text is passed along with the new pair, so that keeping an
+                        // entry unchanged is not reported as a duplicate of itself.
+                        if (Abbreviat.IsAbbreviationPresent(AbbrivateListView.SelectedItems[0].Text, trans.tbReplace.Text.Trim(), trans.tbWith.Text.Trim()) == true)
+                        {
+                            App.Instance.UserError(this, "Abbreviation already added to the dictionary. Please add a different abbreviation.");
+                            return;
+                        }
+                        Abbreviat.UpdateAbbreviation(trans.tbReplace.Text.Trim(), trans.tbWith.Text.Trim(), int.Parse(AbbrivateListView.SelectedItems[0].Tag.ToString()));
+
+                        //Update the dictionary
+                        Abbreviat.Abbreviations.Remove(trans.tbReplace.Text.Trim());
+                        Abbreviat.Abbreviations.Add(trans.tbReplace.Text.Trim(), trans.tbWith.Text.Trim());
+
+
+
+                        // A new item replaces the old one at the same index with the same Tag. This
+                        // keeps the row's position and its database id.
+                        ListViewItem item1 = new ListViewItem(trans.tbReplace.Text.Trim());
+                        item1.SubItems.Add(trans.tbWith.Text.Trim());
+                        item1.Tag = AbbrivateListView.SelectedItems[0].Tag;
+                        int i = AbbrivateListView.SelectedItems[0].Index;
+                        AbbrivateListView.SelectedItems[0].Remove();
+                        AbbrivateListView.Items.Insert(i, item1);
+
+
+
                     }
-                    Abbreviat.UpdateAbbreviation(trans.tbReplace.Text.Trim(), trans.tbWith.Text.Trim(), int.Parse(AbbrivateListView.SelectedItems[0].Tag.ToString()));
-
-                    //Update the dictionary
-                    Abbreviat.Abbreviations.Remove(trans.tbReplace.Text.Trim());
-                    Abbreviat.Abbreviations.Add(trans.tbReplace.Text.Trim(), trans.tbWith.Text.Trim());
-
-
-
-                    // A new item replaces the old one at the same index with the same Tag. This
-                    // keeps the row's position and its database id.
-                    ListViewItem item1 = new ListViewItem(trans.tbReplace.Text.Trim());
-                    item1.SubItems.Add(trans.tbWith.Text.Trim());
-                    item1.Tag = AbbrivateListView.SelectedItems[0].Tag;
-                    int i = AbbrivateListView.SelectedItems[0].Index;
-                    AbbrivateListView.SelectedItems[0].Remove();
-                    AbbrivateListView.Items.Insert(i, item1);
-
-
-
                 }
             }
             else
@@ -1867,6 +1877,7 @@ namespace Melbevik.SmsPress
                 catch (Exception er)
                 {
                     App.Instance.UserError(this, er.Message);
+                    return;
                 }
                 finally
                 {
