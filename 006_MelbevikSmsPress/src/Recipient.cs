@@ -16,7 +16,7 @@ namespace Melbevik.SmsPress
             get
             {
 
-                return this.listViewItem.Index;
+                return this.ListViewItem.Index;
             }
         }
 
@@ -24,9 +24,7 @@ namespace Melbevik.SmsPress
         {
             get
             {
-                if (bCreate)
-                    this.CreateListViewItem();
-                else if (this.listViewItem == null)
+                if (this.listViewItem == null)
                     this.CreateListViewItem();
                 return this.listViewItem;
             }
