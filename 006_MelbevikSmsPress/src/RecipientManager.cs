@@ -344,7 +344,7 @@ namespace Melbevik.SmsPress
                     recipientsListView.Clear();
                     AddListViewColumnHeaders();
                     recipientsListView.Items.AddRange(items);
-                    recipientsListView.View = View.LargeIcon;
+                    recipientsListView.View = View.Details;
                     recipientsListView.EndUpdate();
 
                     recipientsListView.ResumeLayout();
@@ -515,7 +515,7 @@ namespace Melbevik.SmsPress
 		}
 		private void ClearItems()
 		{
-			for(int i=recipientsListView.Items.Count-1;i>0;i--)
+			for(int i=recipientsListView.Items.Count-1;i>=0;i--)
 			{
 				recipientsListView.Items.RemoveAt(i);
 			}
