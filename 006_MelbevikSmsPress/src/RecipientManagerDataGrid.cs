@@ -102,6 +102,7 @@ namespace Melbevik.SmsPress
 				customFieldColumn.Alignment = System.Windows.Forms.HorizontalAlignment.Left;
 				recipientsGridTableStyle.GridColumnStyles.Add(customFieldColumn);
 			}
+			recipientsDataGrid.TableStyles.Add(recipientsGridTableStyle);
 
 		}
 		public void LoadRecipients(int GroupId)
@@ -143,6 +144,7 @@ namespace Melbevik.SmsPress
 				DbDataAdapter DA = DatabaseManager.Instance.CreateDataAdapter(comm);
 				try
 				{
+					recipientsDataTable.Clear();
 					DA.Fill(recipientsDataTable);
 				}
 				finally
@@ -200,7 +202,7 @@ namespace Melbevik.SmsPress
 					
 					if(recipientsDataView.Count > selectedIndex)
 					{
-						recipientsDataGrid.Select(selectedIndex+1);
+						recipientsDataGrid.Select(selectedIndex);
 					}
 	
 					success = true;
@@ -279,7 +281,7 @@ namespace Melbevik.SmsPress
 				row["last_name"] = Contact.LastName;
 				row["nick_name"] = Contact.Email;
 				row["msisdn"] = Contact.Msisdn;
-				row["email"] = Contact.CustomField1;
+				row["email"] = Contact.Email;
 				row["company"] = Contact.Company;
 				row["notes"] = Contact.Notes;
 				row["custom_field_1"] = Contact.CustomField1;
