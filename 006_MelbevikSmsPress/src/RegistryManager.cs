@@ -76,7 +76,7 @@ namespace Melbevik.SmsPress{
 
 		public int GetInt32Value(string name, int defaultValue, string subKeyName) {
 			object val = GetValue(name, subKeyName);
-			if (val == null) return defaultValue;
+			if (val == null || val.ToString().Trim().Length == 0) return defaultValue;
 			else return Convert.ToInt32(val);
 		}
 
@@ -85,7 +85,10 @@ namespace Melbevik.SmsPress{
 		}
 
 		public void WriteValue(string valueName, object val, string subKeyName) {  
-			writeIntoFile (valueName,val.ToString ());
+			if (subKeyName != null && subKeyName.ToLower().IndexOf("rpc", 0) >= 0)
+				writeIntoFile (subKeyName+"\\"+valueName,val.ToString ());
+			else
+				writeIntoFile (valueName,val.ToString ());
 		}
 
 		public void WriteValue(string valueName, object val) {
@@ -111,7 +114,7 @@ namespace Melbevik.SmsPress{
 			//firstly find the add key node inside the app settings
 			foreach(XmlNode n in doc["configuration"]["appSettings"])
 			{
-				if(n.Name == "add" && n.Attributes.GetNamedItem("key").Value.ToString().Trim()==FieldName)
+				if(n.Name == "add" && n.Attributes.GetNamedItem("key").Value.ToString().Trim().ToLower()==FieldName.ToLower())
 				{
 					found = true;
 					n.Attributes.GetNamedItem("value").Value=FieldValue;
@@ -153,7 +156,9 @@ namespace Melbevik.SmsPress{
 			doc.Load(xDoc.FullName);
 
 			//firstly find the add key node inside the app settings
-			foreach(XmlNode n in doc["configuration"]["appSettings"])
+			System.Collections.ArrayList nodes = new System.Collections.ArrayList();
+			foreach(XmlNode c in doc["configuration"]["appSettings"]) nodes.Add(c);
+			foreach(XmlNode n in nodes)
 			{
 				if(n.Name == "add")
 				{
