@@ -114,9 +114,15 @@ namespace Melbevik.SmsPress.Rpc
 				request.ContentType = "text/xml";
 
 				Stream requestStream = request.GetRequestStream();
-				this.WriteRequest(requestStream);
-				request.Timeout = SetTimeOut();
-				requestStream.Close();
+				try
+				{
+					this.WriteRequest(requestStream);
+					request.Timeout = SetTimeOut();
+				}
+				finally
+				{
+					requestStream.Close();
+				}
 				
 				HttpWebResponse response;
 
@@ -143,10 +149,17 @@ namespace Melbevik.SmsPress.Rpc
 				App.flagexit = true;
 
 				// Get the response stream
-				Stream responseStream = response.GetResponseStream();
-				StreamReader reader = new StreamReader(responseStream, Encoding.UTF8);
-				this.responseText = reader.ReadToEnd();
-				response.Close();
+				try
+				{
+					Stream responseStream = response.GetResponseStream();
+					StreamReader reader = new StreamReader(responseStream, Encoding.UTF8);
+					this.responseText = reader.ReadToEnd();
+					reader.Close();
+				}
+				finally
+				{
+					response.Close();
+				}
 
 				XmlDocument responseDoc = new XmlDocument();
 				responseDoc.XmlResolver = null;
