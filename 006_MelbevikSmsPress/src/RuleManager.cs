@@ -408,8 +408,16 @@ namespace Melbevik.SmsPress
 				{
 					IDbConnection cnn = DatabaseManager.Instance.CreateDbConnection();
 					IDbCommand cmd = DatabaseManager.Instance.CreateCommand("GetNewId",cnn);
-					cmd.CommandType = CommandType.StoredProcedure;
-					cnt = Convert.ToInt32(cmd.ExecuteScalar());
+					try
+					{
+						cmd.CommandType = CommandType.StoredProcedure;
+						cnt = Convert.ToInt32(cmd.ExecuteScalar());
+					}
+					finally
+					{
+						cmd.Dispose();
+						DatabaseManager.Instance.CloseDbConnection(cnn);
+					}
 				}
 				catch(Exception e)
 				{
@@ -923,7 +931,7 @@ namespace Melbevik.SmsPress
 			if (ip.ShowDialog()==DialogResult.OK)
 			{
 				newinput = ip.InputText;
-				if (newinput!=defaultinput)
+				if (newinput!=RemovePrefix(defaultinput, prefix))
 				{
 					RuleActionOrCritDR[colname] = prefix + " '" + newinput + "'";
 					updated = true;
@@ -985,7 +993,16 @@ namespace Melbevik.SmsPress
 				string cls = "select count(*) from t_rule where " + wherecls;
 				IDbConnection cnn = DatabaseManager.Instance.CreateDbConnection();
 				IDbCommand cmd = DatabaseManager.Instance.CreateCommand(cls,cnn);
-				int cnt = Convert.ToInt32(cmd.ExecuteScalar());
+				int cnt;
+				try
+				{
+					cnt = Convert.ToInt32(cmd.ExecuteScalar());
+				}
+				finally
+				{
+					cmd.Dispose();
+					DatabaseManager.Instance.CloseDbConnection(cnn);
+				}
 				if (drrule.Length>0 || cnt>0)
 				{
 					App.Instance.UserInfo(null, "Rule with same name already present. Please specify a different rule name.");
@@ -1844,8 +1861,8 @@ namespace Melbevik.SmsPress
 					DatabaseManager.Instance.ExecSQLNoRec(qry);
 					qry = "Delete from t_rule where id=" + newruleid;
 					DatabaseManager.Instance.ExecSQLNoRec(qry);
-					done = false;
 				}
+				done = false;
 			}
 			return done;
 		}
@@ -1863,7 +1880,7 @@ namespace Melbevik.SmsPress
 			}
 			else
 			{
-				Regex exp =new Regex(@"^Copy\((\d)\)");
+				Regex exp =new Regex(@"^Copy\((\d+)\)");
 				MatchCollection matches = exp.Matches(rulname);
 				if (matches.Count == 1)
 				{
