@@ -2276,10 +2276,14 @@ namespace Melbevik.SmsPress
 			if(Modified)
 			{
 				DialogResult dr = App.Instance.UserYesNoCancel(this, "Do you want to save changes?");
-				if(dr == DialogResult.Yes)
+				if(dr == DialogResult.Cancel)
+					e.Cancel = true;
+				else if(dr == DialogResult.Yes)
 				{
                     formclosing = true;
 					OnSave();
+					if(Modified && DialogResult != DialogResult.OK)
+						e.Cancel = true;
 				}
 			}
 		}
@@ -2387,7 +2391,7 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		private void contentTextBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if(e.KeyChar !=Convert.ToChar(Keys.Delete) && e.KeyChar !=Convert.ToChar(Keys.Back))
+			if(e.KeyChar !=Convert.ToChar(Keys.Back))
 			{				
 				if(!AllowMultiPart  && MergeFieldManager.Instance.GetMergeFieldWidth(contentTextBox.Text) >= App.Instance.SmsMaxLength)
 				{					
@@ -2519,11 +2523,13 @@ namespace Melbevik.SmsPress
 
 				int endpos = str.Length;
 				int pos2 = str.LastIndexOf(";", pos-1);
-				// When there is no ';' before the caret, endpos stays at the text length and str2
-				// becomes empty. When there is no ';' after the entry, endpos is -1 and str2 also
-				// stays empty.
+				// When there is no ';' before the caret, the search for the next ';' starts at the
+				// beginning. When there is no ';' after the entry, endpos is -1 and str2 stays
+				// empty.
 				if(pos2 > -1)
 					endpos = str.IndexOf(";", pos2+1);
+				else
+					endpos = str.IndexOf(";");
 				if(pos2 > 0)
 					str1 = str.Substring(0, pos2+1);
 				if(endpos > -1)
@@ -2816,7 +2822,7 @@ namespace Melbevik.SmsPress
 					fromcomboBox.Visible=false;
 					lblFromMessage.Visible=true;
 
-					// SHA, DED and REB all label the sender with row 0's monumber, so MOTable must
+					// SHA and DED label the sender with row 0's monumber, so MOTable must
 					// have at least one row.
 					lblFromMessage.Text="From :                           " +MOTable.Rows[0]["monumber"];
 					break;
@@ -2831,7 +2837,8 @@ namespace Melbevik.SmsPress
 					fromButton.Visible=false;
 					fromcomboBox.Visible=false;
 					lblFromMessage.Visible=true;
-					lblFromMessage.Text="From :                           " +MOTable.Rows[0]["monumber"];
+					DataRow[] drReb = MOTable.Select("etxtdescription like '%" + Sender_Option + "%'");
+					lblFromMessage.Text="From :                           " +(drReb.Length > 0 ? drReb[0]["monumber"].ToString() : "");
 					break;	
 				case "POOLED":
 					fromButton.Visible=false;
@@ -2848,6 +2855,11 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		private void PopulateSenderOptions()
 		{					
+			if(TblSenderOption == null)
+			{
+				GetMODetails();
+				PopulateSenderOptionTable();
+			}
 			this.cmbSenderOption.DataSource=TblSenderOption.DefaultView;
 			this.cmbSenderOption.DisplayMember="DisplayMember";
 			this.cmbSenderOption.ValueMember="ValueMember";
@@ -3238,11 +3250,12 @@ namespace Melbevik.SmsPress
 
             oldcountrycode = country_code;
             oldcountry = country;
-            // Only on the first change, the text is rebuilt from the table before it is resolved
-            // again with the new code.
+            // Only on the first change, and only when the table has rows, the text is rebuilt
+            // from the table before it is resolved again with the new code.
             if (first_change)
             {
-                toTextBox.Text = toContacts.GetContactString();
+                if (toContacts.GetToDtbl().Rows.Count > 0)
+                    toTextBox.Text = toContacts.GetContactString();
                 first_change = false;
             }
             toTextBox.Text = toContacts.LoadContacts(toTextBox.Text, country_code);
@@ -3264,7 +3277,8 @@ namespace Melbevik.SmsPress
         /// </summary>
         private void statusBar_DrawItem(object sender, StatusBarDrawItemEventArgs sbdevent)
         {
-            sbdevent.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(181, 174, 198)), sbdevent.Bounds);
+            using (SolidBrush backBrush = new SolidBrush(Color.FromArgb(181, 174, 198)))
+                sbdevent.Graphics.FillRectangle(backBrush, sbdevent.Bounds);
             sbdevent.Graphics.DrawString(sbdevent.Panel.Text, sbdevent.Font, Brushes.Black, sbdevent.Bounds);
         }
 
