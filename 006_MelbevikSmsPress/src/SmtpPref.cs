@@ -455,12 +455,13 @@ namespace Melbevik.SmsPress
                     emailListView.Items[editRow].SubItems[4].Text = (ack ? "Yes" : "No");
                     emailListView.Items[editRow].SubItems[5].Text = action;
 
-                    EmailPreference.prefDS.Tables["Preference"].Rows[editRow]["id"] = int.Parse(emailListView.Items[editRow].SubItems[0].Text);
-                    EmailPreference.prefDS.Tables["Preference"].Rows[editRow]["SenderName"] = name;
-                    EmailPreference.prefDS.Tables["Preference"].Rows[editRow]["from_address"] = inputEmail;
-                    EmailPreference.prefDS.Tables["Preference"].Rows[editRow]["max_limit_per_day"] = day;
-                    EmailPreference.prefDS.Tables["Preference"].Rows[editRow]["ack_required"] = ack;
-                    EmailPreference.prefDS.Tables["Preference"].Rows[editRow]["f_smtp_sms_INSTRUCTION_id"] = lbAction.SelectedValue;
+                    DataRow editDR = GetPreferenceRow(editRow);
+                    editDR["id"] = int.Parse(emailListView.Items[editRow].SubItems[0].Text);
+                    editDR["SenderName"] = name;
+                    editDR["from_address"] = inputEmail;
+                    editDR["max_limit_per_day"] = day;
+                    editDR["ack_required"] = ack;
+                    editDR["f_smtp_sms_INSTRUCTION_id"] = lbAction.SelectedValue;
                     this.SetEditMode(false);
                     btnSave.Enabled = true;
                 }
@@ -623,6 +624,17 @@ namespace Melbevik.SmsPress
                         return false;
             }
             return true;
+        }
+
+        private DataRow GetPreferenceRow(int listIndex)
+        {
+            int n = -1;
+            foreach (DataRow dr in EmailPreference.prefDS.Tables["Preference"].Rows)
+            {
+                if (dr.RowState != DataRowState.Deleted && ++n == listIndex)
+                    return dr;
+            }
+            return null;
         }
 
         private void emailListView_DoubleClick(object sender, System.EventArgs e)
