@@ -23,7 +23,12 @@ namespace Melbevik.SmsPress
 
             IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
             IDbCommand command = DatabaseManager.Instance.CreateCommand();
+            IDbTransaction transaction = null;
+            try
+            {
             command.Connection = connection;
+            transaction = connection.BeginTransaction();
+            command.Transaction = transaction;
             command.CommandText = "delete from t_country";
             command.ExecuteNonQuery();
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -55,7 +60,19 @@ namespace Melbevik.SmsPress
 
                 command.ExecuteNonQuery();
             }
-            DatabaseManager.Instance.CloseDbConnection(connection);
+            transaction.Commit();
+            }
+            catch
+            {
+                if (transaction != null)
+                    transaction.Rollback();
+                throw;
+            }
+            finally
+            {
+                command.Dispose();
+                DatabaseManager.Instance.CloseDbConnection(connection);
+            }
         }
     }
 }
