@@ -251,13 +251,19 @@ namespace Melbevik.SmsPress
                             throw new Exception("Timeout occured while uploading rules");
                         }
                     }
-                    catch (Exception ex) { }                    
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show("Error while synching rules:\n" + ex.ToString());
+                    }
                 }
                 if (downloadRules)
                     StartDownload();
                 
             }
-            catch (Exception ex1) { }
+            catch (Exception ex1)
+            {
+                MessageBox.Show("Error while synching rules:\n" + ex1.ToString());
+            }
             finally
             {
                 DatabaseManager.Instance.CloseDbConnection(DataDB);
@@ -279,7 +285,7 @@ namespace Melbevik.SmsPress
             }
             catch (Exception ex)
             {
-                ;
+                MessageBox.Show("Error while synching rules:\n" + ex.ToString());
             }
             finally
             {
@@ -289,6 +295,8 @@ namespace Melbevik.SmsPress
         private void UpdateTransitTable(DataSet ResultSet)
         {
             IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
+            try
+            {
             DataTable result = ResultSet.Tables[0];
             for (int i = 0; i < result.Rows.Count; i++)
             {
@@ -306,11 +314,18 @@ namespace Melbevik.SmsPress
                 if (result.Rows[i]["message"].ToString() == "Success")
                     UpdateRuleStatus(result.Rows[i]["IDCOL"].ToString());
             }
+            }
+            finally
+            {
+                DatabaseManager.Instance.CloseDbConnection(connection);
+            }
         }
         private void UpdateRuleStatus(string idcol)
         {
             IDbConnection connection = null;
             
+            try
+            {
                 connection = DatabaseManager.Instance.CreateDbConnection();
                 IDbCommand command = DatabaseManager.Instance.CreateCommand();
                 command.Connection = connection;
@@ -338,7 +353,11 @@ namespace Melbevik.SmsPress
                 command.Dispose();
                 
             
-            DatabaseManager.Instance.CloseDbConnection(connection);
+            }
+            finally
+            {
+                DatabaseManager.Instance.CloseDbConnection(connection);
+            }
         }
         public void InsertModifiedRules(DataSet RuleSet, IDbConnection connection)
         {
@@ -480,6 +499,8 @@ namespace Melbevik.SmsPress
             DataTable remoterules = ResultSet.Tables["t_rule"];
 
             IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
+            try
+            {
             IDbCommand command = DatabaseManager.Instance.CreateCommand();
             command.Connection = connection;
             command.CommandType = CommandType.Text;
@@ -562,15 +583,13 @@ namespace Melbevik.SmsPress
                     command.Parameters.Clear();
                     InsertRuleCriteria(command, (int)oMax, remoterules.Rows[i].GetChildRows(ResultSet.Relations["Rule_RuleCriteria"]));
                     InsertRuleActions(command, (int)oMax, remoterules.Rows[i].GetChildRows(ResultSet.Relations["Rule_RuleAction"]));
-                    rowindex.Add(oMax);
+                    rowindex.Add(remoterules.Rows[i]);
                     rulechanged = true;
                 }
             }
             for (int i = 0; i < rowindex.Count; i++)
             {
-                DataRow[] tofind = remoterules.Select("id=" + rowindex[i].ToString());
-                if (tofind.Length > 0)
-                    remoterules.Rows.Remove(tofind[0]);
+                remoterules.Rows.Remove((DataRow)rowindex[i]);
             }
             for (int i = 0; i < remoterules.Rows.Count; i++)
             {
@@ -605,7 +624,11 @@ namespace Melbevik.SmsPress
                 InsertRuleActions(command, (int)ob, remoterules.Rows[i].GetChildRows(ResultSet.Relations["Rule_RuleAction"]));
 
             }
-            DatabaseManager.Instance.CloseDbConnection(connection);
+            }
+            finally
+            {
+                DatabaseManager.Instance.CloseDbConnection(connection);
+            }
 
         }
         private void InsertRuleCriteria(IDbCommand cmd, int ruleid, DataRow[] RuleCrit)
