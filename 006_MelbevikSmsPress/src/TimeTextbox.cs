@@ -18,7 +18,14 @@ namespace Melbevik.SmsPress
         #region public properties
         public int ValidityPeriod
         {
-            get { return m_validperiod; }
+            get
+            {
+                string[] parts = this.Text.Split(':');
+                int mHours, mMinutes;
+                if (parts.Length == 2 && int.TryParse(parts[0], out mHours) && int.TryParse(parts[1], out mMinutes))
+                    m_validperiod = mHours * 60 + mMinutes;
+                return m_validperiod;
+            }
             set
             {
                 m_validperiod = value;
@@ -88,7 +95,8 @@ namespace Melbevik.SmsPress
             //We know its a valid number as we got to here
             int mInsertionPoint = SelectionStart;
             string bt = Text.Substring(0, mInsertionPoint);
-            string at = Text.Substring(mInsertionPoint, Text.Length - mInsertionPoint);
+            int mAfterPoint = mInsertionPoint + SelectionLength;
+            string at = Text.Substring(mAfterPoint, Text.Length - mAfterPoint);
             string textString = bt + e.KeyChar + at;
             string[] textArray = textString.Split(':');
 
