@@ -39,8 +39,9 @@ namespace Melbevik.SmsPress
 			{
 				TreeNode parent = findnode.Parent;
 				int index = findnode.Index;
-				parent.Nodes.RemoveAt(index);
-				parent.Nodes.Insert(index,newfolder.Node);
+				TreeNodeCollection siblings = parent != null ? parent.Nodes : App.Instance.SmsPressForm.foldersTreeView.Nodes;
+				siblings.RemoveAt(index);
+				siblings.Insert(index,newfolder.Node);
 			}
 		}
 
