@@ -103,6 +103,7 @@ namespace Melbevik.SmsPress
 						break; 
 					}
 				}
+				objcon.Close();
 			}
 			else
 			{
