@@ -292,7 +292,7 @@ namespace Melbevik.SmsPress
 
 			String dbUserName=UserDoc.GetUserName(userId,userName);
 
-			if(dbUserName != null && dbUserName.Length>0 && !dbUserName.Equals(userName))
+			if(dbUserName != null && dbUserName.Length>0)
 				bFlag=true;
 			else
 				bFlag=false;
@@ -455,7 +455,7 @@ namespace Melbevik.SmsPress
 			}
 			else
 			{
-				sql1="select u.*,p.description as privilege, r.description as role from t_user u inner join t_role r on r.id = u.f_role_id inner join t_privilege p on u.f_privilege_id=p.id where deleted=0";
+				sql1="select u.*,p.description as privilege, r.description as role from t_user u inner join t_role r on r.id = u.f_role_id inner join t_privilege p on u.f_privilege_id=p.id where u.deleted=0"+sql;
 			}
 			dtValues = DatabaseManager.Instance.ExecTable(sql1);
 			return dtValues;
@@ -533,7 +533,7 @@ namespace Melbevik.SmsPress
 
 		public static bool IsAdminUserPresentInSystem(int userId,int userRole)
 		{
-			string sql = "Select u.id, f_role_id from t_user u inner join t_role r on u.f_role_id=r.id where r.code='adm'";
+			string sql = "Select u.id, f_role_id from t_user u inner join t_role r on u.f_role_id=r.id where r.code='adm' and u.deleted=0";
 			DataTable dt = DatabaseManager.Instance.ExecTable(sql);
 			if(dt.Rows.Count == 1)
 			{

@@ -373,6 +373,9 @@ namespace Tests.SmsPress
             Assert.Single(users.Rows);
             Assert.Equal(0, Convert.ToInt32(users.Rows[0]["id"]));
             Assert.Equal("secret02", users.Rows[0]["password"]);
+            // the name is taken for any other user, and free for the user who has it
+            Assert.True(UserDoc.IsDuplicateUser("adminuser", 7));
+            Assert.False(UserDoc.IsDuplicateUser("adminuser", 0));
         }
 
         [Fact]
