@@ -86,7 +86,7 @@ namespace Melbevik.SmsPress
 					return true;
 				}					
 			}			
-			Regex r = new Regex(@"\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*");
+			Regex r = new Regex(@"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$");
 			return r.IsMatch(email);
 		}
 
