@@ -79,6 +79,8 @@ using ADODB;
 				ADODB.Connection cn = new ADODB.ConnectionClass();
 
 				cn.Open(DatabaseManager.Instance.ConnectionString,null,null,0);
+				try
+				{
 				catalog.ActiveConnection = cn;
 
 				foreach(ADOX.Table t in catalog.Tables)
@@ -89,11 +91,16 @@ using ADODB;
 						t.Name = tblName.ToLower();
 					}
 				}
-
+				}
+				finally
+				{
 				cn.Close();
+				}
 			
 
 				cn.Open(DatabaseManager.Instance.ConnectionString,null,null,0);
+				try
+				{
 				catalog.ActiveConnection = cn;
 
 				foreach(ADOX.Table t in catalog.Tables)
@@ -135,7 +142,11 @@ using ADODB;
 					}
 				}
 			
+				}
+				finally
+				{
 				cn.Close();
+				}
 
 				// update optout fields
 				IDbConnection conn1;
@@ -144,6 +155,8 @@ using ADODB;
 				conn1= DatabaseManager.Instance.CreateDbConnection();
 				cmd1= DatabaseManager.Instance.CreateCommand();
 				cmd1.Connection = conn1;
+				try
+				{
 
 				sql = "UPDATE t_contact SET optout=0";
 				cmd1.CommandText =sql;
@@ -184,8 +197,12 @@ using ADODB;
 				CreateTimeStampTable(conn1);
 
 				this.CreateVersionTable(conn1);
+				}
+				finally
+				{
 		
 				conn1.Close();
+				}
 
 				UpdateVersionTable(this.ver);
 			}
