@@ -254,7 +254,7 @@ using ADODB;
 				}
 				if(recipientName.Trim().Length>0)
 				{
-					this.SetRecipientsName(aCommand, true, recipientName.Trim(), intMsgId);
+					this.SetRecipientsName(aCommand, dbRecsAreBeingAppended, recipientName.Trim(), intMsgId);
 					recipientName="";
 				}
 			}
@@ -267,6 +267,10 @@ using ADODB;
 			{
 				msgDataReader.Close();
 			}
+			DatabaseManager.Instance.CloseDbConnection( conn1);
+			conn1.Close();
+			DatabaseManager.Instance.CloseDbConnection( conn2);
+			conn2.Close();
 			return bSuccess;
 		}
 
