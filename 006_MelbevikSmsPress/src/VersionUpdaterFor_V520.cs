@@ -9,7 +9,7 @@ namespace Melbevik.SmsPress
         /// <returns></returns>
         public override CurrentVersion RunUpdates()
         {
-            SetCurrentVersion(5, 2, 1);
+            SetCurrentVersion(5, 2, 0);
             UpdateVersionTable(ver);
             return ver;
         }
