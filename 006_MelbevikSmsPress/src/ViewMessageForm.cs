@@ -642,12 +642,12 @@ namespace Melbevik.SmsPress
 				if (!App.Pref.Allow_Message_Greater_160_Charecter)
 				{
                     // Reaching the limit exactly also asks for confirmation. For example, 400
-                    // characters with a limit of 160 gives 400 / 160 = 2 in integer division,
-                    // before the cast to double, so both numbers in the prompt read 2.
+                    // characters with a limit of 160 gives 400 / 160 = 2.5, rounded up to 3,
+                    // so both numbers in the prompt read 3.
                     if (contentTextBox.Text.Length >= App.Instance.SmsMaxLength)
                     {
                         StringBuilder message = new StringBuilder();
-                        message.Append("This message will be sent as a multi-part message as " + (int)Math.Round((double)(contentTextBox.Text.Length / App.Instance.SmsMaxLength)) + ". Your account will be charged with " + contentTextBox.Text.Length / App.Instance.SmsMaxLength + " message credits. Are you sure you want to send multipart message?");
+                        message.Append("This message will be sent as a multi-part message as " + (int)Math.Ceiling((double)contentTextBox.Text.Length / App.Instance.SmsMaxLength) + ". Your account will be charged with " + (int)Math.Ceiling((double)contentTextBox.Text.Length / App.Instance.SmsMaxLength) + " message credits. Are you sure you want to send multipart message?");
                         if (App.Instance.UserYesNo(this, message.ToString()) == DialogResult.No)
                         {
                             return;
