@@ -89,7 +89,7 @@ namespace Melbevik.SmsPress
 			strSQL = "Insert into t_rule(id, rule_name, global_condition, enabled, uploaded_to_server, unique_id, date_created) values (" + 
 				objMax + ",'" + RuleName.Replace("'", "''") + "','" + (GlobalCondition ?? "").Replace("'", "''") + 
 				"'," + DatabaseManager.Instance.GetTrueFalseValue(Enabled) + ",'" + (UploadedToServer ?? "").Replace("'", "''") + "','" +
-				 (UniqueId ?? "").Replace("'", "''") + "','" + (App.nw ? DateCreated.ToString("s") : DateCreated.ToString("dd/MM/yyyy hh:mm:ss")) + "')" ;
+				 (UniqueId ?? "").Replace("'", "''") + "','" + (App.nw ? DateCreated.ToString("s") : DateCreated.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)) + "')" ;
 
 			int iResult = 0;
 			
