@@ -2302,13 +2302,13 @@ namespace Melbevik.SmsPress
 		}
 
 		/// <summary>
-		/// Mode 0 disables Sort By items 1 to 7 (Last Name through the third custom field) and
+		/// Mode 0 disables Sort By items 1 to 9 (Last Name through the fifth custom field) and
 		/// sorts by column 0; any other mode only re-enables them, leaving the current sort.
 		/// </summary>
 		private void HideSortColumn( int Mode )
 		{
 			this.MenuSortName.Checked=true;
-			for ( int loopCtr=1; loopCtr < 8; loopCtr++ )
+			for ( int loopCtr=1; loopCtr < 10; loopCtr++ )
 			{
 				if ( Mode == 0 )	// All other views except details view
 				{
@@ -2834,6 +2834,8 @@ namespace Melbevik.SmsPress
 								distRecipient.Delete();
 								recipientManager.LoadRecipients(int.Parse(tv.SelectedNode.Tag.ToString()));
 								this.recipientsListView.Refresh();
+								n.Remove();
+								this.LoadContactNode();
 								break;
 							}
 						}
@@ -2857,9 +2859,9 @@ namespace Melbevik.SmsPress
 		}
 
 		/// <summary>
-		/// When the list has focus and a selection, rows whose ImageIndex is not 6 go to the
-		/// contact path; everything else edits the selected tree group, which needs the tree to
-		/// have focus.
+		/// When the list has focus and a selection, the first row is edited through ShowProperty,
+		/// which opens the group dialog for a group row; otherwise the selected tree group is
+		/// edited, which needs the tree to have focus.
 		/// </summary>
 		protected void Property()
 		{
@@ -2873,9 +2875,9 @@ namespace Melbevik.SmsPress
 				{
 					TreeView tv = this.GetTreeViewObject();
 					if ( tv == null) { return; }
-					if ( tv.ContainsFocus )
+					if ( this.recipientsListView.ContainsFocus )
 					{
-						this.Edit_Group(tv);
+						this.ShowProperty();
 					}
 					else
 					{
@@ -3334,7 +3336,10 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		private void statusBar1_DrawItem(object sender, System.Windows.Forms.StatusBarDrawItemEventArgs sbdevent)
 		{
-			sbdevent.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(181,174,198)), sbdevent.Bounds);
+			using (SolidBrush brush = new SolidBrush(Color.FromArgb(181,174,198)))
+			{
+				sbdevent.Graphics.FillRectangle(brush, sbdevent.Bounds);
+			}
 
 			sbdevent.Graphics.DrawString(sbdevent.Panel.Text, sbdevent.Font, Brushes.Black, sbdevent.Bounds);
 		}
