@@ -697,6 +697,7 @@ namespace Melbevik.SmsPress
 						m_dataadapter.Dispose();
 						if(ds.Tables["GroupCheck"].Rows.Count>0)
 						{
+							DatabaseManager.Instance.CloseDbConnection(mconnection);
 							return mquery;
 						}
 
@@ -705,6 +706,7 @@ namespace Melbevik.SmsPress
 					{
                         String notResult = " and t_group.group_id <> "+_GID;
 						mquery = "select * from t_group inner join t_distributiongroup on t_group.group_id=t_distributiongroup.parentgroup_id where t_group.deleted=0 and t_distributiongroup.group_id="+_GID+" and t_distributiongroup.group_id<>"+_GID;
+						DatabaseManager.Instance.CloseDbConnection(mconnection);
 						return mquery;
 					}
 				}
@@ -717,6 +719,7 @@ namespace Melbevik.SmsPress
 					m_dataadapter.Dispose();
 					if(ds.Tables["GroupCheck"].Rows.Count>0)
 					{
+						DatabaseManager.Instance.CloseDbConnection(mconnection);
 						return mquery;
 					}
 				}
@@ -754,6 +757,7 @@ namespace Melbevik.SmsPress
 				}
 
 			}
+			DatabaseManager.Instance.CloseDbConnection(mconnection);
 			return mquery;
 		}
 		private String ShowGroup(int parentGroupId)
@@ -1113,6 +1117,7 @@ namespace Melbevik.SmsPress
 				}
 				this.IsAddressBookUpdated = true;
 			}//End of if(dlgResult == DialogResult.OK)
+			frm.Dispose();
 			CheckForSelected();
 		}
 
@@ -1238,12 +1243,13 @@ namespace Melbevik.SmsPress
 		/// </summary>
 		private void cmbFilter_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if(this.cmbFilter.SelectedIndex > 1)
+			int filter = this.cmbFilter.SelectedIndex + ((this.bIsGroupAChild && this.cmbFilter.SelectedIndex > 0) ? 2 : 0);
+			if(filter > 1)
 			{
 				this.panel1.Visible = true;
 				this.tbSearch.Focus();
 			}
-			else if(this.cmbFilter.SelectedIndex == 0)
+			else if(filter == 0)
 			{
 				this.panel1.Visible = false;
 				if(this.cmbGroup.SelectedIndex == 0)
@@ -1257,7 +1263,7 @@ namespace Melbevik.SmsPress
 					this.recipientManager.LoadRecipients(Int32.Parse(this.cmbGroup.SelectedValue.ToString()),sql_not_root,optoutCondition);	
 				}
 			}
-			else if(this.cmbFilter.SelectedIndex == 1)
+			else if(filter == 1)
 			{
 				this.panel1.Visible = false;
 				if(this.cmbGroup.SelectedIndex == 0)
@@ -1303,7 +1309,7 @@ namespace Melbevik.SmsPress
 
 			// Case 2, Only Groups, uses "1=0" so no contact matches and only groups whose name
 			// contains the text are listed. An index with no case leaves the condition empty.
-			switch(this.cmbFilter.SelectedIndex)
+			switch(this.cmbFilter.SelectedIndex + ((this.bIsGroupAChild && this.cmbFilter.SelectedIndex > 0) ? 2 : 0))
 			{
 				case 2: //Only Groups
 					where_condition = "1=0";
