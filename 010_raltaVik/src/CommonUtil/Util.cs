@@ -29,6 +29,8 @@ namespace raltaVik.CommonUtil
             String privateString = stringToParse.ToLower();
 			
             int intMatchPositionStart = privateString.IndexOf(Startstring.ToLower(), isPos);
+            if (intMatchPositionStart < 0)
+                throw new ArgumentOutOfRangeException("Startstring");
 			int ilStLen = Startstring.Length;
             int intMatchPositionEnd = privateString.IndexOf(Endstring.ToLower(), intMatchPositionStart + ilStLen);
 			int ilValueLen = intMatchPositionEnd - intMatchPositionStart - ilStLen;
