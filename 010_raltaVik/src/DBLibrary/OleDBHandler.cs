@@ -24,6 +24,7 @@ namespace raltaVik.DBLibrary
         {
             if ( objConn!=null )
             {
+                objConn.Close();
                 objConn = null;
             }
         }
@@ -43,11 +44,12 @@ namespace raltaVik.DBLibrary
 			}
 			catch(Exception e)
 			{
+				Connection_Close();
 				throw e;
 			}
 			finally
 			{
-				Connection_Close();
+				objConn = null;
 			}
         }
 
