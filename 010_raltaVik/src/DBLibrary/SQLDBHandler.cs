@@ -39,6 +39,7 @@ namespace raltaVik.DBLibrary
 			try
 			{
 				myDataReader = myCmd.ExecuteReader(CommandBehavior.CloseConnection);
+				objConn = null;
 				return myDataReader;
 			}
 			catch(Exception e)
