@@ -4219,7 +4219,8 @@ namespace Melbevik.SmsPress
 
         private void mainStatusBar_DrawItem(object sender, System.Windows.Forms.StatusBarDrawItemEventArgs sbdevent)
         {
-            sbdevent.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(181, 174, 198)), sbdevent.Bounds);
+            using (SolidBrush backBrush = new SolidBrush(Color.FromArgb(181, 174, 198)))
+                sbdevent.Graphics.FillRectangle(backBrush, sbdevent.Bounds);
             sbdevent.Graphics.DrawString(sbdevent.Panel.Text, sbdevent.Font, Brushes.Black, sbdevent.Bounds);
             
         }
