@@ -54,14 +54,11 @@ namespace Melbevik.SmsPress
 
         public void RemoveFromListView(ListView listView)
         {
-            this.bCreate = false;
             listView.Items.Remove(this.ListViewItem);
         }
 
         private RecipientListViewItem listViewItem;
         private int id = 0;
-
-        private bool bCreate = true;
 
         public abstract void CreateListViewItem();
         public abstract bool Save();
