@@ -801,7 +801,6 @@ namespace Melbevik.SmsPress
 				}
 				if(App.nw)
 					trans.Commit();
-				command.Dispose();
 			}
 			catch(Exception e)
 			{
