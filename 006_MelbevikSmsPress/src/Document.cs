@@ -206,24 +206,9 @@ namespace Melbevik.SmsPress
 
         public string GetContactName(String monum)
         {
-            IDbConnection dbConnection = DatabaseManager.Instance.CreateDbConnection();
-            IDbCommand command = DatabaseManager.Instance.CreateCommand();
-            command.Connection = dbConnection;
-            command.CommandType = CommandType.Text;
-            command.CommandText = "select first_name + ' ' + last_name from t_contact where msisdn='"
-                + monum.Replace("'", "''") + "' and deleted=0";
-            
-            object objName = null;
-            try
-            {
-                objName = command.ExecuteScalar();
-            }
-            finally
-            {
-                command.Dispose();
-                DatabaseManager.Instance.CloseDbConnection(dbConnection);
-            }
-            if (objName != null && objName != DBNull.Value)
+            object objName = DatabaseManager.Instance.ExecuteScalar("select first_name + ' ' + last_name from t_contact where msisdn='"
+                + monum.Replace("'", "''") + "' and deleted=0");
+            if (objName != null)
                 return objName.ToString();
             return monum;
         }

@@ -349,19 +349,8 @@ namespace Melbevik.SmsPress
         private string GetGroupNameFromMODetails(int moid)
         {
             
-            IDbConnection connection = DatabaseManager.Instance.CreateDbConnection();
             string sql = "select etxtDescription from t_modetails where etxtdescription like 'moid=" + moid.ToString() + "%'";
-            IDbCommand command = DatabaseManager.Instance.CreateCommand(sql, connection);
-            object o;
-            try
-            {
-                o = command.ExecuteScalar();
-            }
-            finally
-            {
-                command.Dispose();
-                DatabaseManager.Instance.CloseDbConnection(connection);
-            }
+            object o = DatabaseManager.Instance.ExecuteScalar(sql);
 
             if (Convert.IsDBNull(o) || o == null) return "";
             

@@ -991,18 +991,7 @@ namespace Melbevik.SmsPress
 			DataRow[] drrule = RulesDS.Tables["t_rule"].Select(wherecls);
 			{
 				string cls = "select count(*) from t_rule where " + wherecls;
-				IDbConnection cnn = DatabaseManager.Instance.CreateDbConnection();
-				IDbCommand cmd = DatabaseManager.Instance.CreateCommand(cls,cnn);
-				int cnt;
-				try
-				{
-					cnt = Convert.ToInt32(cmd.ExecuteScalar());
-				}
-				finally
-				{
-					cmd.Dispose();
-					DatabaseManager.Instance.CloseDbConnection(cnn);
-				}
+				int cnt = Convert.ToInt32(DatabaseManager.Instance.ExecuteScalar(cls));
 				if (drrule.Length>0 || cnt>0)
 				{
 					App.Instance.UserInfo(null, "Rule with same name already present. Please specify a different rule name.");
