@@ -482,12 +482,10 @@ namespace Melbevik.SmsPress
 				}
 			}
 			}
-			catch(Exception)
+			finally
 			{
 				DatabaseManager.Instance.CloseDbConnection(dbConnection);
-				throw;
 			}
-			DatabaseManager.Instance.CloseDbConnection(dbConnection);
 
 			return documentList;
 		}
