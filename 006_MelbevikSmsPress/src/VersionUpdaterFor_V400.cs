@@ -268,9 +268,7 @@ using ADODB;
 				msgDataReader.Close();
 			}
 			DatabaseManager.Instance.CloseDbConnection( conn1);
-			conn1.Close();
 			DatabaseManager.Instance.CloseDbConnection( conn2);
-			conn2.Close();
 			return bSuccess;
 		}
 
