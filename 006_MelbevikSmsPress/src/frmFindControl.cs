@@ -1238,12 +1238,21 @@ namespace Melbevik.SmsPress
 		}
 
 		/// <summary>
+		/// The chosen filter as numbered with both group entries in the list: a child group's list
+		/// lacks "Show All Groups" and "Only Groups", so its entries after "Show All" count from 3.
+		/// </summary>
+		private int SelectedFilter()
+		{
+			return this.cmbFilter.SelectedIndex + ((this.bIsGroupAChild && this.cmbFilter.SelectedIndex > 0) ? 2 : 0);
+		}
+
+		/// <summary>
 		/// Entries 2 and up only show the search box, and nothing reloads until a search runs.
 		/// Entry 0 reloads everything for the chosen group. Entry 1 reloads only groups.
 		/// </summary>
 		private void cmbFilter_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			int filter = this.cmbFilter.SelectedIndex + ((this.bIsGroupAChild && this.cmbFilter.SelectedIndex > 0) ? 2 : 0);
+			int filter = this.SelectedFilter();
 			if(filter > 1)
 			{
 				this.panel1.Visible = true;
@@ -1309,7 +1318,7 @@ namespace Melbevik.SmsPress
 
 			// Case 2, Only Groups, uses "1=0" so no contact matches and only groups whose name
 			// contains the text are listed. An index with no case leaves the condition empty.
-			switch(this.cmbFilter.SelectedIndex + ((this.bIsGroupAChild && this.cmbFilter.SelectedIndex > 0) ? 2 : 0))
+			switch(this.SelectedFilter())
 			{
 				case 2: //Only Groups
 					where_condition = "1=0";
