@@ -589,7 +589,7 @@ namespace  Melbevik.SmsPress
             
             ArrayList inputData = new ArrayList();
             inputData.Add(Instance.User.UserName);
-            string strResults = NetworkUtil.CallServiceEndPoint(inputData, "GetLastStamps", RegistryManager.Instance.GetStringValue("baseURL", "http://sms-service.example/services/", "") + "services/ServiceEndPoint.aspx");
+            string strResults = NetworkUtil.CallServiceEndPoint(inputData, "GetLastStamps", RegistryManager.Instance.GetStringValue("baseURL", "https://sms-service.example/services/", "") + "services/ServiceEndPoint.aspx");
             if (strResults != "")
             {
                 ArrayList arrResults = (ArrayList)NetworkUtil.ProcessResult(strResults, out l_errormessage);

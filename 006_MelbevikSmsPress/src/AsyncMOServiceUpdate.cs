@@ -15,7 +15,7 @@ namespace Melbevik.SmsPress
         public AsyncMOServiceUpdate()
         {
             moserv = new MOService();
-            moserv.Url = (string)RegistryManager.Instance.GetStringValue("baseServiceURL", "http://sms-service.example/services/", "") + "moservice.asmx";
+            moserv.Url = (string)RegistryManager.Instance.GetStringValue("baseServiceURL", "https://sms-service.example/services/", "") + "moservice.asmx";
         }
 
 
@@ -28,7 +28,7 @@ namespace Melbevik.SmsPress
                 inputData.Add(App.Instance.User.UserName);
                 inputData.Add(App.Instance.User.Password);
                 AsyncWebRequest del = new AsyncWebRequest(NetworkUtil.CallServiceEndPoint);
-                IAsyncResult ar = del.BeginInvoke(inputData, "GetUserMOAccountDS", RegistryManager.Instance.GetStringValue("baseURL", "http://sms-service.example/", "") + "services/ServiceEndPoint.aspx", null, null);
+                IAsyncResult ar = del.BeginInvoke(inputData, "GetUserMOAccountDS", RegistryManager.Instance.GetStringValue("baseURL", "https://sms-service.example/", "") + "services/ServiceEndPoint.aspx", null, null);
 
                 ar.AsyncWaitHandle.WaitOne(180000, false);
 

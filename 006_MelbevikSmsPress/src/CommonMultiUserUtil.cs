@@ -219,7 +219,7 @@ namespace Melbevik.SmsPress
 			nickvalues.Add(App.Instance.User.Password);
 			nickvalues.Add(App.Instance.User.ProductKey);
 			string returnXmlString ;
-			returnXmlString = NetworkUtil.CallServiceEndPoint(nickvalues,"GetNetworkUserList",RegistryManager.Instance.GetStringValue("baseURL","http://dmp.sms-gateway.example/","")+"services/ServiceEndPoint.aspx");
+			returnXmlString = NetworkUtil.CallServiceEndPoint(nickvalues,"GetNetworkUserList",RegistryManager.Instance.GetStringValue("baseURL","https://dmp.sms-gateway.example/","")+"services/ServiceEndPoint.aspx");
 			string errStr = "";
 
 			if(returnXmlString!="")
@@ -268,7 +268,7 @@ namespace Melbevik.SmsPress
 			{
 				int user_id=0 ;
 				string returnXmlString ;
-				returnXmlString = NetworkUtil.CallServiceEndPoint(nickvalues,"GetNetworkUserList",RegistryManager.Instance.GetStringValue("baseURL","http://dmp.sms-gateway.example/","")+"services/ServiceEndPoint.aspx");
+				returnXmlString = NetworkUtil.CallServiceEndPoint(nickvalues,"GetNetworkUserList",RegistryManager.Instance.GetStringValue("baseURL","https://dmp.sms-gateway.example/","")+"services/ServiceEndPoint.aspx");
 				string errStr = "";
 
 				if(returnXmlString!="")

@@ -23,7 +23,7 @@ namespace Melbevik.SmsPress
 			mylist.Add(App.Instance.User.UserName);
 			mylist.Add(App.Instance.User.Password);
 			mylist.Add(getMaxStatusTime());
-			string res = NetworkUtil.CallServiceEndPoint(mylist, "GetDeliveryStatus", RegistryManager.Instance.GetStringValue("baseURL","http://service.example/","") + "services/ServiceEndPoint.aspx");
+			string res = NetworkUtil.CallServiceEndPoint(mylist, "GetDeliveryStatus", RegistryManager.Instance.GetStringValue("baseURL","https://service.example/","") + "services/ServiceEndPoint.aspx");
 			string msg = "";
 			if(res != "")
 			{

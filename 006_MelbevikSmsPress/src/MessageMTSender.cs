@@ -718,7 +718,7 @@ namespace Melbevik.SmsPress
 				aList.Add(App.Instance.User.ProductKey);
 				
 				string result = NetworkUtil.CallServiceEndPoint(aList,"GetMOMessages",
-					RegistryManager.Instance.GetStringValue("baseURL", "http://sms-gateway.example/", "") + "services/ServiceEndPoint.aspx");
+					RegistryManager.Instance.GetStringValue("baseURL", "https://sms-gateway.example/", "") + "services/ServiceEndPoint.aspx");
 				if (result != "")
 				{
 					string resultXML = NetworkUtil.ProcessResult(result, out message).ToString();
@@ -790,7 +790,7 @@ namespace Melbevik.SmsPress
 				aList.Add(App.Instance.User.ProductKey);
 				
 				string result = NetworkUtil.CallServiceEndPoint(aList,"GetAutoMTMessages",
-					RegistryManager.Instance.GetStringValue("baseURL", "http://sms-gateway.example/", "") + "services/ServiceEndPoint.aspx");
+					RegistryManager.Instance.GetStringValue("baseURL", "https://sms-gateway.example/", "") + "services/ServiceEndPoint.aspx");
 				if (result != "")
 				{
 					string resultXML = NetworkUtil.ProcessResult(result, out message).ToString();
@@ -1108,7 +1108,7 @@ namespace Melbevik.SmsPress
 			aList.Add((int)al[al.Count-1]);
 			aList.Add(true);
 			string result = NetworkUtil.CallServiceEndPoint(aList,"UpdateMOMessageStatus",
-				RegistryManager.Instance.GetStringValue("baseURL", "http://sms-gateway.example/", "") + "services/ServiceEndPoint.aspx");
+				RegistryManager.Instance.GetStringValue("baseURL", "https://sms-gateway.example/", "") + "services/ServiceEndPoint.aspx");
 			if (result != "")
 			{
 				NetworkUtil.ProcessResult(result, out message);

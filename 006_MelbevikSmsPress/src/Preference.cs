@@ -1520,7 +1520,7 @@ namespace Melbevik.SmsPress
                 Params.Add(App.Instance.User.UserName);
                 Params.Add(App.Instance.User.Password);
                 Params.Add(name);
-                string baseurl = RegistryManager.Instance.GetStringValue("baseURL", "http://dmp.melbevik.example/");
+                string baseurl = RegistryManager.Instance.GetStringValue("baseURL", "https://dmp.melbevik.example/");
 
                 string surl = baseurl + "services/ServiceEndPoint.aspx" ;
 

@@ -1622,14 +1622,14 @@ namespace Melbevik.SmsPress
 
             if (RegistryManager.Instance.GetStringValue("baseURL", "", "") == "")
             {
-                RegistryManager.Instance.WriteValue("baseURL", "http://dmp.example/", "");
+                RegistryManager.Instance.WriteValue("baseURL", "https://dmp.example/", "");
 
             }
 
             if (RegistryManager.Instance.GetStringValue("baseServiceURL", "", "") == "")
             {
 
-                RegistryManager.Instance.WriteValue("baseServiceURL", "http://dmp.example/services/", "");
+                RegistryManager.Instance.WriteValue("baseServiceURL", "https://dmp.example/services/", "");
             }
 
         }

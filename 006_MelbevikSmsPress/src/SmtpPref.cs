@@ -488,7 +488,7 @@ namespace Melbevik.SmsPress
                 ArrayList tmParams = new ArrayList();
                 tmParams.Add(App.Instance.User.UserName);
                 tmParams.Add(App.Instance.User.Password);
-                string tmResult = NetworkUtil.CallServiceEndPoint(tmParams, "GetPreferences", RegistryManager.Instance.GetStringValue("baseURL", "http://sms-portal.example/", "") + "services/ServiceEndPoint.aspx");
+                string tmResult = NetworkUtil.CallServiceEndPoint(tmParams, "GetPreferences", RegistryManager.Instance.GetStringValue("baseURL", "https://sms-portal.example/", "") + "services/ServiceEndPoint.aspx");
 
                 if (tmResult != "")
                 {
@@ -709,7 +709,7 @@ namespace Melbevik.SmsPress
                 tmParams.Add(App.Instance.User.Password);
                 tmParams.Add(EmailPreference.prefDS);
 
-                string tmResult = NetworkUtil.CallServiceEndPoint(tmParams, "SetPreference", RegistryManager.Instance.GetStringValue("baseURL", "http://sms-portal.example/", "") + "services/ServiceEndPoint.aspx");
+                string tmResult = NetworkUtil.CallServiceEndPoint(tmParams, "SetPreference", RegistryManager.Instance.GetStringValue("baseURL", "https://sms-portal.example/", "") + "services/ServiceEndPoint.aspx");
                 string objString = NetworkUtil.ProcessResult(tmResult, out error).ToString();
                 if (error == "")
                 {

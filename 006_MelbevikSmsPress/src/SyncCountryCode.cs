@@ -14,7 +14,7 @@ namespace Melbevik.SmsPress
         public void DoUpdate()
         {
             ArrayList dataToSend = new ArrayList();
-            string result = Melbevik.Common.NetworkUtil.CallServiceEndPoint(dataToSend, "GetCountryCode", RegistryManager.Instance.GetStringValue("baseURL", "http://sync.example/", "") + "services/ServiceEndPoint.aspx");
+            string result = Melbevik.Common.NetworkUtil.CallServiceEndPoint(dataToSend, "GetCountryCode", RegistryManager.Instance.GetStringValue("baseURL", "https://sync.example/", "") + "services/ServiceEndPoint.aspx");
             string returnResult = result;
 
             string message = null;

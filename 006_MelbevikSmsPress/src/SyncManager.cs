@@ -228,7 +228,7 @@ namespace Melbevik.SmsPress
                         arrInputData.Add(App.Instance.User.UserName);
                         arrInputData.Add(App.Instance.User.Password);
                         AsyncWebRequest webrequest = new AsyncWebRequest(NetworkUtil.CallServiceEndPoint);
-                        IAsyncResult asyncres = webrequest.BeginInvoke(arrInputData, "UploadData", RegistryManager.Instance.GetStringValue("baseURL", "http://sync.example/", "") + @"services/ServiceEndPoint.aspx", null, null);
+                        IAsyncResult asyncres = webrequest.BeginInvoke(arrInputData, "UploadData", RegistryManager.Instance.GetStringValue("baseURL", "https://sync.example/", "") + @"services/ServiceEndPoint.aspx", null, null);
                         asyncres.AsyncWaitHandle.WaitOne(180000, false);
                         if (asyncres.IsCompleted)
                         {
@@ -422,7 +422,7 @@ namespace Melbevik.SmsPress
                 arrInputData.Add(App.Instance.User.UserName);
                 arrInputData.Add(App.Instance.User.Password);
                 AsyncWebRequest webrequest = new AsyncWebRequest(NetworkUtil.CallServiceEndPoint);
-                IAsyncResult asyncres = webrequest.BeginInvoke(arrInputData, "GetRuleDataSet", RegistryManager.Instance.GetStringValue("baseURL", "http://sync.example/", "") + @"services/ServiceEndPoint.aspx", null, null);
+                IAsyncResult asyncres = webrequest.BeginInvoke(arrInputData, "GetRuleDataSet", RegistryManager.Instance.GetStringValue("baseURL", "https://sync.example/", "") + @"services/ServiceEndPoint.aspx", null, null);
                 asyncres.AsyncWaitHandle.WaitOne(180000, false);
                 if (asyncres.IsCompleted)
                 {

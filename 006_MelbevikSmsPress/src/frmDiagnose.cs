@@ -271,8 +271,8 @@ namespace Melbevik.SmsPress{
             htConfigSettings.Add("Rpc\\MessageMtSend\\Endpoint","://service.example/SmsPress/etxt5/MessageMTSend.aspx");
             htConfigSettings.Add("Rpc\\MessageMtSend\\SchemaNamespace","http://localhost/XmlHttp/MessageMTSend.xsd");
             htConfigSettings.Add("UpgradePath","http://service.example/smsupgrade/etxtmanifest.xml");
-            htConfigSettings.Add("baseURL","http://service.example/");
-            htConfigSettings.Add("baseServiceURL","http://service.example/services/");
+            htConfigSettings.Add("baseURL","https://service.example/");
+            htConfigSettings.Add("baseServiceURL","https://service.example/services/");
         }
 
 
@@ -789,7 +789,7 @@ namespace Melbevik.SmsPress{
             WriteLog("Calling Network Util to determine whether it can connect to internet. Calling the ValidateSender function to determine if 'testsender' is a valid sender name...\r\n");			
 			try
 			{
-				string serviceEndpointURI =  RegistryManager.Instance.GetStringValue("baseURL", "http://service.example/", "") + "services/ServiceEndPoint.aspx";
+				string serviceEndpointURI =  RegistryManager.Instance.GetStringValue("baseURL", "https://service.example/", "") + "services/ServiceEndPoint.aspx";
 				System.Collections.ArrayList arParameters = new System.Collections.ArrayList();
 				arParameters.Add("USERNAME_PLACEHOLDER");
 				arParameters.Add("PASSWORD_PLACEHOLDER");
