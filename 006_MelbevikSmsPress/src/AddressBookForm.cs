@@ -2,8 +2,8 @@
  * Runs the contacts window: on load it fills the list through a RecipientManager bound to the list
  * view and selects the first entry. Every menu item, toolbar button, double-click and Delete key
  * is routed into a small set of On... methods. Creating and editing share one dialog path, where a
- * null contact means create and any other contact means update. The keyboard and menu routes to
- * that path first call GetMutexValue("Import", 600) and show a message instead when it returns
+ * null contact means create and any other contact means update. The keyboard, menu and double-click
+ * routes to that path first call GetMutexValue("Import", 600) and show a message instead when it returns
  * true. Deletion and saving are left entirely to RecipientManager, so the form holds controls but
  * no contact data of its own.
  */
@@ -561,7 +561,10 @@ namespace Melbevik.SmsPress
 				return;
 			RecipientListViewItem item = (RecipientListViewItem)this.recipientsListView.SelectedItems[0];
 			ContactRecipient contactRecipient = (ContactRecipient)item.Recipient;
-			OnEditContact(contactRecipient);
+			if (!LibManageNWInternetOperation.GetMutexValue("Import", 600))
+				OnEditContact(contactRecipient);
+			else
+				MessageBox.Show("Data Import process is active on another terminal, Retry after some time");
 		}
 
 		private void deleteMainMenuItem_Click(object sender, System.EventArgs e)
