@@ -169,6 +169,11 @@ namespace Melbevik.SmsPress
             else
             {
                 childFolderList = this.LoadChildFolders(0);
+                foreach (Folder childFolder in childFolderList)
+                {
+                    this.foldersTreeView.Nodes.Add(childFolder.Node);
+                    this.LoadFolderTree(childFolder);
+                }
             }
         }
 
@@ -191,7 +196,7 @@ namespace Melbevik.SmsPress
                     int id = System.Convert.ToInt32(dr[0]);
                     int parentid = System.Convert.ToInt32(dr[1]);
                     string name = dr.GetString(2);
-                    foldersTreeView.Nodes.Add(name);
+                    childFolderList.Add(this.CreateFolder(id, Folder.FolderType.Custom, parentid, name));
                 }//End of while
             }//End of try
             finally
