@@ -279,7 +279,7 @@ namespace Melbevik.SmsPress
 				row["id"] = Contact.ID;
 				row["first_name"] =Contact.FirstName;
 				row["last_name"] = Contact.LastName;
-				row["nick_name"] = Contact.Email;
+				row["nick_name"] = Contact.NickName;
 				row["msisdn"] = Contact.Msisdn;
 				row["email"] = Contact.Email;
 				row["company"] = Contact.Company;
