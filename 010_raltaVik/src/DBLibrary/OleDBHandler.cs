@@ -33,7 +33,6 @@ namespace raltaVik.DBLibrary
 		{
 			Connection_Open();
 			
-			sql = raltaVik.DBLibrary.DBHelper.DbNormalize(sql);
 			OleDbCommand myCmd=new OleDbCommand(sql,(OleDbConnection) objConn);
 		    OleDbDataReader myDataReader=null;
 					
@@ -67,7 +66,6 @@ namespace raltaVik.DBLibrary
 			try
 			{
 				Connection_Open();
-				strSQL = raltaVik.DBLibrary.DBHelper.DbNormalize(strSQL);
                 OleDbCommand myCmd=new OleDbCommand(strSQL,(OleDbConnection)objConn);
 				result = myCmd.ExecuteNonQuery();			
 			}
