@@ -679,10 +679,6 @@ namespace  Melbevik.SmsPress
             {
                 return numSegments;
             }
-            else if (remaining_chars <= max_length - allowed_chars_per_msg)
-            {
-                return numSegments;
-            }
 
             return numSegments = numSegments + 1;
         }

@@ -52,6 +52,16 @@ namespace Tests.SmsPress
         }
 
         [Fact]
+        public void ALongMessageCountsEveryPartItsTextNeeds()
+        {
+            TestDatabase.Open();
+            MergeFieldManager.Instance.Initialize();
+            Assert.Equal(1, App.Instance.CalcNumSegments(new string('a', 160), 152, 160));
+            Assert.Equal(2, App.Instance.CalcNumSegments(new string('a', 304), 152, 160));
+            Assert.Equal(3, App.Instance.CalcNumSegments(new string('a', 310), 152, 160));
+        }
+
+        [Fact]
         public void CreditsProductPricesThePackWithVat()
         {
             SmsMTCreditsProduct product = new SmsMTCreditsProduct("1000 credits", 1000, "C1000", 0.09m);
