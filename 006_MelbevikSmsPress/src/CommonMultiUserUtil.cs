@@ -238,19 +238,30 @@ namespace Melbevik.SmsPress
 
 		private void UpdateNetworkUsers(DataSet ds)
 		{
-			DatabaseManager.Instance.ExecSQLNoRec("Delete from t_user");
 			IDbConnection m_dbUpdate = DatabaseManager.Instance.CreateDbConnection();
+			// The old users are deleted in the same transaction as the new ones are written, so a
+			// failed update leaves them in place.
+			IDbTransaction transaction = m_dbUpdate.BeginTransaction();
+			IDbCommand deleteCommand = DatabaseManager.Instance.CreateCommand("Delete from t_user",m_dbUpdate);
+			deleteCommand.Transaction = transaction;
 			DbDataAdapter dataadapter;
 			dataadapter = DatabaseManager.Instance.CreateDataAdapter("select * from t_user",m_dbUpdate);
+			dataadapter.SelectCommand.Transaction = (DbTransaction)transaction;
 			DbCommandBuilder custCB = (DbCommandBuilder)DatabaseManager.Instance.CreateCommandBuilder(dataadapter) ;
 			try
 			{
+				deleteCommand.ExecuteNonQuery();
+				dataadapter.InsertCommand = custCB.GetInsertCommand();
+				dataadapter.InsertCommand.Transaction = (DbTransaction)transaction;
 				dataadapter.Update(ds);
+				transaction.Commit();
 			}
 			catch(Exception ex)
 			{
+				transaction.Rollback();
 				App.Instance.UserInfo(null,ex.ToString());
 			}
+			deleteCommand.Dispose();
 			dataadapter.Dispose();
 			dataadapter = null;
 			m_dbUpdate.Dispose();
