@@ -103,7 +103,7 @@ namespace SelriNo
                 PDU = PDU + ("0123456789ABCDEF"[(k >> 4) & 15]);
                 PDU = PDU + ("0123456789ABCDEF"[k & 15]);
             }
-            PDU += "9";
+            PDU += ch[0] == '+' ? "9" : "8";
             PDU += "1";
             if (k == 12)
             {
@@ -218,7 +218,7 @@ namespace SelriNo
             int temp = 0;
             int j = 0;
             int z;
-            for (z = 0; z < InputText.Length; z++) {
+            for (z = 0; z < InputText.Length && j + 7 <= bin.Length; z++) {
                 temp = (InputText[z]);
                 bin[j] = (temp) % 2;
                 bin[j + 1] = (temp / 2) % 2;

@@ -39,18 +39,23 @@ namespace Tests.Libraries
             {
                 Modem m = new Modem();
                 AppDomain.CurrentDomain.SetData("sent", m.ConnectModem(3, 9600, 8, "N", 1, 500) && m.SendSMS("+4798765432", "Hello", false));
+                // more than one message holds: refused, not thrown
+                AppDomain.CurrentDomain.SetData("long", m.SendSMS("+4798765432", new string('a', 161), false));
                 m.DisconnectModem();
             });
             Assert.Equal(true, run.GetData("sent"));
+            Assert.Equal(false, run.GetData("long"));
             Assert.Equal("+4798765432: Hello", modem.LastSent);
             AppDomain.Unload(run);
         }
 
-        [Fact]
-        public void ConvertSendSmsToPduPacksTheText()
+        [Theory]
+        [InlineData("+4791234567", "0A917419325476")]
+        [InlineData("07700900123", "0B817007900021F3")]
+        public void ConvertSendSmsToPduPacksTheText(string number, string address)
         {
-            Assert.Equal("0011000A9174193254760000AA0AE8329BFD4697D9EC37" + new string('0', 262),
-                new Modem().ConvertSendSMSToPDU("+4791234567", "hellohello", false));
+            Assert.Equal("001100" + address + "0000AA0AE8329BFD4697D9EC37" + new string('0', 262),
+                new Modem().ConvertSendSMSToPDU(number, "hellohello", false));
         }
 
         [Theory]
