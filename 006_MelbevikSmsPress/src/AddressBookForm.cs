@@ -556,15 +556,10 @@ namespace Melbevik.SmsPress
 
 		private void recipientsListView_DoubleClick(object sender, System.EventArgs e)
 		{
-			// A double-click on empty space leaves no selection, so it returns before the cast.
+			// A double-click on empty space leaves no selection, so it returns before the edit route.
 			if (this.recipientsListView.SelectedItems.Count == 0)
 				return;
-			RecipientListViewItem item = (RecipientListViewItem)this.recipientsListView.SelectedItems[0];
-			ContactRecipient contactRecipient = (ContactRecipient)item.Recipient;
-			if (!LibManageNWInternetOperation.GetMutexValue("Import", 600))
-				OnEditContact(contactRecipient);
-			else
-				MessageBox.Show("Data Import process is active on another terminal, Retry after some time");
+			OnEditContact();
 		}
 
 		private void deleteMainMenuItem_Click(object sender, System.EventArgs e)
